@@ -35,7 +35,7 @@ namespace IPH400
             this.setPic = new CCWin.SkinControl.SkinPictureBox();
             this.statusPic = new CCWin.SkinControl.SkinPictureBox();
             this.recordPic = new CCWin.SkinControl.SkinPictureBox();
-            this.Button_switch = new PPSkin.PPButton();
+            this.Button_switch = new PPButton();
             this.videoPanel.SuspendLayout();
             this.infPanel.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.upgradePic)).BeginInit();
@@ -188,7 +188,7 @@ namespace IPH400
         private CCWin.SkinControl.SkinPictureBox statusPic;
         private CCWin.SkinControl.SkinPictureBox setPic;
         private CCWin.SkinControl.SkinPictureBox upgradePic;
-        private PPSkin.PPButton Button_switch;
+        private PPButton Button_switch;
 
     }
 }

@@ -760,7 +760,7 @@ namespace IPH400
         /// <param name="rect">窗体矩形</param>
         /// <param name="radius"> 圆角半径</param>
         /// <returns></returns>
-        private GraphicsPath GetRoundedRectPath(Rectangle rect, int radius)
+        internal static GraphicsPath GetRoundedRectPath(Rectangle rect, int radius)
         {
             // Despite its name, diameter is set equal to radius, so each corner arc is drawn in a
             // radius-by-radius square.

@@ -12,16 +12,12 @@ namespace IPH400
     public partial class MainForm : CCWin.CCSkinMain
     {
 
-        public enum CheckDeviceType { RS232, IR, TX, SPLIT, IPH400_ENC, IPH400_ALL };
-
-        public struct IPandUUID { public string IP; public string UUID; }
-
         private IPandUUID CheckDevice(string keyWord,CheckDeviceType checkType)
         {
             IPandUUID ipuuid = new IPandUUID();
             ipuuid.IP = "";ipuuid.UUID = "";
 
-            if (checkType == CheckDeviceType.RS232)
+            if (checkType == CheckDeviceType.IPH400_DEC)
             {
                 var RS232Results = Program.Device.DeviceRXlist.Where(dev => CharArrayToString(dev.UUID) == keyWord || CharArrayToString(dev.DevName) == keyWord);
                 if (RS232Results.Count() != 0)

@@ -17,7 +17,6 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Resources;
 using PPSkin;
-using EasyPlayer;
 using System.Runtime.Remoting.Metadata.W3cXsd2001;
 
 namespace IPH400
@@ -850,7 +849,7 @@ namespace IPH400
             getDeviceTime = DateTime.Now;
             // Encoders go to the TX list and decoders to the RX list. Other device types are only
             // counted as a sign of life.
-            if (device.deviceType == IPH.IPHManager.DeviceType.IPH300_ENC || device.deviceType == IPH.IPHManager.DeviceType.IPH500_ENC)
+            if (device.deviceType == IPH.IPHManager.DeviceType.IPH400_ENC || device.deviceType == IPH.IPHManager.DeviceType.IPH500_ENC)
             {
                 bool exsit = false;
                 // The list is locked for the whole update, so concurrent callbacks cannot both add

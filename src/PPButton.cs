@@ -22,6 +22,7 @@ namespace IPH400
         Image ico = null;
         Image icoRegular = null;
         Image icoIn = null;
+        Image icoDown = null;
 
         // 图标偏移量
         int xoffsetIco = 0;
@@ -39,12 +40,18 @@ namespace IPH400
         Color mouseInLineColor = System.Drawing.Color.DodgerBlue;
         Color mouseInTextColor = System.Drawing.Color.White;
         
+        // 鼠标按下时的颜色
+        Color mouseDownBaseColor = System.Drawing.Color.DodgerBlue;
+        Color mouseDownLineColor = System.Drawing.Color.DodgerBlue;
+        Color mouseDownTextColor = System.Drawing.Color.White;
+
         // 当前显示的颜色
         Color BaseColor = System.Drawing.Color.White;
         Color LineColor = System.Drawing.Color.DodgerBlue;
         Color TextColor = System.Drawing.Color.DodgerBlue;
 
         int lineWidth = 1;              // 边框宽度
+        int radius = 0;                 // 圆角半径
         Size icoSize = new Size(5, 5);  // 图标大小
         
         public PPButton()
@@ -120,6 +127,34 @@ namespace IPH400
             set { mouseInTextColor = value; this.Invalidate(); }
         }
 
+        [Description("鼠标按下背景色")]
+        public Color MouseDownBaseColor
+        {
+            get { return mouseDownBaseColor; }
+            set { mouseDownBaseColor = value; this.Invalidate(); }
+        }
+
+        [Description("鼠标按下边框色")]
+        public Color MouseDownLineColor
+        {
+            get { return mouseDownLineColor; }
+            set { mouseDownLineColor = value; this.Invalidate(); }
+        }
+
+        [Description("鼠标按下字符色")]
+        public Color MouseDownTextColor
+        {
+            get { return mouseDownTextColor; }
+            set { mouseDownTextColor = value; this.Invalidate(); }
+        }
+
+        [Description("圆角半径")]
+        public int Radius
+        {
+            get { return radius; }
+            set { radius = value; this.Invalidate(); }
+        }
+
         public Image IcoRegular
         {
             get { return icoRegular; }
@@ -131,6 +166,12 @@ namespace IPH400
         {
             get { return icoIn; }
             set { icoIn = value; this.Invalidate(); }
+        }
+
+        public Image IcoDown
+        {
+            get { return icoDown; }
+            set { icoDown = value; this.Invalidate(); }
         }
 
         public Size IcoSize
@@ -228,6 +269,33 @@ namespace IPH400
             this.Invalidate();
 
             base.OnMouseEnter(e);
+        }
+
+        // 鼠标按下
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            // The pressed palette and icon show until the button is released; a button with no
+            // pressed icon keeps its hover icon.
+            BaseColor = mouseDownBaseColor;
+            LineColor = mouseDownLineColor;
+            TextColor = mouseDownTextColor;
+            ico = icoDown ?? icoIn;
+            this.Invalidate();
+
+            base.OnMouseDown(e);
+        }
+
+        // 鼠标松开
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            // Back to the hover palette, as the pointer is still over the button.
+            BaseColor = mouseInBaseColor;
+            LineColor = mouseInLineColor;
+            TextColor = mouseInTextColor;
+            ico = icoIn;
+            this.Invalidate();
+
+            base.OnMouseUp(e);
         }
 
         // 鼠标离开

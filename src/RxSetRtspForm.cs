@@ -1,4 +1,3 @@
-using IMP;
 using PPSkin;
 using System;
 using System.Collections.Generic;

@@ -27,9 +27,9 @@ namespace IPH400
             this.Column1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Column2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Column3 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.Button_add = new PPSkin.PPButton();
-            this.Button_change = new PPSkin.PPButton();
-            this.Button_delete = new PPSkin.PPButton();
+            this.Button_add = new PPButton();
+            this.Button_change = new PPButton();
+            this.Button_delete = new PPButton();
             this.panel_Head.SuspendLayout();
             this.panel1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.DataGridView1)).BeginInit();
@@ -249,8 +249,8 @@ namespace IPH400
         private System.Windows.Forms.DataGridViewTextBoxColumn Column1;
         private System.Windows.Forms.DataGridViewTextBoxColumn Column2;
         private System.Windows.Forms.DataGridViewTextBoxColumn Column3;
-        private PPSkin.PPButton Button_add;
-        private PPSkin.PPButton Button_change;
-        private PPSkin.PPButton Button_delete;
+        private PPButton Button_add;
+        private PPButton Button_change;
+        private PPButton Button_delete;
     }
 }

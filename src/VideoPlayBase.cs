@@ -273,7 +273,7 @@ namespace IPH400
                         PlayVideo((DeviceInfo)Dev);
                         return;
                     }
-                    if(((DeviceInfo)Dev).deviceType==deviceType.IPH_RX)
+                    if(((DeviceInfo)Dev).deviceType==DeviceType.IPH400_DEC || ((DeviceInfo)Dev).deviceType==DeviceType.IPH500_DEC)
                     {
                         if (player.IsBlink())
                         {

@@ -7,7 +7,7 @@ using System.Resources;
 using System.Threading;
 using System.Windows.Forms;
 using IPH;
-using IPH.IPHManager;
+using static IPH.IPHManager;
 using IPH400.Properties;
 
 namespace IPH400

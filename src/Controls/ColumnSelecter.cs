@@ -22,12 +22,12 @@ namespace IPH400.Controls
         /// Must match the designer's starting panel X of -96, which is -96 * (2 - 1).
         /// </summary>
         int column = 2;
-        MulanAnimation anim;
+        Animation anim;
         #endregion
         public ColumnSelecter()
         {
             InitializeComponent();
-            anim = new MulanAnimation(panel_columns);
+            anim = new Animation(panel_columns);
         }
         protected override CreateParams CreateParams
         {
@@ -114,7 +114,7 @@ namespace IPH400.Controls
                 column += 1;
                 // The column is already updated when ColumnChanged fires, so handlers read the new
                 // value even if the slide has not finished.
-                anim.MoveControlAnimationRectangle(new Rectangle(-96 * (column - 1), panel_columns.Top, panel_columns.Width, panel_columns.Height), 200);
+                anim.MoveControlX(-96 * (column - 1), 200);
                 ColumnChanged?.Invoke(this, new EventArgs());
             }
         }
@@ -123,7 +123,7 @@ namespace IPH400.Controls
             if (column > 1)
             {
                 column -= 1;
-                anim.MoveControlAnimationRectangle(new Rectangle(-96 * (column - 1), panel_columns.Top, panel_columns.Width, panel_columns.Height), 200);
+                anim.MoveControlX(-96 * (column - 1), 200);
                 ColumnChanged?.Invoke(this, new EventArgs());
             }
         }
@@ -154,7 +154,7 @@ namespace IPH400.Controls
         {
             if (c < 1 || c > 5) return;
             column = c;
-            anim.MoveControlAnimationRectangle(new Rectangle(-96 * (column - 1), panel_columns.Top, panel_columns.Width, panel_columns.Height), 200);
+            anim.MoveControlX(-96 * (column - 1), 200);
             ColumnChanged?.Invoke(this, new EventArgs());
         }
 

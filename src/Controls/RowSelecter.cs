@@ -20,12 +20,12 @@ namespace IPH400.Controls
         /// Must match the designer's starting panel Y of -50, which is -50 * (2 - 1).
         /// </summary>
         int row = 2;
-        MulanAnimation anim;
+        Animation anim;
         #endregion
         public RowSelecter()
         {
             InitializeComponent();
-            anim = new MulanAnimation(panel_rows);
+            anim = new Animation(panel_rows);
         }
         protected override CreateParams CreateParams
         {
@@ -110,7 +110,7 @@ namespace IPH400.Controls
             {
                 row += 1;
                 // Row already holds the new value when RowChanged fires.
-                anim.MoveControlAnimationRectangle(new Rectangle(panel_rows.Left, -50 * (row - 1), panel_rows.Width, panel_rows.Height), 200);
+                anim.MoveControlY(-50 * (row - 1), 200);
                 RowChanged?.Invoke(this, new EventArgs());
             }
         }
@@ -119,7 +119,7 @@ namespace IPH400.Controls
             if (row > 1 && row <= 5)
             {
                 row -= 1;
-                anim.MoveControlAnimationRectangle(new Rectangle(panel_rows.Left, -50 * (row - 1), panel_rows.Width, panel_rows.Height), 200);
+                anim.MoveControlY(-50 * (row - 1), 200);
                 RowChanged?.Invoke(this, new EventArgs());
             }
         }
@@ -147,7 +147,7 @@ namespace IPH400.Controls
         {
             if (r < 1 || r > 5) return;
             row = r;
-            anim.MoveControlAnimationRectangle(new Rectangle(panel_rows.Left, -50 * (row - 1), panel_rows.Width, panel_rows.Height), 200);
+            anim.MoveControlY(-50 * (row - 1), 200);
             RowChanged?.Invoke(this, new EventArgs());
         }
 

@@ -5363,6 +5363,7 @@ namespace IPH
                 int size = Marshal.SizeOf(obj);
                 byte[] bytes = new byte[size];
                 IntPtr structPtr = Marshal.AllocHGlobal(size);
+                Marshal.Copy(bytes, 0, structPtr, size);
                 Marshal.StructureToPtr(obj, structPtr, false);
                 Marshal.Copy(structPtr, bytes, 0, size);
                 Marshal.FreeHGlobal(structPtr);
