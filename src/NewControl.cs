@@ -169,6 +169,18 @@ namespace IPH400
             this.ResumeLayout(false);
         }
     }
+    /// <summary>
+    /// The tree's nodes as MainForm.resx holds them. Mono's TreeNode does not read the Name back
+    /// from the resource, and the pages are found by Name, so this node reads it.
+    /// </summary>
+    [Serializable]
+    public class NamedTreeNode : TreeNode
+    {
+        protected NamedTreeNode(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+            Name = info.GetString("Name");
+        }
+    }
     public class NewTreeView : TreeView
     {
         private Image icon;

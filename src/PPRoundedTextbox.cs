@@ -26,6 +26,7 @@ namespace IPH400
             textBox.GotFocus += (sender, e) => UpdateWatermark();
             textBox.LostFocus += (sender, e) => UpdateWatermark();
             watermark.ForeColor = Color.Gray;
+            watermark.TextAlign = ContentAlignment.MiddleLeft;
             watermark.BackColor = BaseColor;
             watermark.Visible = false;
             watermark.Click += (sender, e) => textBox.Focus();
@@ -112,7 +113,7 @@ namespace IPH400
             base.OnLayout(e);
             int inset = (int)borderWidth + Math.Min(Radius, Height) / 3 + 2;
             textBox.SetBounds(inset, Math.Max(0, (Height - textBox.Height) / 2), Math.Max(1, Width - 2 * inset), textBox.Height);
-            watermark.SetBounds(textBox.Left, textBox.Top, textBox.Width, textBox.Height);
+            watermark.SetBounds(textBox.Left, inset / 2, textBox.Width, Math.Max(1, Height - inset));
         }
 
         void UpdateWatermark()

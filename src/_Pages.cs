@@ -14,7 +14,6 @@ namespace IPH400
     public class AudioRoutingForm : Form { }
     public class SettingForm : Form { }
     public class AddUserForm : Form { }
-    public class LoginForm : Form { }
     public class ChangeSecurityForm : Form { public ChangeSecurityForm(string u, int l) { } }
     public class VideoWallModelForm : Form
     {
