@@ -164,7 +164,7 @@ namespace IPH400
         {
             lock (logLock)
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(LogPath.Replace('\\', Path.DirectorySeparatorChar)));
+                Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + "Log");
                 File.AppendAllText(LogPath, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\t" + Security.UserName + "\t" + type + "\t" + msg + Environment.NewLine);
             }
         }

@@ -194,9 +194,9 @@ namespace IPH400
         }
         #endregion
         private System.Windows.Forms.Panel panel_Head;
-        private System.Windows.Forms.Label label2;
-        private PPSkinDataGridView DataGridView;
-        private PPCombobox comboBox_TR;
+        protected System.Windows.Forms.Label label2;
+        protected PPSkinDataGridView DataGridView;
+        protected PPCombobox comboBox_TR;
         private PPCombobox comboBox_select;
         private System.Windows.Forms.DataGridViewTextBoxColumn Column1;
         private System.Windows.Forms.DataGridViewTextBoxColumn Column2;

@@ -18,7 +18,7 @@ namespace IPH400
         /// Strings default to the English resources. Only zh-Hant swaps them in the constructor,
         /// and every other language keeps English.
         /// </summary>
-        System.Resources.ResourceManager resManager = new System.Resources.ResourceManager("IPH400.Language.en", typeof(VideoSwitchForm).Assembly);
+        protected System.Resources.ResourceManager resManager = new System.Resources.ResourceManager("IPH400.Language.en", typeof(VideoSwitchForm).Assembly);
 
         private const int SB_HORZ = 0;
         private const int SB_VERT = 1;
@@ -168,7 +168,7 @@ namespace IPH400
         /// <summary>
         /// 展示主機名表格
         /// </summary>
-        private void ShowHostnameTable()
+        protected virtual void ShowHostnameTable()
         {
             IPHManager ipH = new IPHManager();
             // Peer UUIDs from unicast replies are resolved to names against this list, and
@@ -355,7 +355,7 @@ namespace IPH400
         /// <summary>
         /// 展示地址表格
         /// </summary>
-        private void ShowIPTable()
+        protected virtual void ShowIPTable()
         {
 
             IPHManager ipH = new IPHManager();
