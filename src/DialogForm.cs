@@ -50,8 +50,13 @@ namespace IPH400
 
         protected void SetTitle(string textKey)
         {
-            Text = resManager.GetString(textKey);
-            label_title.Text = " " + Text;
+            SetCaption(resManager.GetString(textKey));
+        }
+
+        protected void SetCaption(string caption)
+        {
+            Text = caption;
+            label_title.Text = " " + caption;
         }
 
         protected T Place<T>(T control, int x, int y, int width, int height) where T : Control

@@ -24,10 +24,7 @@ namespace IPH400
             body.Controls.Add(label_empty);
             body.Controls.Add(grid_log);
             grid_log.Dock = DockStyle.Fill;
-            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Right, Width = 230, Padding = new Padding(0, 4, 0, 0) };
-            buttons.Controls.Add(NewButton("LogForm6", ppButton_export_Click));
-            buttons.Controls.Add(NewButton("LogForm7", ppButton_clear_Click));
-            panel_Head.Controls.Add(buttons);
+            AddTools(NewButton("LogForm6", ppButton_export_Click), NewButton("LogForm7", ppButton_clear_Click));
             AddBody(body);
             VisibleChanged += (sender, e) => { if (Visible) LoadLog(); };
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Resources;
 using System.Threading;
 using System.Windows.Forms;
@@ -27,6 +28,7 @@ namespace IPH400
             Text = resManager.GetString(titleKey);
             panel_Head.Dock = DockStyle.Top;
             panel_Head.Height = 40;
+            panel_Head.Padding = new Padding(0, 0, 10, 1);
             panel_Head.Paint += (sender, e) => e.Graphics.DrawLine(Pens.Gray, 0, panel_Head.Height - 1, panel_Head.Width, panel_Head.Height - 1);
             label_title.SetBounds(20, 8, 400, 24);
             label_title.Font = new Font(Program.Security.MyFontFamilyName, 12F, FontStyle.Bold);
@@ -54,6 +56,16 @@ namespace IPH400
             body.Dock = DockStyle.Fill;
             Controls.Add(body);
             body.BringToFront();
+        }
+
+        /// <summary>
+        /// Lays the controls out from the head's right end, leaving its rule in sight.
+        /// </summary>
+        protected void AddTools(params Control[] controls)
+        {
+            FlowLayoutPanel tools = new FlowLayoutPanel { Dock = DockStyle.Right, Width = controls.Sum(control => control.Width + 6), Padding = new Padding(0, 3, 0, 0) };
+            tools.Controls.AddRange(controls);
+            panel_Head.Controls.Add(tools);
         }
 
         protected PPButton NewButton(string textKey, EventHandler click)

@@ -22,11 +22,9 @@ namespace IPH400
 
         public VideoWallForm() : base("VideoWallForm1")
         {
-            Label source = new Label { Text = resManager.GetString("VideoWallForm2"), AutoSize = true, Margin = new Padding(3, 12, 3, 3) };
+            Label source = new Label { Text = resManager.GetString("VideoWallForm2"), Size = new System.Drawing.Size(90, 28), TextAlign = System.Drawing.ContentAlignment.MiddleRight };
             comboBox_source.Size = new System.Drawing.Size(220, 32);
-            FlowLayoutPanel tools = new FlowLayoutPanel { Dock = DockStyle.Right, Width = 600, Padding = new Padding(0, 4, 0, 0) };
-            tools.Controls.AddRange(new Control[] { source, comboBox_source, NewButton("VideoWallForm3", ppButton_apply_Click), NewButton("VideoWallForm4", ppButton_reset_Click) });
-            panel_Head.Controls.Add(tools);
+            AddTools(source, comboBox_source, NewButton("VideoWallForm3", ppButton_apply_Click), NewButton("VideoWallForm4", ppButton_reset_Click));
             AddBody(model);
             VisibleChanged += (sender, e) =>
             {

@@ -1,40 +1,28 @@
-using System.Collections.Generic;
 using System.Linq;
 using IPH;
 using Xunit;
 
 namespace IPH400.Tests
 {
-    [Collection("devices")]
+    [Collection("app")]
     public class IPHManagerTests
     {
-        readonly Devices devices;
+        readonly App app;
 
-        public IPHManagerTests(Devices devices)
+        public IPHManagerTests(App app)
         {
-            this.devices = devices;
+            this.app = app;
         }
 
         [Fact]
-        public void DiscoveryReportsEachDeviceWithItsTypeNameAndUuid()
+        public void DiscoveryListsEachDeviceWithItsTypeNameAndUuid()
         {
-            IPHManager manager = new IPHManager();
-            var found = new Dictionary<string, IPHManager.DeviceInfo>();
-            manager.GetDevices(info => { lock (found) found[manager.CharArrayToString(info.UUID)] = info; });
-            manager.Initialize();
-            try
-            {
-                Assert.True(Devices.Until(() => { lock (found) return found.Count == 4; }));
-                IPHManager.DeviceInfo rx = found["RX500B"];
-                Assert.Equal(IPHManager.DeviceType.IPH500_DEC, rx.deviceType);
-                Assert.Equal("RX-B", manager.CharArrayToString(rx.DevName));
-                Assert.Equal("127.0.0.5", manager.CharArrayToString(rx.IP));
-                Assert.Equal(new[] { "RX400A", "RX500B", "TX400A", "TX500B" }, found.Keys.OrderBy(k => k));
-            }
-            finally
-            {
-                manager.UnInitialize();
-            }
+            var devices = Program.ConcatList(null, null).ToDictionary(dev => Program.CharArrayToString(dev.UUID));
+            Assert.Equal(new[] { "RX400A", "RX500B", "TX400A", "TX500B" }, devices.Keys.OrderBy(k => k));
+            Assert.Equal(IPHManager.DeviceType.IPH400_ENC, devices["TX400A"].deviceType);
+            Assert.Equal(IPHManager.DeviceType.IPH500_DEC, devices["RX500B"].deviceType);
+            Assert.Equal("RX-B", Program.CharArrayToString(devices["RX500B"].DevName));
+            Assert.Equal("127.0.0.5", Program.CharArrayToString(devices["RX500B"].IP));
         }
 
         [Fact]
@@ -43,7 +31,7 @@ namespace IPH400.Tests
             IPHManager manager = new IPHManager();
             Assert.True(manager.SwitchVideoChanelMulticast("127.0.0.4", "127.0.0.3", "TX500B", false));
             Assert.Equal("MULTICAST,TX500B", manager.GetVideoSwitchState("127.0.0.4"));
-            Assert.Equal("127.0.0.3", devices["RX400A"].Video.Host);
+            Assert.Equal("127.0.0.3", app["RX400A"].Video.Host);
             Assert.True(manager.SwitchVideoChanelExternal("127.0.0.4", "rtsp://127.0.0.9/b"));
             Assert.Equal("EXTRTSP,rtsp://127.0.0.9/b", manager.GetVideoSwitchState("127.0.0.4"));
         }

@@ -79,6 +79,7 @@ namespace IniFile
                     IniData data = Read();
                     if (!change(data))
                         return false;
+                    data.Configuration.AssigmentSpacer = "";
                     parser.WriteFile(path, data, new UTF8Encoding(false));
                     return true;
                 }
