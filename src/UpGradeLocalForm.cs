@@ -303,7 +303,7 @@ new ResourceManager("IPH400.Language.zh-Hant", typeof(VideoSwitchForm).Assembly)
                 Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + "firmware");
             }
 
-            string filename = name.Split('\\').Last();
+            string filename = name.Split('\\', '/').Last();
             // Copying only when the chosen file is not already in the firmware folder avoids
             // copying a file onto itself. The comparison is an exact string match, so a different
             // case or form of the same path still copies.

@@ -88,16 +88,18 @@ namespace IPH400.Tests
         }
 
         /// <summary>
-        /// Runs the work on the UI thread and answers every message box it shows; returns their
-        /// texts.
+        /// Runs the work on the UI thread and answers every message box it shows, also for a
+        /// while after it returns when its workers may still show one; returns their texts.
         /// </summary>
-        public List<string> Answering(DialogResult answer, Action work)
+        public List<string> Answering(DialogResult answer, Action work, int afterMs = 0)
         {
             List<string> messages = new List<string>();
             IAsyncResult running = invoker.BeginInvoke(work);
-            DateTime end = DateTime.Now.AddSeconds(60);
-            while (!running.IsCompleted && DateTime.Now < end)
+            DateTime end = DateTime.Now.AddSeconds(60), after = DateTime.MaxValue;
+            while (DateTime.Now < end && DateTime.Now < after)
             {
+                if (running.IsCompleted && after == DateTime.MaxValue)
+                    after = DateTime.Now.AddMilliseconds(afterMs);
                 MyMessageBox box = OpenForms().OfType<MyMessageBox>().FirstOrDefault(form => form.Visible && !form.IsDisposed);
                 if (box != null)
                 {
@@ -205,8 +207,27 @@ namespace IPH400.Tests
         /// </summary>
         public static void Drop(Control target, object data, System.Drawing.Point screen = default(System.Drawing.Point))
         {
-            DragEventArgs drop = new DragEventArgs(new DataObject(data), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy);
-            typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { drop });
+            Raise(target, "OnDragDrop", new DragEventArgs(new DataObject(data), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+        }
+
+        /// <summary>
+        /// Calls a protected event raiser of a control, as the user's click or drop would.
+        /// </summary>
+        public static void Raise(Control control, string method, EventArgs args)
+        {
+            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+        }
+
+        /// <summary>
+        /// Shows the page again, as F5 and the tree do, so that it rebuilds.
+        /// </summary>
+        public void Reload(Form page)
+        {
+            Run(() =>
+            {
+                page.Visible = false;
+                page.Visible = true;
+            });
         }
 
         public static bool Until(Func<bool> condition, int timeoutMs = 15000)

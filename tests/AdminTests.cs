@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using IniFile;
+using IPH;
+using Xunit;
+
+namespace IPH400.Tests
+{
+    /// <summary>
+    /// The security and logs pages, and the settings and upgrade dialogs.
+    /// </summary>
+    [Collection("app")]
+    public class AdminTests
+    {
+        readonly App app;
+
+        public AdminTests(App app)
+        {
+            this.app = app;
+        }
+
+        List<string> AddUser(string user, string password, int levelIndex, params int[] rights)
+        {
+            AddUserForm add = app.Run(() => new AddUserForm());
+            return app.Answering(DialogResult.OK, () =>
+            {
+                add.Show();
+                PPRoundedTextbox[] boxes = App.Find<PPRoundedTextbox>(add).ToArray();
+                boxes[0].Text = user;
+                boxes[1].Text = password;
+                boxes[2].Text = password;
+                App.Find<PPCombobox>(add).Single().SelectedIndex = levelIndex;
+                CheckBox[] flags = App.Find<CheckBox>(add).ToArray();
+                foreach (int right in rights)
+                    flags[right - 1].Checked = true;
+                App.Find<PPButton>(add).Single().PerformClick();
+                add.Dispose();
+            });
+        }
+
+        static int[] Rights()
+        {
+            return Enumerable.Range(1, 12).Where(Program.checkRight).ToArray();
+        }
+
+        [Fact]
+        public void SecurityAddsAUserAndChangesTheirLevelAndPassword()
+        {
+            try
+            {
+                Assert.Equal(new[] { string.Format(App.Text("AddUserForm5"), "operator") }, AddUser("operator", "Op3rator", 1, 1, 9));
+                Assert.Equal(new[] { App.Text("AddUserForm2") }, AddUser("operator", "Other5pass", 2));
+                Assert.Equal(DialogResult.OK, app.LogIn("operator", "Op3rator").Result);
+                Assert.Equal(new[] { 1, 9 }, Rights());
+
+                app.LogIn("admin", "admin");
+                ChangeSecurityForm change = app.Run(() => new ChangeSecurityForm("operator", 9));
+                Assert.Equal(new[] { App.Text("ChangeSecurityForm3") }, app.Answering(DialogResult.OK, () =>
+                {
+                    change.Show();
+                    App.Find<PPCombobox>(change).Single().SelectedIndex = 2;
+                    App.Find<PPButton>(change).Single().PerformClick();
+                }));
+                Assert.Equal(DialogResult.OK, app.LogIn("operator", "Op3rator").Result);
+                Assert.Equal(3, Program.Security.level);
+                Assert.Empty(Rights());
+
+                ChangePasswordForm password = app.Run(() => new ChangePasswordForm());
+                Assert.Equal(new[] { App.Text("ChangePasswordForm3") }, app.Answering(DialogResult.OK, () =>
+                {
+                    password.Show();
+                    App.Field<PPRoundedTextbox>(password, "textBox_oldpsw").Text = "Op3rator";
+                    App.Field<PPRoundedTextbox>(password, "textBox_newpsw").Text = "N3wPass";
+                    App.Field<PPRoundedTextbox>(password, "textBox_checkpsw").Text = "N3wPass";
+                    App.Field<PPButton>(password, "ppButton_save").PerformClick();
+                }));
+                Assert.NotEqual(DialogResult.OK, app.LogIn("operator", "Op3rator").Result);
+                Assert.Equal(DialogResult.OK, app.LogIn("operator", "N3wPass").Result);
+            }
+            finally
+            {
+                app.LogIn("admin", "admin");
+            }
+        }
+
+        [Fact]
+        public void LogsPageListsASwitchAndClears()
+        {
+            VideoSwitchForm video = Program.mainForm.vsForm;
+            app.Reload(video);
+            app.Answering(DialogResult.OK, () => App.Drop(video.panelRX[0], video.panelTX[1].deviceInfo));
+            LogForm page = App.Field<LogForm>(Program.mainForm, "lgForm");
+            app.Reload(page);
+            PPSkinDataGridView grid = App.Find<PPSkinDataGridView>(page).Single();
+            string[] newest = app.Run(() => grid.Rows[0].Cells.Cast<DataGridViewCell>().Skip(1).Select(cell => (string)cell.Value).ToArray());
+            Assert.Equal(new[] { "admin", "VideoSwitch", "RX-A>>TX-B" }, newest);
+            Assert.Equal(new[] { App.Text("LogForm4"), App.Text("LogForm5") }, app.Answering(DialogResult.Yes,
+                () => App.Find<PPButton>(page).Single(b => b.Text == App.Text("LogForm7")).PerformClick()));
+            Assert.Equal(0, app.Run(() => grid.Rows.Count));
+        }
+
+        List<string> SaveSettings(bool range, string start, string end)
+        {
+            SettingForm settings = app.Run(() => new SettingForm());
+            return app.Answering(DialogResult.OK, () =>
+            {
+                settings.Show();
+                App.Field<PPCheckBox>(settings, "checkBox_range").Checked = range;
+                App.Field<PPRoundedTextbox>(settings, "textBox_start").Text = start;
+                App.Field<PPRoundedTextbox>(settings, "textBox_end").Text = end;
+                App.Find<PPButton>(settings).Single(b => b.Text == App.Text("SettingForm11")).PerformClick();
+                settings.Dispose();
+            });
+        }
+
+        [Fact]
+        public void SettingsKeepDevicesOutsideTheAddressRangeOffTheLists()
+        {
+            Assert.Equal(new[] { App.Text("SettingForm12") }, SaveSettings(true, "127.0.0.4", "127.0.0.2"));
+            try
+            {
+                Assert.Empty(SaveSettings(true, "127.0.0.2", "127.0.0.4"));
+                IniFileHelper config = new IniFileHelper(App.Dir + @"config\config.ini");
+                Assert.Equal(new[] { "1", "127.0.0.2", "127.0.0.4" }, new[] { "Enable", "Start", "End" }.Select(key => config.GetValue("IPRestrictions", key)));
+                Assert.True(App.Until(() => Program.Device.DeviceRXlist.Count == 1));
+                Assert.Equal("RX400A", Program.CharArrayToString(Program.Device.DeviceRXlist[0].UUID));
+            }
+            finally
+            {
+                SaveSettings(false, "", "");
+                Assert.True(App.Until(() => Program.Device.DeviceRXlist.Count == 2));
+            }
+        }
+
+        List<string> Upgrade(string file, int typeIndex)
+        {
+            UpGradeLocalForm upgrade = app.Run(() => new UpGradeLocalForm());
+            return app.Answering(DialogResult.OK, () =>
+            {
+                upgrade.Show();
+                App.Field<PPRoundedTextbox>(upgrade, "ppRoundedTextbox_address").Text = file;
+                App.Field<PPCombobox>(upgrade, "ppCombobox_type").SelectedIndex = typeIndex;
+                App.Field<PPButton>(upgrade, "ppButton_submit").PerformClick();
+                upgrade.Dispose();
+            }, 2000);
+        }
+
+        [Fact]
+        public void UpgradeRefusesOtherFilesAndSendsFirmwareToItsModel()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "dec400.bin");
+            File.WriteAllBytes(file, Encoding.ASCII.GetBytes(new string('x', 100) + "772F1B0A-9B64-4A4C-9F20-9EF657EEF990" + "\n" + "35044FEA-21D7-4EE6-9623-A54282C6624A" + "\n"));
+            Assert.Equal(new[] { "File type dose not match!" }, Upgrade(file, 2));
+            VideoSwitchForm video = Program.mainForm.vsForm;
+            app.Reload(video);
+            Assert.Equal(new[] { "Please close the firewall before upgrading!", "The upgrade instruction has been sent. Please wait." }, Upgrade(file, 0));
+            Assert.True(File.Exists(App.Dir + "firmware/dec400.bin"));
+            DevicePanel card = video.panelRX.Single(c => Program.CharArrayToString(c.deviceInfo.UUID) == "RX400A");
+            Assert.True(App.Until(() => App.Field<IPHManager.BatchUpgStatus>(card, "UpgradeSta") == IPHManager.BatchUpgStatus.UPGRADSUCC_em));
+            Assert.Equal(IPHManager.BatchUpgStatus.UNDEFINE, App.Field<IPHManager.BatchUpgStatus>(video.panelRX.Single(c => c != card), "UpgradeSta"));
+        }
+    }
+}

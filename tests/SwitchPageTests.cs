@@ -1,0 +1,117 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using IniFile;
+using IPH;
+using Xunit;
+
+namespace IPH400.Tests
+{
+    [Collection("app")]
+    public class SwitchPageTests
+    {
+        readonly App app;
+
+        public SwitchPageTests(App app)
+        {
+            this.app = app;
+        }
+
+        static DevicePanel Card(IEnumerable<DevicePanel> cards, string uuid)
+        {
+            return cards.Single(card => Program.CharArrayToString(card.deviceInfo.UUID) == uuid);
+        }
+
+        static bool Shows(DevicePanel card, string imageField, string referenceField)
+        {
+            return Program.ImageCompare(App.Field<Bitmap>(card, imageField), App.Field<Bitmap>(card, referenceField));
+        }
+
+        /// <summary>
+        /// Drops one card's device on another card, as a drag between them ends.
+        /// </summary>
+        List<string> DropCard(DevicePanel dragged, DevicePanel target)
+        {
+            return app.Answering(DialogResult.OK, () => App.Drop(target, dragged.deviceInfo));
+        }
+
+        [Fact]
+        public void VideoPageSwitchesADecoderByDropAndShowsItsRecordNotice()
+        {
+            VideoSwitchForm page = Program.mainForm.vsForm;
+            app.Reload(page);
+            Assert.Equal(new[] { "TX400A", "TX500B" }, page.panelTX.Select(card => Program.CharArrayToString(card.deviceInfo.UUID)));
+            Assert.Equal(new[] { "RX400A", "RX500B" }, page.panelRX.Select(card => Program.CharArrayToString(card.deviceInfo.UUID)));
+            DevicePanel decoder = Card(page.panelRX, "RX500B");
+            DropCard(Card(page.panelTX, "TX400A"), decoder);
+            Assert.Equal("TX400A", app["RX500B"].Video.Uuid);
+            Assert.True(App.Until(() => Shows(decoder, "linkImage", "bmplink") && Shows(Card(page.panelTX, "TX400A"), "linkImage", "bmplink")));
+
+            using (CommandClient telnet = new CommandClient())
+            {
+                Assert.True(new IPHManager().Recoding("127.0.0.5", true));
+                Assert.Contains("\"ask_dev\":\"RX500B\"", telnet.ReadLine());
+                Assert.True(App.Until(() => Shows(decoder, "recordImage", "bmprecord")));
+                new IPHManager().Recoding("127.0.0.5", false);
+            }
+        }
+
+        [Fact]
+        public void AudioPageSwitchesByDropUnlessAudioFollowsVideo()
+        {
+            AudioSwitchForm page = Program.mainForm.asForm;
+            app.Reload(page);
+            new IPHManager().AudioDisconnect("127.0.0.4");
+            IniFileHelper config = new IniFileHelper(App.Dir + @"config\config.ini");
+            config.SetValue("AUDIO", "WITH", "1");
+            Assert.Equal(new[] { App.Text("AudioSwitchForm9") }, DropCard(Card(page.panelTX, "TX500B"), Card(page.panelRX, "RX400A")));
+            Assert.Equal("", app["RX400A"].Audio.Uuid);
+            config.SetValue("AUDIO", "WITH", "0");
+            Assert.Empty(DropCard(Card(page.panelTX, "TX500B"), Card(page.panelRX, "RX400A")));
+            Assert.Equal("TX500B", app["RX400A"].Audio.Uuid);
+        }
+
+        [Fact]
+        public void Rs232PageRoutesByDropAndSendsALibraryCommand()
+        {
+            Rs232SwitchForm page = App.Field<Rs232SwitchForm>(Program.mainForm, "rsForm");
+            app.Reload(page);
+            DropCard(Card(page.panelRX, "RX400A"), Card(page.panelTX, "TX500B"));
+            Assert.Equal("RX400A", app["TX500B"].Rs232.Uuid);
+            Assert.Equal("TX500B", app["RX400A"].Rs232.Uuid);
+
+            AddRs232LibForm add = app.Run(() => new AddRs232LibForm());
+            app.Run(() =>
+            {
+                add.Show();
+                App.Find<PPCombobox>(add).Single().SelectedIndex = 1;
+                App.Find<PPRoundRichTextbox>(add).Single().Text = "0D0A41";
+                App.Find<PPRoundedTextbox>(add).Single().Text = "Wake, then A";
+                App.Find<PPButton>(add).Single().PerformClick();
+            });
+            app.Reload(page);
+            PPSkinDataGridView library = App.Find<PPSkinDataGridView>(page).Single();
+            DataGridViewRow line = app.Run(() => library.Rows.Cast<DataGridViewRow>().Single());
+            Assert.Equal(new object[] { "HEX", "0D0A41", "Wake, then A" }, line.Cells.Cast<DataGridViewCell>().Select(cell => cell.Value));
+            app.Run(() =>
+            {
+                App.Raise(Card(page.panelTX, "TX400A"), "OnClick", System.EventArgs.Empty);
+                line.Selected = true;
+                App.Find<PPButton>(page).Single(button => button.Text == App.Text("Rs232SwitchForm5")).PerformClick();
+            });
+            Assert.True(App.Until(() => app["TX400A"].Rs232Received.Any(bytes => bytes.SequenceEqual(new byte[] { 0x0D, 0x0A, 0x41 }))));
+        }
+
+        [Fact]
+        public void IRPageRoutesByDrop()
+        {
+            IRSwitchForm page = App.Field<IRSwitchForm>(Program.mainForm, "isForm");
+            app.Reload(page);
+            DropCard(Card(page.panelTX, "TX400A"), Card(page.panelRX, "RX500B"));
+            Assert.Equal("TX400A", app["RX500B"].IR.Uuid);
+            Assert.Equal("RX500B", app["TX400A"].IR.Uuid);
+        }
+    }
+}
