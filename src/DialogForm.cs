@@ -20,7 +20,7 @@ namespace IPH400
         {
             UseLanguage();
             FormBorderStyle = FormBorderStyle.None;
-            StartPosition = FormStartPosition.CenterParent;
+            StartPosition = FormStartPosition.CenterScreen;
             ClientSize = new Size(width, height);
             BackColor = Color.White;
             label_title.BackColor = Color.DodgerBlue;
