@@ -6,13 +6,12 @@ namespace EasyPlayerManager
 {
     public class EasyPlayer
     {
+        /// <summary>The address playing, or null.</summary>
         public string Url { get; private set; }
-        public IntPtr Window { get; private set; }
 
         public bool StartPlay(string url, IntPtr hwnd, int mode)
         {
             Url = url;
-            Window = hwnd;
             return true;
         }
 
