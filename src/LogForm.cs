@@ -36,7 +36,7 @@ namespace IPH400
                 foreach (string line in Enumerable.Reverse(File.ReadAllLines(Program.LogPath)))
                     grid_log.Rows.Add(line.Split('\t').Cast<object>().ToArray());
             grid_log.ClearSelection();
-            grid_log.Visible = grid_log.Rows.Count > 0;
+            label_empty.Visible = grid_log.Rows.Count == 0;
         }
 
         void ppButton_export_Click(object sender, EventArgs e)

@@ -98,9 +98,12 @@ namespace IPH400.Tests
             PPSkinDataGridView grid = App.Find<PPSkinDataGridView>(page).Single();
             string[] newest = app.Run(() => grid.Rows[0].Cells.Cast<DataGridViewCell>().Skip(1).Select(cell => (string)cell.Value).ToArray());
             Assert.Equal(new[] { "admin", "VideoSwitch", "RX-A>>TX-B" }, newest);
+            Label empty = App.Find<Label>(page).Single(label => label.Text == App.Text("LogForm1"));
+            Assert.False(app.Run(() => empty.Visible));
             Assert.Equal(new[] { App.Text("LogForm4"), App.Text("LogForm5") }, app.Answering(DialogResult.Yes,
                 () => App.Find<PPButton>(page).Single(b => b.Text == App.Text("LogForm7")).PerformClick()));
             Assert.Equal(0, app.Run(() => grid.Rows.Count));
+            Assert.True(app.Run(() => empty.Visible));
         }
 
         List<string> SaveSettings(bool range, string start, string end)
