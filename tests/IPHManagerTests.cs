@@ -35,5 +35,22 @@ namespace IPH400.Tests
             Assert.True(manager.SwitchVideoChanelExternal("127.0.0.4", "rtsp://127.0.0.9/b"));
             Assert.Equal("EXTRTSP,rtsp://127.0.0.9/b", manager.GetVideoSwitchState("127.0.0.4"));
         }
+
+        [Fact]
+        public void AnAnnouncementAfterTheEmptyQueryStillReachesTheProgram()
+        {
+            Program.MainIph.SendUDPMsg(new byte[0]);
+            System.Threading.Thread.Sleep(1000);
+            string firmware = app["TX500B"].Firmware;
+            app["TX500B"].Firmware = "V9.9";
+            try
+            {
+                Assert.True(App.Until(() => Program.CopyList(Program.Device.DeviceTXlist).Any(dev => Program.CharArrayToString(dev.FirmWare) == "V9.9"), 8000));
+            }
+            finally
+            {
+                app["TX500B"].Firmware = firmware;
+            }
+        }
     }
 }

@@ -997,7 +997,7 @@ namespace IPH
             {
                 try
                 {
-                    if (udpclient.Available == 0)
+                    if (udpclient.Available == 0 && !udpclient.Client.Poll(0, SelectMode.SelectRead))
                     {
                         System.Threading.Thread.Sleep(10);
                         continue;
