@@ -44,6 +44,9 @@ namespace IPH400.Tests
                 if (Directory.Exists(Dir + dir))
                     Directory.Delete(Dir + dir, true);
             File.WriteAllText(Dir + "config/config.ini", "[Server]\nEnable=1\n");
+            // The test host keeps pool threads busy that the program's own start leaves free; the
+            // program's device queries and preview fetches each wait on a pool task.
+            ThreadPool.SetMinThreads(16, 16);
             Simulator = new sim::DeviceSim.Simulator(File.ReadAllLines(Path.Combine(Dir, "devices.txt")));
             Simulator.Start();
             ManualResetEvent ready = new ManualResetEvent(false);
@@ -233,13 +236,28 @@ namespace IPH400.Tests
         public static bool Until(Func<bool> condition, int timeoutMs = 15000)
         {
             DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
-            while (!condition())
+            while (!Holds(condition))
             {
                 if (DateTime.Now > end)
                     return false;
                 Thread.Sleep(100);
             }
             return true;
+        }
+
+        /// <summary>
+        /// The condition; false when it read one of the stand-in's lists while the stand-in added to it.
+        /// </summary>
+        static bool Holds(Func<bool> condition)
+        {
+            try
+            {
+                return condition();
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
         }
     }
 
