@@ -938,7 +938,7 @@ namespace IPH400
                         try
                         {
                             String ip = Program.CharArrayToString(Dev.IP);
-                            Stream stream = iph.GetPreviewImage(ip);
+                            using Stream stream = iph.GetPreviewImage(ip);
                             // A null stream clears the preview, and the panel falls back to the
                             // icon and HDMI text. An exception keeps the last snapshot.
                             Image image = stream == null ? null : System.Drawing.Image.FromStream(stream);

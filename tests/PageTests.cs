@@ -95,7 +95,12 @@ namespace IPH400.Tests
             app.Run(() => App.Raise(App.Find<PictureBox>(again).Single(box => box.Name == "pictureBox_stop"), "OnClick", EventArgs.Empty));
             Assert.True(App.Until(() => !App.Field<EasyPlayerManager.EasyPlayer>(again, "player").IsPlaying()));
             Assert.True(App.Until(() => new IniFileHelper(App.Dir + @"config\videoPreview.ini").GetValue("4", "UUID") == ""));
-            app.Run(() => window.Dispose());
+            app.Run(() =>
+            {
+                foreach (DevicePanel card in App.Find<DevicePanel>(restored).ToList())
+                    card.Kill();
+                window.Dispose();
+            });
         }
 
         [Fact]

@@ -59,6 +59,29 @@ namespace IPH400.Tests
         }
 
         [Fact]
+        public void VideoCardsKeepTakingPreviewSnapshots()
+        {
+            IniFileHelper config = new IniFileHelper(App.Dir + @"config\config.ini");
+            config.SetValue("Preview", "Enable", "1");
+            config.SetValue("Preview", "Interval", "1");
+            try
+            {
+                VideoSwitchForm page = Program.mainForm.vsForm;
+                app.Reload(page);
+                DevicePanel card = Card(page.panelTX, "TX400A");
+                for (int snapshot = 0; snapshot < 3; snapshot++)
+                {
+                    Assert.True(App.Until(() => App.Field<Bitmap>(card, "videopanelImage") != null));
+                    typeof(DevicePanel).GetField("videopanelImage", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(card, null);
+                }
+            }
+            finally
+            {
+                config.SetValue("Preview", "Enable", "0");
+            }
+        }
+
+        [Fact]
         public void AudioPageSwitchesByDropUnlessAudioFollowsVideo()
         {
             AudioSwitchForm page = Program.mainForm.asForm;
