@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -5,7 +6,8 @@ namespace IPH400
 {
     /// <summary>
     /// The program's message box, in the dialogs' skin: a modal dialog that may be shown from any
-    /// STA thread, the workers included. Without a caption it is titled "Notice".
+    /// STA thread, the workers included; while a mask is up, the mask's thread shows it over the
+    /// mask. Without a caption it is titled "Notice".
     /// </summary>
     public class MyMessageBox : DialogForm
     {
@@ -82,6 +84,9 @@ namespace IPH400
 
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
+            Form covered = MaskForm.Up?.Owner;
+            if (covered != null && covered.InvokeRequired)
+                return (DialogResult)covered.Invoke(new Func<DialogResult>(() => Show(text, caption, buttons, icon)));
             using (MyMessageBox box = new MyMessageBox(text, caption, buttons, icon))
                 return box.ShowDialog();
         }

@@ -152,6 +152,40 @@ namespace IPH400.Tests
             }, 2000);
         }
 
+        /// <summary>
+        /// Settings opens the upgrade dialog; Submit with no file warns from its worker. As on a
+        /// slower machine, the mask's modal start waits for the warning to open first.
+        /// </summary>
+        [Fact]
+        public void UpgradeWarningOverTheMaskTakesAClickAndTheMaskCloses()
+        {
+            SettingForm settings = app.Run(() => new SettingForm());
+            app.Run(() => settings.Show());
+            IAsyncResult opened = settings.BeginInvoke(new Action(() => App.Find<PPButton>(settings).Single(b => b.Text == App.Text("SettingForm10")).PerformClick()));
+            Assert.True(App.Until(() => App.OpenForms().OfType<UpGradeLocalForm>().Any(form => form.Visible)));
+            UpGradeLocalForm upgrade = App.OpenForms().OfType<UpGradeLocalForm>().Single();
+            Func<MyMessageBox> notice = () => App.OpenForms().OfType<MyMessageBox>().FirstOrDefault(form => form.Visible);
+            bool held = false;
+            upgrade.EnabledChanged += (sender, e) =>
+            {
+                if (!held && !upgrade.Enabled)
+                {
+                    held = true;
+                    App.Until(() => notice() != null, 1500);
+                }
+            };
+            upgrade.BeginInvoke(new Action(() => App.Field<PPButton>(upgrade, "ppButton_submit").PerformClick()));
+            Assert.True(App.Until(() => notice() != null));
+            MyMessageBox warning = notice();
+            Assert.Equal("File dose not exist!", warning.Message);
+            System.Threading.Thread.Sleep(500);
+            App.Click(App.Find<PPButton>(warning).Single());
+            Assert.True(App.Until(() => !App.OpenForms().OfType<MaskForm>().Any() && notice() == null, 5000));
+            upgrade.Invoke(new Action(upgrade.Close));
+            settings.EndInvoke(opened);
+            app.Run(() => settings.Dispose());
+        }
+
         [Fact]
         public void UpgradeRefusesOtherFilesAndSendsFirmwareToItsModel()
         {

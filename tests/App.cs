@@ -1,9 +1,11 @@
 extern alias sim;
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -115,7 +117,7 @@ namespace IPH400.Tests
             return messages;
         }
 
-        static Form[] OpenForms()
+        public static Form[] OpenForms()
         {
             try
             {
@@ -211,6 +213,31 @@ namespace IPH400.Tests
         public static void Drop(Control target, object data, System.Drawing.Point screen = default(System.Drawing.Point))
         {
             Raise(target, "OnDragDrop", new DragEventArgs(new DataObject(data), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+        }
+
+        [DllImport("libX11.so.6")]
+        static extern IntPtr XOpenDisplay(string name);
+
+        [DllImport("libX11.so.6")]
+        static extern int XCloseDisplay(IntPtr display);
+
+        [DllImport("libXtst.so.6")]
+        static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, UIntPtr delay);
+
+        [DllImport("libXtst.so.6")]
+        static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, UIntPtr delay);
+
+        /// <summary>
+        /// Clicks the middle of the control with the X server's pointer, as the user's hand does.
+        /// </summary>
+        public static void Click(Control control)
+        {
+            Rectangle bounds = (Rectangle)control.Invoke(new Func<Rectangle>(() => control.RectangleToScreen(control.ClientRectangle)));
+            IntPtr display = XOpenDisplay(null);
+            XTestFakeMotionEvent(display, -1, bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2, UIntPtr.Zero);
+            XTestFakeButtonEvent(display, 1, true, UIntPtr.Zero);
+            XTestFakeButtonEvent(display, 1, false, UIntPtr.Zero);
+            XCloseDisplay(display);
         }
 
         /// <summary>
