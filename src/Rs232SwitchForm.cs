@@ -91,6 +91,11 @@ namespace IPH400
                 MyMessageBox.Show(resManager.GetString("AddRs232LibForm3"), "Error", MessageBoxIcon.Warning);
                 return;
             }
+            if (bytes.Length > 400)
+            {
+                MyMessageBox.Show(resManager.GetString("Rs232SwitchForm11"), "Error", MessageBoxIcon.Warning);
+                return;
+            }
             if (!new IPHManager().SendRS232AndCloseClient(Program.CharArrayToString(selectedPanel.deviceInfo.IP), bytes))
                 MyMessageBox.Show(resManager.GetString("Rs232SwitchForm10"), "Error", MessageBoxIcon.Error);
         }

@@ -105,26 +105,37 @@ namespace IPH400.Tests
             Assert.Equal("RX400A", app["TX500B"].Rs232.Uuid);
             Assert.Equal("TX500B", app["RX400A"].Rs232.Uuid);
 
-            AddRs232LibForm add = app.Run(() => new AddRs232LibForm());
-            app.Run(() =>
+            void Add(int format, string data, string remark)
             {
-                add.Show();
-                App.Find<PPCombobox>(add).Single().SelectedIndex = 1;
-                App.Find<PPRoundRichTextbox>(add).Single().Text = "0D0A41";
-                App.Find<PPRoundedTextbox>(add).Single().Text = "Wake, then A";
-                App.Find<PPButton>(add).Single().PerformClick();
-            });
+                AddRs232LibForm add = app.Run(() => new AddRs232LibForm());
+                app.Run(() =>
+                {
+                    add.Show();
+                    App.Find<PPCombobox>(add).Single().SelectedIndex = format;
+                    App.Find<PPRoundRichTextbox>(add).Single().Text = data;
+                    App.Find<PPRoundedTextbox>(add).Single().Text = remark;
+                    App.Find<PPButton>(add).Single().PerformClick();
+                });
+            }
+            Add(1, "0D0A41", "Wake, then A");
+            Add(0, new string('a', 401), "Too long");
             app.Reload(page);
             PPSkinDataGridView library = App.Find<PPSkinDataGridView>(page).Single();
-            DataGridViewRow line = app.Run(() => library.Rows.Cast<DataGridViewRow>().Single());
-            Assert.Equal(new object[] { "HEX", "0D0A41", "Wake, then A" }, line.Cells.Cast<DataGridViewCell>().Select(cell => cell.Value));
+            DataGridViewRow[] lines = app.Run(() => library.Rows.Cast<DataGridViewRow>().ToArray());
+            Assert.Equal(new object[] { "HEX", "0D0A41", "Wake, then A" }, lines[0].Cells.Cast<DataGridViewCell>().Select(cell => cell.Value));
+            PPButton send = App.Find<PPButton>(page).Single(button => button.Text == App.Text("Rs232SwitchForm5"));
             app.Run(() =>
             {
                 App.Raise(Card(page.panelTX, "TX400A"), "OnClick", System.EventArgs.Empty);
-                line.Selected = true;
-                App.Find<PPButton>(page).Single(button => button.Text == App.Text("Rs232SwitchForm5")).PerformClick();
+                lines[0].Selected = true;
+                send.PerformClick();
             });
             Assert.True(App.Until(() => app["TX400A"].Rs232Received.Any(bytes => bytes.SequenceEqual(new byte[] { 0x0D, 0x0A, 0x41 }))));
+            Assert.Equal(new[] { App.Text("Rs232SwitchForm11") }, app.Answering(DialogResult.OK, () =>
+            {
+                lines[1].Selected = true;
+                send.PerformClick();
+            }));
         }
 
         [Fact]
