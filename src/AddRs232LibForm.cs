@@ -109,6 +109,8 @@ namespace IPH400
             g.Dispose();
             bmpGraphics.Dispose();
             tmpbmp.Dispose();
+            f.Dispose();
+            drawbsh.Dispose();
         }
         #endregion
 
@@ -142,7 +144,7 @@ namespace IPH400
                 MyMessageBox.Show(resManager.GetString("AddIrLibForm5"), "Error", MessageBoxIcon.Warning); // "数值内容不能为空！", "错误", MessageBoxIcon.Warning);
                 return;
             }
-            else if (comboBox1.SelectedIndex == 1 && HexStringToByteArray(richTextBox1.Text) == null)
+            else if (comboBox1.SelectedIndex == 1 && HexStringToByteArray(richTextBox1.Text.Trim()) == null)
             {
                 MyMessageBox.Show(resManager.GetString("AddRs232LibForm3"), "Error", MessageBoxIcon.Warning); // "数值内容不是HEX格式！", "错误", MessageBoxIcon.Warning);
                 return;
@@ -211,13 +213,8 @@ namespace IPH400
 
         private void textBox2_TextChanged(object sender, EventArgs e)
         {
-            // Colour checking runs on a new thread for each keystroke, so several checks may
-            // overlap.
-            Thread th = new Thread(() =>
-            {
-                CheckSizeColor();
-            });
-            th.Start();
+            // Colour checking runs on the UI thread, which owns the text box.
+            CheckSizeColor();
         }
         /// <summary>
         /// 检查文本颜色
@@ -277,11 +274,7 @@ namespace IPH400
             // colour until the text changes.
             if (comboBox1.SelectedIndex == 1)
             {
-                Thread th = new Thread(() =>
-                {
-                    CheckSizeColor();
-                });
-                th.Start();
+                CheckSizeColor();
             }
         }
     }

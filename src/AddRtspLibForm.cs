@@ -99,6 +99,8 @@ namespace IPH400
             g.Dispose();
             bmpGraphics.Dispose();
             tmpbmp.Dispose();
+            f.Dispose();
+            drawbsh.Dispose();
         }
         #endregion
 

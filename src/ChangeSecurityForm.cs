@@ -6,7 +6,6 @@ namespace IPH400
 {
     /// <summary>
     /// Changes another user's level and rights in config\User.ini; only an administrator may.
-    /// A level of 9 (not recognised by the caller) is read from User.ini.
     /// </summary>
     public class ChangeSecurityForm : UserRightsForm
     {
@@ -18,7 +17,7 @@ namespace IPH400
             this.userName = userName;
             SetTitle("ChangeSecurityForm4");
             Place(new Label { Text = resManager.GetString("LoginForm5") + ": " + userName, AutoSize = true }, 20, 55, 0, 0);
-            Level = level == 9 ? LoginForm.StoredLevel(userName) : level;
+            Level = level;
             Rights = Program.GetDecryptValue(userName, users.GetValue(userName, "Right"));
             comboBox_level.SelectedIndexChanged += (sender, e) => changed = true;
             foreach (CheckBox box in checkBox_rights)

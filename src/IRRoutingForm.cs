@@ -127,15 +127,17 @@ namespace IPH400
 		{
 			try
 			{
-				// Any fill still running is stopped before the rows are cleared. Otherwise two
-				// workers could add rows to the same grid.
+				// Any fill still running is stopped, and waited for, before the rows are cleared.
+				// Otherwise two workers could add rows to the same grid.
 				if (thostname.IsAlive)
 				{
 					thostname.Abort();
+					thostname.Join();
 				}
 				if (tip.IsAlive)
 				{
 					tip.Abort();
+					tip.Join();
 				}
 				DataGridView.Rows.Clear();
 				// Index 0 builds the host-name table and 1 the IP table. Any other index, such as
@@ -184,12 +186,15 @@ namespace IPH400
 		{
 			IPHManager iPHManager = new IPHManager();
 			List<IPHManager.DeviceInfo> devlist = Program.ConcatList(null, null);
-			if (comboBox_TR.SelectedIndex == 0)
+			if (Program.OnUIThread(this, () => comboBox_TR.SelectedIndex) == 0)
 			{
 				// In TX->RX, IRRoutingForm1 heads the first column. The RX->TX branch swaps the
 				// two headers.
-				DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm1");
-				DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm2");
+				Program.OnUIThread(this, () =>
+				{
+					DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm1");
+					DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm2");
+				});
 				List<IPHManager.DeviceInfo> list = Program.CopyList(Program.Device.DeviceTXlist);
 				foreach (IPHManager.DeviceInfo item in list)
 				{
@@ -261,15 +266,18 @@ namespace IPH400
 					dataGridViewTextBoxCell.Value = text4.TrimEnd(';');
 					dataGridViewRow.Cells.Add(dataGridViewTextBoxCell);
 					dataGridViewRow.Height = DataGridView.RowTemplate.Height;
-					DataGridView.Rows.Add(dataGridViewRow);
+					Program.OnUIThread(this, () => DataGridView.Rows.Add(dataGridViewRow));
 				}
 				list.Clear();
-				DataGridView.ClearSelection();
+				Program.OnUIThread(this, DataGridView.ClearSelection);
 			}
 			else
 			{
-				DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm2");
-				DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm1");
+				Program.OnUIThread(this, () =>
+				{
+					DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm2");
+					DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm1");
+				});
 				List<IPHManager.DeviceInfo> list2 = Program.CopyList(Program.Device.DeviceRXlist);
 				foreach (IPHManager.DeviceInfo item4 in list2)
 				{
@@ -333,10 +341,10 @@ namespace IPH400
 					dataGridViewTextBoxCell.Value = text10.TrimEnd(';');
 					dataGridViewRow.Cells.Add(dataGridViewTextBoxCell);
 					dataGridViewRow.Height = DataGridView.RowTemplate.Height;
-					DataGridView.Rows.Add(dataGridViewRow);
+					Program.OnUIThread(this, () => DataGridView.Rows.Add(dataGridViewRow));
 				}
 				list2.Clear();
-				DataGridView.ClearSelection();
+				Program.OnUIThread(this, DataGridView.ClearSelection);
 			}
 			devlist.Clear();
 		}
@@ -348,10 +356,13 @@ namespace IPH400
 		{
 			IPHManager iPHManager = new IPHManager();
 			List<IPHManager.DeviceInfo> devlist = Program.ConcatList(null, null);
-			if (comboBox_TR.SelectedIndex == 0)
+			if (Program.OnUIThread(this, () => comboBox_TR.SelectedIndex) == 0)
 			{
-				DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm1");
-				DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm2");
+				Program.OnUIThread(this, () =>
+				{
+					DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm1");
+					DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm2");
+				});
 				List<IPHManager.DeviceInfo> list = Program.CopyList(Program.Device.DeviceTXlist);
 				foreach (IPHManager.DeviceInfo item in list)
 				{
@@ -415,15 +426,18 @@ namespace IPH400
 					dataGridViewTextBoxCell.Value = text3.TrimEnd(';');
 					dataGridViewRow.Cells.Add(dataGridViewTextBoxCell);
 					dataGridViewRow.Height = DataGridView.RowTemplate.Height;
-					DataGridView.Rows.Add(dataGridViewRow);
+					Program.OnUIThread(this, () => DataGridView.Rows.Add(dataGridViewRow));
 				}
 				list.Clear();
-				DataGridView.ClearSelection();
+				Program.OnUIThread(this, DataGridView.ClearSelection);
 			}
 			else
 			{
-				DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm2");
-				DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm1");
+				Program.OnUIThread(this, () =>
+				{
+					DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm2");
+					DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm1");
+				});
 				List<IPHManager.DeviceInfo> list2 = Program.CopyList(Program.Device.DeviceRXlist);
 				foreach (IPHManager.DeviceInfo item4 in list2)
 				{
@@ -487,10 +501,10 @@ namespace IPH400
 					dataGridViewTextBoxCell.Value = text8.TrimEnd(';');
 					dataGridViewRow.Cells.Add(dataGridViewTextBoxCell);
 					dataGridViewRow.Height = DataGridView.RowTemplate.Height;
-					DataGridView.Rows.Add(dataGridViewRow);
+					Program.OnUIThread(this, () => DataGridView.Rows.Add(dataGridViewRow));
 				}
 				list2.Clear();
-				DataGridView.ClearSelection();
+				Program.OnUIThread(this, DataGridView.ClearSelection);
 			}
 			devlist.Clear();
 		}

@@ -58,6 +58,16 @@ namespace PPSkin
                 inner.BackColor = baseColor;
         }
 
+        /// <summary>
+        /// The control laid inside the box takes the text colour too.
+        /// </summary>
+        protected override void OnForeColorChanged(System.EventArgs e)
+        {
+            base.OnForeColorChanged(e);
+            if (inner != null)
+                inner.ForeColor = ForeColor;
+        }
+
         protected override void OnGotFocus(System.EventArgs e)
         {
             base.OnGotFocus(e);

@@ -137,6 +137,21 @@ namespace IPH400
         }
 
         /// <summary>
+        /// Runs a worker's work with a control on the control's thread and returns its result;
+        /// work still waiting there when its worker has been stopped is dropped.
+        /// </summary>
+        public static T OnUIThread<T>(Control control, Func<T> work)
+        {
+            System.Threading.Thread worker = System.Threading.Thread.CurrentThread;
+            return (T)control.Invoke(new Func<T>(() => worker.IsAlive ? work() : default(T)));
+        }
+
+        public static void OnUIThread(Control control, MethodInvoker work)
+        {
+            OnUIThread(control, () => { work(); return true; });
+        }
+
+        /// <summary>
         /// Forgets a device (after a reboot, a reset or a new address) until it announces itself
         /// again.
         /// </summary>

@@ -124,12 +124,18 @@ namespace IPH400
         {
             try
             {
-                // Any table build still running is stopped before the grid is cleared, so an old
-                // build cannot add rows after the new one starts.
+                // Any table build still running is stopped, and waited for, before the grid is
+                // cleared, so an old build cannot add rows after the new one starts.
                 if (thostname.IsAlive)
+                {
                     thostname.Abort();
+                    thostname.Join();
+                }
                 if (tip.IsAlive)
+                {
                     tip.Abort();
+                    tip.Join();
+                }
                 DataGridView.Rows.Clear();
                 // Index 0 is the host name view and 1 the IP view, matching the item order set in
                 // the designer and in Load. With no selection (-1) the grid is only cleared.
@@ -176,12 +182,15 @@ namespace IPH400
             List<IPHManager.DeviceInfo> list = Program.ConcatList(null, null);
             // Index 0 is "TX->RX": one row per transmitter with where its RS232 goes. Otherwise
             // there is one row per receiver.
-            if (comboBox_TR.SelectedIndex == 0)
+            if (Program.OnUIThread(this, () => comboBox_TR.SelectedIndex) == 0)
             {
                 // The two header keys swap with the direction, so the first column always names
                 // the device the rows list.
-                DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm1");
-                DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm2");
+                Program.OnUIThread(this, () =>
+                {
+                    DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm1");
+                    DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm2");
+                });
 
                 List<IPHManager.DeviceInfo> tmp = Program.CopyList(Program.Device.DeviceTXlist);
                 foreach (IPHManager.DeviceInfo n in tmp)
@@ -267,18 +276,21 @@ namespace IPH400
                     // Rows built by hand do not take the template height on their own, so it is
                     // copied (25 in the designer).
                     row.Height = DataGridView.RowTemplate.Height;
-                    DataGridView.Rows.Add(row);
+                    Program.OnUIThread(this, () => DataGridView.Rows.Add(row));
                 }
                 tmp.Clear();
 
 
                 // After a rebuild no row is left highlighted.
-                DataGridView.ClearSelection();
+                Program.OnUIThread(this, DataGridView.ClearSelection);
             }
             else
             {
-                DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm2");
-                DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm1");
+                Program.OnUIThread(this, () =>
+                {
+                    DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm2");
+                    DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm1");
+                });
 
                 List<IPHManager.DeviceInfo> tmp = Program.CopyList(Program.Device.DeviceRXlist);
                 foreach (IPHManager.DeviceInfo n in tmp)
@@ -344,10 +356,10 @@ namespace IPH400
                     cell.Value = tmp2.TrimEnd(';');
                     row.Cells.Add(cell);
                     row.Height = DataGridView.RowTemplate.Height;
-                    DataGridView.Rows.Add(row);
+                    Program.OnUIThread(this, () => DataGridView.Rows.Add(row));
                 }
                 tmp.Clear();
-                DataGridView.ClearSelection();
+                Program.OnUIThread(this, DataGridView.ClearSelection);
             }
             list.Clear();
         }
@@ -360,10 +372,13 @@ namespace IPH400
 
             IPHManager ipH = new IPHManager();
             List<IPHManager.DeviceInfo> list = Program.ConcatList(null, null);
-            if (comboBox_TR.SelectedIndex == 0)
+            if (Program.OnUIThread(this, () => comboBox_TR.SelectedIndex) == 0)
             {
-                DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm1");
-                DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm2");
+                Program.OnUIThread(this, () =>
+                {
+                    DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm1");
+                    DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm2");
+                });
 
                 List<IPHManager.DeviceInfo> tmp = Program.CopyList(Program.Device.DeviceTXlist);
                 foreach (IPHManager.DeviceInfo n in tmp)
@@ -430,15 +445,18 @@ namespace IPH400
                     cell.Value = tmp2.TrimEnd(';');
                     row.Cells.Add(cell);
                     row.Height = DataGridView.RowTemplate.Height;
-                    DataGridView.Rows.Add(row);
+                    Program.OnUIThread(this, () => DataGridView.Rows.Add(row));
                 }
                 tmp.Clear();
-                DataGridView.ClearSelection();
+                Program.OnUIThread(this, DataGridView.ClearSelection);
             }
             else
             {
-                DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm2");
-                DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm1");
+                Program.OnUIThread(this, () =>
+                {
+                    DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm2");
+                    DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm1");
+                });
 
                 List<IPHManager.DeviceInfo> tmp = Program.CopyList(Program.Device.DeviceRXlist);
                 foreach (IPHManager.DeviceInfo n in tmp)
@@ -503,10 +521,10 @@ namespace IPH400
                     cell.Value = tmp2.TrimEnd(';');
                     row.Cells.Add(cell);
                     row.Height = DataGridView.RowTemplate.Height;
-                    DataGridView.Rows.Add(row);
+                    Program.OnUIThread(this, () => DataGridView.Rows.Add(row));
                 }
                 tmp.Clear();
-                DataGridView.ClearSelection();
+                Program.OnUIThread(this, DataGridView.ClearSelection);
             }
             list.Clear();
         }
@@ -548,6 +566,7 @@ namespace IPH400
             g.DrawLine(pen, new Point(height / 2 + 1, height + 2), new Point(width - height / 2 + 3, height + 2));
             g.DrawArc(pen, new Rectangle(new Point(2, 2), new Size(height, height)), 90, 180);
             g.DrawArc(pen, new Rectangle(new Point(width - height + 2, 2), new Size(height, height)), 270, 180);
+            pen.Dispose();
         }
     }
 }

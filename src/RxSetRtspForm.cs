@@ -58,13 +58,9 @@ namespace IPH400
                 System.IO.File.WriteAllText(System.AppDomain.CurrentDomain.BaseDirectory + "config\\Rtsplib.csv", "");
             }
 
-            // The list is loaded on a worker thread; getRtsplib clears and fills the grid from
-            // that thread.
-            Thread th = new Thread(() =>
-            {
-                getRtsplib();
-            });
-            th.Start();
+            // The list is loaded on the UI thread, which owns the grid that getRtsplib clears and
+            // fills.
+            getRtsplib();
         }
         // Mouse操作
         private void panel_head_MouseDown(object sender, MouseEventArgs e)
@@ -150,8 +146,11 @@ namespace IPH400
             string ret = ptn.GetRxExtRtsp(IP);
             if (ret != null && ret != "")
             {
-                textBox1.Text = ret;
-                textBox1.Select(textBox1.Text.Length, 0);
+                Program.OnUIThread(this, () =>
+                {
+                    textBox1.Text = ret;
+                    textBox1.Select(textBox1.Text.Length, 0);
+                });
             }
             lf.Close();
         }
@@ -188,7 +187,7 @@ namespace IPH400
             // this runs whether or not the set call then succeeds.
             ptn.VideoDisconnect(IP,true);
 
-            if (ptn.SetRxExtRtsp(IP, this.textBox1.Text.Trim()) == false)
+            if (ptn.SetRxExtRtsp(IP, Program.OnUIThread(this, () => this.textBox1.Text.Trim())) == false)
             {
                 // The mask is closed before the message box so the result message is not hidden
                 // behind the modal mask.
@@ -274,11 +273,7 @@ namespace IPH400
                 // The grid is reloaded from the file, so a newly added entry must already have
                 // been saved by the add form.
                 skinListView_list.Rows.Clear();
-                Thread th = new Thread(() =>
-                {
-                    getRtsplib();
-                });
-                th.Start();
+                getRtsplib();
             }
         }
 

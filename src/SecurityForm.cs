@@ -75,7 +75,8 @@ namespace IPH400
             this.Column2.Width = 130;
             // Column 3 takes the width left over. For example, a grid 600 wide gives 600 - 130 -
             // 130 - 50 = 290.
-            this.Column3.Width = this.DataGridView1.Width - 130 - 130 - 50;
+            // It keeps at least its minimum width when the grid is narrower than 310 + minimum.
+            this.Column3.Width = Math.Max(this.Column3.MinimumWidth, this.DataGridView1.Width - 130 - 130 - 50);
             this.Invalidate();
         }
 
@@ -105,13 +106,9 @@ namespace IPH400
         {
             if (this.Visible)
             {
-                // The table is reloaded from User.ini each time the form becomes visible. The
-                // button handlers call this handler directly to reload after an edit.
-                System.Threading.Thread t = new System.Threading.Thread(() =>
-                {
-                    SetInfo();
-                });
-                t.Start();
+                // The table is reloaded from User.ini, on the UI thread, each time the form becomes
+                // visible. The button handlers call this handler directly to reload after an edit.
+                SetInfo();
             }
         }
 
@@ -310,18 +307,19 @@ namespace IPH400
                         return;
                     }
                     string username = (string)this.DataGridView1.SelectedRows[0].Cells[0].Value;
-                    // If the level text matches none of the cases, level stays 9.
+                    // The level text is the one SetInfo showed, in the language of the string
+                    // table. If it matches none of the cases, level stays 9.
                     int level = 9;
 
                     switch ((string)this.DataGridView1.SelectedRows[0].Cells[1].Value)
                     {
-                        case "Administrator":
+                        case string text when text == resManager.GetString("SecurityForm3"):
                             level = 1;
                             break;
-                        case "User":
+                        case string text when text == resManager.GetString("SecurityForm4"):
                             level = 2;
                             break;
-                        case "Guest":
+                        case string text when text == resManager.GetString("SecurityForm5"):
                             level = 3;
                             break;
                     }

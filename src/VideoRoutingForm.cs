@@ -46,16 +46,19 @@ namespace IPH400
             var routes = Program.CopyList(Program.Device.DeviceRXlist)
                 .Select(rx => new { rx, route = (RouteOf(iph, Program.CharArrayToString(rx.IP)) ?? "").Split(',') }).ToList();
             Func<string[], string> sourceUuid = route => route.Length == 2 && (route[0] == "UNICAST" || route[0] == "MULTICAST") ? route[1] : "";
-            bool txToRx = comboBox_TR.SelectedIndex == 0;
-            DataGridView.Columns[0].HeaderText = resManager.GetString(txToRx ? "IRRoutingForm1" : "IRRoutingForm2");
-            DataGridView.Columns[1].HeaderText = resManager.GetString(txToRx ? "IRRoutingForm2" : "IRRoutingForm1");
+            bool txToRx = Program.OnUIThread(this, () => comboBox_TR.SelectedIndex) == 0;
+            Program.OnUIThread(this, () =>
+            {
+                DataGridView.Columns[0].HeaderText = resManager.GetString(txToRx ? "IRRoutingForm1" : "IRRoutingForm2");
+                DataGridView.Columns[1].HeaderText = resManager.GetString(txToRx ? "IRRoutingForm2" : "IRRoutingForm1");
+            });
             if (txToRx)
             {
                 foreach (IPHManager.DeviceInfo tx in txList)
                 {
                     string uuid = Program.CharArrayToString(tx.UUID);
                     string decoders = string.Join(";", routes.Where(r => sourceUuid(r.route) == uuid).Select(r => show(r.rx)));
-                    DataGridView.Rows.Add(show(tx), decoders == "" ? "Null" : decoders);
+                    Program.OnUIThread(this, () => DataGridView.Rows.Add(show(tx), decoders == "" ? "Null" : decoders));
                 }
             }
             else
@@ -64,10 +67,10 @@ namespace IPH400
                 {
                     string source = r.route.Length == 2 && r.route[0] == "EXTRTSP" && r.route[1] != "" ? r.route[1]
                         : txList.Where(tx => Program.CharArrayToString(tx.UUID) == sourceUuid(r.route)).Select(show).FirstOrDefault() ?? "Null";
-                    DataGridView.Rows.Add(show(r.rx), source);
+                    Program.OnUIThread(this, () => DataGridView.Rows.Add(show(r.rx), source));
                 }
             }
-            DataGridView.ClearSelection();
+            Program.OnUIThread(this, DataGridView.ClearSelection);
         }
     }
 

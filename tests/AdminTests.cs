@@ -58,13 +58,7 @@ namespace IPH400.Tests
                 Assert.Equal(new[] { 1, 9 }, Rights());
 
                 app.LogIn("admin", "admin");
-                ChangeSecurityForm change = app.Run(() => new ChangeSecurityForm("operator", 9));
-                Assert.Equal(new[] { App.Text("ChangeSecurityForm3") }, app.Answering(DialogResult.OK, () =>
-                {
-                    change.Show();
-                    App.Find<PPCombobox>(change).Single().SelectedIndex = 2;
-                    App.Find<PPButton>(change).Single().PerformClick();
-                }));
+                Assert.Equal(new[] { App.Text("ChangeSecurityForm3") }, ChangeLevelOnAChinesePage("operator", 1, 2));
                 Assert.Equal(DialogResult.OK, app.LogIn("operator", "Op3rator").Result);
                 Assert.Equal(3, Program.Security.level);
                 Assert.Empty(Rights());
@@ -85,6 +79,50 @@ namespace IPH400.Tests
             {
                 app.LogIn("admin", "admin");
             }
+        }
+
+        /// <summary>
+        /// The security page as a zh-Hant user sees it, in a narrow window: its table is filled
+        /// on the UI thread, and Change opens the user's level, which is changed and saved.
+        /// </summary>
+        List<string> ChangeLevelOnAChinesePage(string user, int levelIndex, int newLevelIndex)
+        {
+            Program.Security.language = "zh-Hant";
+            bool offThread = false;
+            (Form window, SecurityForm page) = app.Run(() => (new Form { Width = 250 }, new SecurityForm { TopLevel = false, Dock = DockStyle.Fill }));
+            Program.Security.language = "en";
+            PPSkinDataGridView grid = App.Field<PPSkinDataGridView>(page, "DataGridView1");
+            grid.RowsAdded += (sender, e) => offThread |= grid.InvokeRequired;
+            app.Run(() =>
+            {
+                window.Controls.Add(page);
+                window.Show();
+                page.Show();
+            });
+            Assert.True(App.Until(() => app.Run(() => grid.Rows.Count) == 2));
+            Assert.False(offThread);
+            Assert.Empty(app.Errors);
+            System.Threading.Tasks.Task<int> shown = System.Threading.Tasks.Task.Run(() =>
+            {
+                Assert.True(App.Until(() => App.OpenForms().OfType<ChangeSecurityForm>().Any(form => form.Visible)));
+                ChangeSecurityForm change = App.OpenForms().OfType<ChangeSecurityForm>().Single();
+                PPCombobox level = App.Find<PPCombobox>(change).Single();
+                return (int)change.Invoke(new Func<int>(() =>
+                {
+                    int before = level.SelectedIndex;
+                    level.SelectedIndex = newLevelIndex;
+                    App.Find<PPButton>(change).Single().PerformClick();
+                    return before;
+                }));
+            });
+            List<string> messages = app.Answering(DialogResult.OK, () =>
+            {
+                grid.Rows.Cast<DataGridViewRow>().Single(row => (string)row.Cells[0].Value == user).Selected = true;
+                App.Field<PPButton>(page, "Button_change").PerformClick();
+                window.Dispose();
+            });
+            Assert.Equal(levelIndex, shown.Result);
+            return messages;
         }
 
         [Fact]

@@ -23,6 +23,10 @@ namespace IPH400.Tests
     {
         public static readonly string Dir = ProgramFolder();
         public readonly sim::DeviceSim.Simulator Simulator;
+        /// <summary>
+        /// What the UI thread's handlers threw; the program would show each in an error dialog.
+        /// </summary>
+        public readonly List<Exception> Errors = new List<Exception>();
         readonly Thread uiThread;
         Control invoker;
 
@@ -57,6 +61,7 @@ namespace IPH400.Tests
                 invoker = new Control();
                 invoker.CreateControl();
                 ready.Set();
+                Application.ThreadException += (sender, e) => Errors.Add(e.Exception);
                 Application.Run();
             }) { IsBackground = true };
             uiThread.SetApartmentState(ApartmentState.STA);

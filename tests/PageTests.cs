@@ -34,6 +34,9 @@ namespace IPH400.Tests
         {
             Form form = App.Field<Form>(Program.mainForm, page);
             PPSkinDataGridView grid = App.Field<PPSkinDataGridView>(form, "DataGridView");
+            bool offThread = false;
+            DataGridViewRowsAddedEventHandler added = (sender, e) => offThread |= grid.InvokeRequired;
+            grid.RowsAdded += added;
             app.Run(() =>
             {
                 form.Visible = true;
@@ -42,6 +45,8 @@ namespace IPH400.Tests
             });
             Assert.True(App.Until(() => app.Run(() => grid.Rows.Count) == 2));
             Thread.Sleep(500);
+            grid.RowsAdded -= added;
+            Assert.False(offThread);
             return app.Run(() => grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[0].Value + " > " + row.Cells[1].Value).ToArray());
         }
 

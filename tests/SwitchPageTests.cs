@@ -58,6 +58,40 @@ namespace IPH400.Tests
             }
         }
 
+        /// <summary>
+        /// A decoder card's gear dialog: it lists the RTSP library, shows the decoder's address
+        /// and sets a new one, changing its controls on their own thread only.
+        /// </summary>
+        [Fact]
+        public void DecoderSettingsShowAndSetItsRtspAddress()
+        {
+            System.IO.File.WriteAllText(App.Dir + "config/Rtsplib.csv", "Lobby,rtsp://127.0.0.1/lobby\r\n");
+            Assert.True(new IPHManager().SwitchVideoChanelExternal("127.0.0.4", "rtsp://127.0.0.1/old"));
+            VideoSwitchForm page = Program.mainForm.vsForm;
+            app.Reload(page);
+            RxSetRtspForm dialog = app.Run(() => new RxSetRtspForm(Card(page.panelRX, "RX400A").deviceInfo));
+            PPSkinDataGridView library = App.Find<PPSkinDataGridView>(dialog).Single();
+            PPRoundedTextbox address = App.Field<PPRoundedTextbox>(dialog, "textBox1");
+            List<bool> offThread = new List<bool>();
+            library.RowsAdded += (sender, e) => offThread.Add(library.InvokeRequired);
+            address.TextChanged += (sender, e) => offThread.Add(address.InvokeRequired);
+            System.Threading.Tasks.Task setting = System.Threading.Tasks.Task.Run(() =>
+            {
+                Assert.True(App.Until(() => address.Text == "rtsp://127.0.0.1/old" && !App.OpenForms().OfType<MaskForm>().Any()));
+                dialog.Invoke(new MethodInvoker(() =>
+                {
+                    address.Text = "rtsp://127.0.0.1/new";
+                    App.Field<PPButton>(dialog, "ppButton1").PerformClick();
+                    dialog.Close();
+                }));
+            });
+            Assert.Equal(new[] { App.Text("RxSetRtspForm7") }, app.Answering(DialogResult.OK, () => dialog.ShowDialog()));
+            setting.Wait();
+            Assert.Equal("rtsp://127.0.0.1/new", app["RX400A"].Video.Url);
+            Assert.Equal(1, app.Run(() => library.Rows.Count));
+            Assert.DoesNotContain(true, offThread);
+        }
+
         [Fact]
         public void VideoCardsKeepTakingPreviewSnapshots()
         {
@@ -105,19 +139,26 @@ namespace IPH400.Tests
             Assert.Equal("RX400A", app["TX500B"].Rs232.Uuid);
             Assert.Equal("TX500B", app["RX400A"].Rs232.Uuid);
 
-            void Add(int format, string data, string remark)
+            List<bool> recolouredOffThread = new List<bool>();
+            List<string> Add(int format, string data, string remark)
             {
                 AddRs232LibForm add = app.Run(() => new AddRs232LibForm());
-                app.Run(() =>
+                PPRoundRichTextbox box = App.Find<PPRoundRichTextbox>(add).Single();
+                box.ForeColorChanged += (sender, e) => recolouredOffThread.Add(box.InvokeRequired);
+                return app.Answering(DialogResult.OK, () =>
                 {
                     add.Show();
                     App.Find<PPCombobox>(add).Single().SelectedIndex = format;
-                    App.Find<PPRoundRichTextbox>(add).Single().Text = data;
+                    box.Text = data;
                     App.Find<PPRoundedTextbox>(add).Single().Text = remark;
                     App.Find<PPButton>(add).Single().PerformClick();
-                });
+                    add.Dispose();
+                }, 500);
             }
-            Add(1, "0D0A41", "Wake, then A");
+            Assert.Equal(new[] { App.Text("AddRs232LibForm3") }, Add(1, "0D0A4", "Odd"));
+            Assert.Contains(false, recolouredOffThread);
+            Assert.DoesNotContain(true, recolouredOffThread);
+            Assert.Empty(Add(1, "0D0A41\n", "Wake, then A"));
             Add(0, new string('a', 401), "Too long");
             app.Reload(page);
             PPSkinDataGridView library = App.Find<PPSkinDataGridView>(page).Single();
