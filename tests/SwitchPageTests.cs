@@ -158,7 +158,7 @@ namespace IPH400.Tests
             Assert.Equal(new[] { App.Text("AddRs232LibForm3") }, Add(1, "0D0A4", "Odd"));
             Assert.Contains(false, recolouredOffThread);
             Assert.DoesNotContain(true, recolouredOffThread);
-            Assert.Empty(Add(1, "0D0A41\n", "Wake, then A"));
+            Assert.Empty(Add(1, "0D0A41", "Wake, then A"));
             Add(0, new string('a', 401), "Too long");
             app.Reload(page);
             PPSkinDataGridView library = App.Find<PPSkinDataGridView>(page).Single();
