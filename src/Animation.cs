@@ -20,10 +20,14 @@ namespace IPH400
         int perDistance;
 
         /// <summary>
-        /// Target, perDistance and Direction are shared by both axes, so starting an X move while a
-        /// Y move is running changes the step and target of the running one.
+        /// Target, perDistance and Direction belong to the Y axis; the X axis has its own, so an X
+        /// move started while a Y move runs leaves the running one as it was.
         /// </summary>
         bool Direction = true;
+
+        int targetX;
+        int perDistanceX;
+        bool directionX = true;
 
         public Animation(System.Windows.Forms.Control c)
         {
@@ -145,21 +149,21 @@ namespace IPH400
 
         void AnimTimer_TickX(object sender, EventArgs e)
         {
-            if (Direction)
+            if (directionX)
             {
                 //控件位置小于目的位置
-                if (control.Location.X < Target)
+                if (control.Location.X < targetX)
                 {
 
                     int x = control.Location.X;
                     int y = control.Location.Y;
-                    if (x + perDistance > Target)
+                    if (x + perDistanceX > targetX)
                     {
-                        x = Target;
+                        x = targetX;
                     }
                     else
                     {
-                        x += perDistance;
+                        x += perDistanceX;
                     }
                     control.Location = new Point(x, y);
                 }
@@ -171,17 +175,17 @@ namespace IPH400
             }
             else
             {
-                if (control.Location.X > Target)
+                if (control.Location.X > targetX)
                 {
                     int x = control.Location.X;
                     int y = control.Location.Y;
-                    if (x - perDistance < Target)
+                    if (x - perDistanceX < targetX)
                     {
-                        x = Target;
+                        x = targetX;
                     }
                     else
                     {
-                        x -= perDistance;
+                        x -= perDistanceX;
                     }
                     control.Location = new Point(x, y);
                 }
@@ -204,22 +208,22 @@ namespace IPH400
             int FinalDistance = 0;
             if (TargetX > x)
             {
-                Direction = true;
+                directionX = true;
                 FinalDistance = TargetX - x;
             }
             else if (TargetX < x)
             {
-                Direction = false;
+                directionX = false;
                 FinalDistance = x - TargetX;
             }
             else
             {
                 return;
             }
-            Target = TargetX;
+            targetX = TargetX;
             // Same step rule as the Y axis: distance divided by animtime/25 ticks, at least 1
             // pixel per tick.
-            perDistance = Math.Max(1, FinalDistance / Math.Max(1, animtime / 25));
+            perDistanceX = Math.Max(1, FinalDistance / Math.Max(1, animtime / 25));
 
             InitTimerX();
             AnimTimerX.Start();

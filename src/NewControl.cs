@@ -235,6 +235,9 @@ namespace IPH400
             // blue bold text, never a selection fill.
             if (e.Node.Level == 0)
             {
+                // The images of the previous draw are released as they are replaced.
+                icon?.Dispose();
+                Image previous = headicon;
                 if (!e.Node.IsExpanded)
                 {
                     // Arrow points right while collapsed and down while expanded, so it has to be
@@ -268,12 +271,15 @@ namespace IPH400
                         headicon = Properties.Resources.routing_icon.Clone() as Bitmap;
                         break;
                 }
+                if (headicon != previous)
+                    previous?.Dispose();
 
                 try
                 {
                     // Fills 2 px past the supplied width so no edge strip is left in the old
                     // colour.
-                    e.Graphics.FillRectangle(new SolidBrush(ColorTranslator.FromHtml("#333333")), new Rectangle(e.Bounds.X, e.Bounds.Y, e.Bounds.Width + 2, e.Bounds.Height));
+                    using (SolidBrush back = new SolidBrush(ColorTranslator.FromHtml("#333333")))
+                        e.Graphics.FillRectangle(back, new Rectangle(e.Bounds.X, e.Bounds.Y, e.Bounds.Width + 2, e.Bounds.Height));
                     // Arrow is pinned 15 px from the control's right edge, not placed relative to
                     // the node, so it stays aligned when nodes differ in text width.
                     e.Graphics.DrawImage(icon, this.Width - 15, e.Node.Bounds.Y + 11);
@@ -329,11 +335,13 @@ namespace IPH400
                         // OnMouseMove and OnMouseLeave.
                         if ((e.State & TreeNodeStates.Hot) != 0)
                         {
-                            e.Graphics.FillRectangle(new SolidBrush(Color.Gray), rect);
+                            using (SolidBrush hot = new SolidBrush(Color.Gray))
+                                e.Graphics.FillRectangle(hot, rect);
                         }
                         else
                         {
-                            e.Graphics.FillRectangle(new SolidBrush(ColorTranslator.FromHtml("#333333")), rect);
+                            using (SolidBrush back = new SolidBrush(ColorTranslator.FromHtml("#333333")))
+                                e.Graphics.FillRectangle(back, rect);
                         }
 
                         e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;

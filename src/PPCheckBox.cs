@@ -107,8 +107,6 @@ namespace IPH400
 
                 baseBrush.Dispose();
                 buttonBrush.Dispose();
-
-                g.Dispose();
             }
             catch { }
             base.OnPaint(e);

@@ -61,11 +61,13 @@ namespace IPH400
                 g.SmoothingMode = SmoothingMode.AntiAlias;
                 // Paints over the standard glyph area with the back colour before the custom image
                 // is drawn, starting one pixel left so no edge of the default glyph shows.
-                g.FillRectangle(new SolidBrush(BackColor), -1, 0, 18, Height);
+                using (SolidBrush back = new SolidBrush(BackColor))
+                    g.FillRectangle(back, -1, 0, 18, Height);
                 if (this.Checked)
                 {
                  
-                    g.DrawImage((Resources.RadioChecked.Clone() as Bitmap), imgRect);
+                    using (Bitmap image = Resources.RadioChecked.Clone() as Bitmap)
+                        g.DrawImage(image, imgRect);
                     // The text colour is set during painting, so it follows the checked state on
                     // every redraw.
                     ForeColor =  Color.DodgerBlue;
@@ -73,7 +75,8 @@ namespace IPH400
                 else
                 {
                    
-                    g.DrawImage((Resources.RadioUnCheck.Clone() as Bitmap), imgRect);
+                    using (Bitmap image = Resources.RadioUnCheck.Clone() as Bitmap)
+                        g.DrawImage(image, imgRect);
                     ForeColor = ColorTranslator.FromHtml("#333333");
                 }
             }

@@ -116,7 +116,8 @@ namespace IPH400
                         penColor = System.Drawing.ColorTranslator.FromHtml("#333333");
                         textBox1.ForeColor = System.Drawing.ColorTranslator.FromHtml("#333333");
                     }
-                    this.Invalidate();
+                    // The outline is drawn by the child panel, so it is repainted too.
+                    this.Invalidate(true);
                 }
             }
         }

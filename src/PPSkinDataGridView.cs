@@ -157,12 +157,14 @@ namespace IPH400
                             break;
                     }
                     // Vertical position centres the measured text height in the cell.
-                    e.Graphics.DrawString("Num.", this.Font, new SolidBrush(this.ForeColor), e.CellBounds.X + x, e.CellBounds.Y + (e.CellBounds.Height - size.Height) / 2);
+                    using (SolidBrush brush = new SolidBrush(this.ForeColor))
+                        e.Graphics.DrawString("Num.", this.Font, brush, e.CellBounds.X + x, e.CellBounds.Y + (e.CellBounds.Height - size.Height) / 2);
                     Rectangle rect = e.CellBounds;
                     // Shifting the border up and left by one pixel makes neighbouring cells share
                     // one grid line instead of drawing a doubled edge.
                     rect.Offset(new Point(-1, -1));
-                    e.Graphics.DrawRectangle(new Pen(base.GridColor, 1), rect);
+                    using (Pen pen = new Pen(base.GridColor, 1))
+                        e.Graphics.DrawRectangle(pen, rect);
                     // Lets the base draw the corner cell content on top of the custom fill; only
                     // this branch does so.
                     e.PaintContent(e.CellBounds);
@@ -201,10 +203,12 @@ namespace IPH400
                             x = e.CellBounds.Width - size.Width;
                             break;
                     }
-                    e.Graphics.DrawString((string)e.Value, this.Font, new SolidBrush(this.ForeColor), e.CellBounds.X + x, e.CellBounds.Y + (e.CellBounds.Height - size.Height) / 2);
+                    using (SolidBrush brush = new SolidBrush(this.ForeColor))
+                        e.Graphics.DrawString((string)e.Value, this.Font, brush, e.CellBounds.X + x, e.CellBounds.Y + (e.CellBounds.Height - size.Height) / 2);
                     Rectangle rect = e.CellBounds;
                     rect.Offset(new Point(-1, -1));
-                    e.Graphics.DrawRectangle(new Pen(base.GridColor, 1), rect);
+                    using (Pen pen = new Pen(base.GridColor, 1))
+                        e.Graphics.DrawRectangle(pen, rect);
                     e.Handled = true;
                     b.Dispose();
                     b1.Dispose();
@@ -243,10 +247,12 @@ namespace IPH400
                                 x = e.CellBounds.Width - size.Width;
                                 break;
                         }
-                        e.Graphics.DrawString(text, this.Font, new SolidBrush(this.ForeColor), e.CellBounds.X + x, e.CellBounds.Y + (e.CellBounds.Height - size.Height) / 2);
+                        using (SolidBrush brush = new SolidBrush(this.ForeColor))
+                            e.Graphics.DrawString(text, this.Font, brush, e.CellBounds.X + x, e.CellBounds.Y + (e.CellBounds.Height - size.Height) / 2);
                         Rectangle rect = e.CellBounds;
                         rect.Offset(new Point(-1, -1));
-                        e.Graphics.DrawRectangle(new Pen(base.GridColor, 1), rect);
+                        using (Pen pen = new Pen(base.GridColor, 1))
+                            e.Graphics.DrawRectangle(pen, rect);
                         e.Handled = true;
                         b.Dispose();
                         b1.Dispose();
@@ -274,11 +280,14 @@ namespace IPH400
                                 x = e.CellBounds.Width - size.Width;
                                 break;
                         }
-                        e.Graphics.DrawString(text, this.Font, new SolidBrush(this.ForeColor), e.CellBounds.X + x, e.CellBounds.Y + (e.CellBounds.Height - size.Height) / 2);
+                        using (SolidBrush brush = new SolidBrush(this.ForeColor))
+                            e.Graphics.DrawString(text, this.Font, brush, e.CellBounds.X + x, e.CellBounds.Y + (e.CellBounds.Height - size.Height) / 2);
                         Rectangle rect = e.CellBounds;
                         rect.Offset(new Point(-1, -1));
-                        e.Graphics.DrawRectangle(new Pen(base.GridColor, 1), rect);
+                        using (Pen pen = new Pen(base.GridColor, 1))
+                            e.Graphics.DrawRectangle(pen, rect);
                         e.Handled = true;
+                        b1.Dispose();
                     }
                 }
                 #endregion
@@ -294,8 +303,8 @@ namespace IPH400
                         e.Graphics.FillRectangle(b, r);
                         e.Graphics.FillRectangle(b1, r1);
                         e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
-                        // A null value casts to a null string without throwing.
-                        string text = (string)e.Value;
+                        // Any value, null included, is drawn as its text.
+                        string text = System.Convert.ToString(e.Value);
                         StringFormat drawFormat = new StringFormat();
                         drawFormat.LineAlignment = StringAlignment.Center;
                         // LineLimit keeps only whole lines that fit, and EllipsisCharacter trims
@@ -323,7 +332,8 @@ namespace IPH400
                         drawFormat.Dispose();
                         Rectangle rect = e.CellBounds;
                         rect.Offset(new Point(-1, -1));
-                        e.Graphics.DrawRectangle(new Pen(base.GridColor, 1), rect);
+                        using (Pen pen = new Pen(base.GridColor, 1))
+                            e.Graphics.DrawRectangle(pen, rect);
                         e.Handled = true;
                         b.Dispose();
                         b1.Dispose();
@@ -333,7 +343,7 @@ namespace IPH400
                         SolidBrush b1 = new SolidBrush(base.DefaultCellBackColor);
                         e.Graphics.FillRectangle(b1, e.CellBounds);
                         e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
-                        string text = (string)e.Value;
+                        string text = System.Convert.ToString(e.Value);
                         StringFormat drawFormat = new StringFormat();
                         drawFormat.LineAlignment = StringAlignment.Center;
                         drawFormat.FormatFlags = StringFormatFlags.LineLimit;
@@ -356,8 +366,10 @@ namespace IPH400
                         drawFormat.Dispose();
                         Rectangle rect = e.CellBounds;
                         rect.Offset(new Point(-1, -1));
-                        e.Graphics.DrawRectangle(new Pen(base.GridColor, 1), rect);
+                        using (Pen pen = new Pen(base.GridColor, 1))
+                            e.Graphics.DrawRectangle(pen, rect);
                         e.Handled = true;
+                        b1.Dispose();
                     }
                 }
                 #endregion

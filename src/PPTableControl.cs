@@ -62,6 +62,7 @@ namespace IPH400
                 brush.Dispose();
                 selectbrush.Dispose();
                 brushback.Dispose();
+                format.Dispose();
             }
             catch
             {

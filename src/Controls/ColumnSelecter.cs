@@ -83,6 +83,8 @@ namespace IPH400.Controls
             brush = new SolidBrush(Color.FromArgb(151, 151, 151));
             for (int i = 1; i <= 5; i++)
             {
+                // The previous label's brush is released before the next one is made.
+                brush.Dispose();
                 if (indexNow == i)
                 {
                     brush = new SolidBrush(Color.DodgerBlue);
@@ -104,6 +106,11 @@ namespace IPH400.Controls
                 // appears at 288 - 192 = 96, the middle slot.
                 g.DrawImage(bit, i * 96, 0);
             }
+            brush.Dispose();
+            gp.Dispose();
+            bit.Dispose();
+            font.Dispose();
+            g.Dispose();
 
         }
         public event EventHandler ColumnChanged;

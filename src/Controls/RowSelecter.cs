@@ -80,6 +80,8 @@ namespace IPH400.Controls
             SolidBrush brush = new SolidBrush(Color.FromArgb(151, 151, 151));
             for (int i = 1; i <= 5; i++)
             {
+                // The previous label's brush is released before the next one is made.
+                brush.Dispose();
                 if (indexNow == i)
                 {
                     brush = new SolidBrush(Color.DodgerBlue);
@@ -99,6 +101,11 @@ namespace IPH400.Controls
                 // the panel Y is -150, so label 4 lands at 200 - 150 = 50, the middle row.
                 g.DrawImage(bit, 0, i * 50);
             }
+            brush.Dispose();
+            gp.Dispose();
+            bit.Dispose();
+            font.Dispose();
+            g.Dispose();
         }
         public event EventHandler RowChanged;
         /// <summary>

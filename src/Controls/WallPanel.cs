@@ -73,11 +73,12 @@ namespace IPH400.Controls
             // drawn.
             if (HoverRow != 0 && HoverColumn != 0)//绘制被hover区域
             {
-                // Row 5 absorbs the division remainder. With height 302, PreHeight is 60 and row 5
-                // is 302 - 240 = 62 tall.
-                Rectangle rec = new Rectangle((HoverColumn - 1) * PerWidth, (HoverRow - 1) * PreHeight, PerWidth, HoverRow == 5 ? height - 4 * PreHeight : PreHeight);
+                // The last row absorbs the division remainder. With height 302 and 5 rows,
+                // PreHeight is 60 and row 5 is 302 - 240 = 62 tall.
+                Rectangle rec = new Rectangle((HoverColumn - 1) * PerWidth, (HoverRow - 1) * PreHeight, PerWidth, HoverRow == row ? height - (row - 1) * PreHeight : PreHeight);
                 SolidBrush brushB = new SolidBrush(Color.FromArgb(180, Color.DodgerBlue));
                 g.FillRectangle(brushB, rec);
+                brushB.Dispose();
             }
             // WallList must hold exactly 5 rows, which are read as 5 x 5 whatever the current grid
             // size. Any other count skips the labels.
