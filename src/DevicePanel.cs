@@ -358,7 +358,8 @@ namespace IPH400
                     // A white rounded box inset 4 px on each side and 20 px short of the panel
                     // height. For 202 × 98 that is 194 × 78 at (4, 0), leaving the bottom 20 px
                     // for the collapsed info strip.
-                    g.FillPath(new System.Drawing.SolidBrush(Color.White), Program.GetRoundedRectPath(new Rectangle(new Point(4, 0), new System.Drawing.Size(videoPanel.Width - 8, videoPanel.Height - 20)), 10));
+                    using (SolidBrush white = new SolidBrush(Color.White))
+                        g.FillPath(white, Program.GetRoundedRectPath(new Rectangle(new Point(4, 0), new System.Drawing.Size(videoPanel.Width - 8, videoPanel.Height - 20)), 10));
                     g.DrawImage(image, new Rectangle(new Point(0, 9), new System.Drawing.Size(60, 60)));
 
                     Size textSize = TextRenderer.MeasureText(resolution + " " + fre, f);
@@ -739,11 +740,11 @@ namespace IPH400
                         case IPHManager.DeviceType.IPH400_DEC:
                             islink = iph.GetRXVConnect(Program.CharArrayToString(Dev.IP));
                             // The record button is enabled only while the decoder reports a video
-                            // link.
+                            // link; the button is changed on the UI thread.
                             if (islink)
-                                recordPic.Enabled = true;
+                                Program.OnUIThread(this, () => recordPic.Enabled = true);
                             else
-                                recordPic.Enabled = false;
+                                Program.OnUIThread(this, () => recordPic.Enabled = false);
                             break;
                         case IPHManager.DeviceType.IPH400_ENC:
                         case IPHManager.DeviceType.IPH500_ENC:
@@ -759,9 +760,9 @@ namespace IPH400
                         case IPHManager.DeviceType.IPH500_DEC:
                             islink = iph.GetRXVConnect(Program.CharArrayToString(Dev.IP));
                             if (islink)
-                                recordPic.Enabled = true;
+                                Program.OnUIThread(this, () => recordPic.Enabled = true);
                             else
-                                recordPic.Enabled = false;
+                                Program.OnUIThread(this, () => recordPic.Enabled = false);
                             break;
                     }
                     break;
@@ -941,7 +942,8 @@ namespace IPH400
                             using Stream stream = iph.GetPreviewImage(ip);
                             // A null stream clears the preview, and the panel falls back to the
                             // icon and HDMI text. An exception keeps the last snapshot.
-                            Image image = stream == null ? null : System.Drawing.Image.FromStream(stream);
+                            using Image image = stream == null ? null : System.Drawing.Image.FromStream(stream);
+                            Bitmap previous = videopanelImage;
                             if (image != null)
                             {
                                 videopanelImage = image.Clone() as Bitmap;
@@ -952,6 +954,10 @@ namespace IPH400
                                 videopanelImage = null;
                                 videoPanel.Invalidate();
                             }
+                            // The replaced snapshot is released on the UI thread, after any paint
+                            // that is copying it.
+                            if (previous != null)
+                                BeginInvoke(new MethodInvoker(previous.Dispose));
                         }
                         catch
                         {

@@ -181,7 +181,10 @@ namespace IPH400
             }
             else
             {
+                // The replaced snapshot is released here, on the UI thread that paints it.
+                Image previous = control.BackgroundImage;
                 control.BackgroundImage = image;
+                previous?.Dispose();
             }
         }
 
@@ -223,8 +226,8 @@ namespace IPH400
                         // DeviceInfo must hold an IPHManager.DeviceInfo. Any other type throws
                         // here and the cycle is skipped.
                         string ip = Program.CharArrayToString(((IPHManager.DeviceInfo)deviceInfo).IP);
-                        Stream stream = iph.GetPreviewImage(ip);
-                        Image img = stream == null ? null : Image.FromStream(stream);
+                        using Stream stream = iph.GetPreviewImage(ip);
+                        using Image img = stream == null ? null : Image.FromStream(stream);
 
                         this.Invalidate();
                         if (img != null)
@@ -249,8 +252,10 @@ namespace IPH400
         }
         protected override void OnHandleDestroyed(EventArgs e)
         {
-            // The preview loop never exits on its own, so it is stopped when the handle goes away.
-            getview.Abort();
+            // The preview loop never exits on its own, so it is stopped when the handle goes away,
+            // but not when the handle is only being recreated.
+            if (!RecreatingHandle)
+                getview.Abort();
             base.OnHandleDestroyed(e);
         }
     }

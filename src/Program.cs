@@ -138,12 +138,20 @@ namespace IPH400
 
         /// <summary>
         /// Runs a worker's work with a control on the control's thread and returns its result;
-        /// work still waiting there when its worker has been stopped is dropped.
+        /// work still waiting there when its worker has been stopped is dropped, and so is work
+        /// for a control that has closed before its worker was done.
         /// </summary>
         public static T OnUIThread<T>(Control control, Func<T> work)
         {
             System.Threading.Thread worker = System.Threading.Thread.CurrentThread;
-            return (T)control.Invoke(new Func<T>(() => worker.IsAlive ? work() : default(T)));
+            try
+            {
+                return (T)control.Invoke(new Func<T>(() => worker.IsAlive ? work() : default(T)));
+            }
+            catch (Exception e) when (control.IsDisposed && (e is ObjectDisposedException || e is InvalidOperationException))
+            {
+                return default(T);
+            }
         }
 
         public static void OnUIThread(Control control, MethodInvoker work)

@@ -19,6 +19,12 @@ namespace IPH400
             {
                 components.Dispose();
             }
+            // The replay timer is not in components, and a playing stream ends with the tile.
+            if (disposing)
+            {
+                timer_replay.Dispose();
+                player.StopPlay();
+            }
             base.Dispose(disposing);
         }
 

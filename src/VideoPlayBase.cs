@@ -103,7 +103,7 @@ namespace IPH400
         private void VideoPlayBase_DragDrop(object sender, DragEventArgs e)
         {
             DeviceInfo device = (DeviceInfo)e.Data.GetData(typeof(DeviceInfo));
-            DevInfo = device;
+            // The tile takes the device only when its stream starts (playVideo).
             PlayVideo(device);
         }
         /// <summary>
@@ -171,13 +171,18 @@ namespace IPH400
                     // The stream this tile is already running is stopped first, so a new drop or a
                     // replay replaces it.
                     player.StopPlay();
-                    bool flag = player.StartPlay(rtsp,pictureBox_video.Handle, 1);
+                    // The picture box and the bar belong to the UI thread, so they are reached
+                    // through it.
+                    bool flag = player.StartPlay(rtsp, OnUIThread(this, () => pictureBox_video.Handle), 1);
                     if (flag)
                     {
                         DevInfo = dev;
-                        videoPlayControls1.Start(dev);
-                        videoPlayControls1.Invalidate();
-                        pictureBox_video.Invalidate();
+                        OnUIThread(this, () =>
+                        {
+                            videoPlayControls1.Start(dev);
+                            videoPlayControls1.Invalidate();
+                            pictureBox_video.Invalidate();
+                        });
                         SystemLog(operationType.VideoView, ("Screen" + (index + 1).ToString()) + "<PLAY>" + devName);
                         // The config section is the 0-based index, while the log label is 1-based.
                         // The tile at index 2 logs "Screen3" and writes section "2".
@@ -223,10 +228,16 @@ namespace IPH400
                 // Dev is null on an empty tile, and the log then shows an empty device name.
                 if (Dev != null)
                     devName = CharArrayToString(((DeviceInfo)DevInfo).DevName);
-                videoPlayControls1.Stop();
                 DevInfo = null;
-                pictureBox_video.Invalidate();
-                videoPlayControls1.Invalidate();
+                // The bar and the picture box are changed on the UI thread, without waiting for
+                // it: the replay timer there may be waiting for stopFlag.
+                if (!IsDisposed)
+                    BeginInvoke(new MethodInvoker(() =>
+                    {
+                        videoPlayControls1.Stop();
+                        pictureBox_video.Invalidate();
+                        videoPlayControls1.Invalidate();
+                    }));
                 // Stop(false) only stops the stream. It keeps the saved UUID and writes no log
                 // entry.
                 if (flag)

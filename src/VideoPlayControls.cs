@@ -170,7 +170,12 @@ namespace IPH400
                 // exist.
                 this.Invoke(new MethodInvoker(delegate
                 {
-                    pictureBox_max.BackgroundImage = (Resources.Max.Clone() as Bitmap);
+                    // The replaced image and the resource bitmap the copy is made from are
+                    // released.
+                    Image previous = pictureBox_max.BackgroundImage;
+                    using (Bitmap image = Resources.Max)
+                        pictureBox_max.BackgroundImage = (image.Clone() as Bitmap);
+                    previous?.Dispose();
                 }));
             }
             else
@@ -179,8 +184,10 @@ namespace IPH400
                 
                 this.Invoke(new MethodInvoker(delegate
                  {
-                     pictureBox_max.BackgroundImage = (Resources.Restore.Clone() as Bitmap);
-
+                     Image previous = pictureBox_max.BackgroundImage;
+                     using (Bitmap image = Resources.Restore)
+                         pictureBox_max.BackgroundImage = (image.Clone() as Bitmap);
+                     previous?.Dispose();
                  }));
             }
         }
@@ -191,6 +198,9 @@ namespace IPH400
             {
                 components.Dispose();
             }
+            // The tooltip is not in components, so it goes with the bar here.
+            if (disposing)
+                tip.Dispose();
             base.Dispose(disposing);
         }
 

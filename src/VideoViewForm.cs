@@ -64,7 +64,6 @@ namespace IPH400
                 string uuid = preview.GetValue(tile.Index.ToString(), "UUID");
                 foreach (IPHManager.DeviceInfo dev in Program.ConcatList(null, null).Where(dev => uuid != "" && Program.CharArrayToString(dev.UUID) == uuid).Take(1))
                 {
-                    tile.DevInfo = dev;
                     tile.PlayVideo(dev);
                 }
             }

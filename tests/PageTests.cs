@@ -97,6 +97,21 @@ namespace IPH400.Tests
             });
             VideoPlayBase again = App.Find<VideoPlayBase>(restored).Single(t => t.Index == 4);
             Assert.True(App.Until(() => App.Field<EasyPlayerManager.EasyPlayer>(again, "player").IsPlaying()));
+
+            // Three more tiles show the encoder, on their own thread; a fifth is refused and stays empty.
+            VideoPlayBase[] tiles = App.Find<VideoPlayBase>(restored).OrderBy(t => t.Index).ToArray();
+            bool offThread = false;
+            foreach (VideoPlayBase each in tiles)
+            {
+                PictureBox picture = App.Field<PictureBox>(each, "pictureBox_video");
+                picture.Invalidated += (sender, e) => offThread |= picture.InvokeRequired;
+            }
+            foreach (VideoPlayBase each in tiles.Take(3))
+                app.Run(() => App.Drop(each, Device("TX500B")));
+            Assert.True(App.Until(() => tiles.Count(t => t.DevInfo != null) == 4));
+            Assert.Equal(new[] { App.Text("VideoViewForm8") }, app.Answering(DialogResult.OK, () => App.Drop(tiles[3], Device("TX500B")), 2000));
+            Assert.Null(tiles[3].DevInfo);
+            Assert.False(offThread);
             app.Run(() => App.Raise(App.Find<PictureBox>(again).Single(box => box.Name == "pictureBox_stop"), "OnClick", EventArgs.Empty));
             Assert.True(App.Until(() => !App.Field<EasyPlayerManager.EasyPlayer>(again, "player").IsPlaying()));
             Assert.True(App.Until(() => new IniFileHelper(App.Dir + @"config\videoPreview.ini").GetValue("4", "UUID") == ""));
@@ -106,6 +121,11 @@ namespace IPH400.Tests
                     card.Kill();
                 window.Dispose();
             });
+            // A closed tile's stream ends with it.
+            Assert.False(App.Field<EasyPlayerManager.EasyPlayer>(tiles[0], "player").IsPlaying());
+            IniFileHelper preview = new IniFileHelper(App.Dir + @"config\videoPreview.ini");
+            foreach (VideoPlayBase each in tiles.Take(3))
+                preview.SetValue(each.Index.ToString(), "UUID", "");
         }
 
         [Fact]

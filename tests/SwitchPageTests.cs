@@ -24,6 +24,18 @@ namespace IPH400.Tests
             return cards.Single(card => Program.CharArrayToString(card.deviceInfo.UUID) == uuid);
         }
 
+        static bool Released(Image image)
+        {
+            try
+            {
+                return image.Width < 0;
+            }
+            catch (System.ArgumentException)
+            {
+                return true;
+            }
+        }
+
         static bool Shows(DevicePanel card, string imageField, string referenceField)
         {
             return Program.ImageCompare(App.Field<Bitmap>(card, imageField), App.Field<Bitmap>(card, referenceField));
@@ -45,9 +57,16 @@ namespace IPH400.Tests
             Assert.Equal(new[] { "TX400A", "TX500B" }, page.panelTX.Select(card => Program.CharArrayToString(card.deviceInfo.UUID)));
             Assert.Equal(new[] { "RX400A", "RX500B" }, page.panelRX.Select(card => Program.CharArrayToString(card.deviceInfo.UUID)));
             DevicePanel decoder = Card(page.panelRX, "RX500B");
+            Control record = App.Field<Control>(decoder, "recordPic");
+            List<bool> enabledOffThread = new List<bool>();
+            record.EnabledChanged += (sender, e) => enabledOffThread.Add(record.InvokeRequired);
+            new IPHManager().VideoDisconnect("127.0.0.5", true);
+            Assert.True(App.Until(() => !app.Run(() => record.Enabled)));
             DropCard(Card(page.panelTX, "TX400A"), decoder);
             Assert.Equal("TX400A", app["RX500B"].Video.Uuid);
             Assert.True(App.Until(() => Shows(decoder, "linkImage", "bmplink") && Shows(Card(page.panelTX, "TX400A"), "linkImage", "bmplink")));
+            Assert.True(app.Run(() => record.Enabled));
+            Assert.DoesNotContain(true, enabledOffThread);
 
             using (CommandClient telnet = new CommandClient())
             {
@@ -108,6 +127,11 @@ namespace IPH400.Tests
                     Assert.True(App.Until(() => App.Field<Bitmap>(card, "videopanelImage") != null));
                     typeof(DevicePanel).GetField("videopanelImage", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(card, null);
                 }
+                // A snapshot that a newer one replaces is released.
+                Assert.True(App.Until(() => App.Field<Bitmap>(card, "videopanelImage") != null));
+                Bitmap replaced = App.Field<Bitmap>(card, "videopanelImage");
+                Assert.True(App.Until(() => App.Field<Bitmap>(card, "videopanelImage") != replaced));
+                Assert.True(App.Until(() => app.Run(() => Released(replaced))));
             }
             finally
             {

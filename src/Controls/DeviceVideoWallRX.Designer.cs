@@ -10,6 +10,9 @@ namespace IPH400.Controls
             {
                 components.Dispose();
             }
+            // The tooltip is not in components, so it goes with the tile here.
+            if (disposing)
+                tip.Dispose();
             base.Dispose(disposing);
         }
 
