@@ -27,9 +27,9 @@ namespace IPH400
                 Thread.Sleep(1);
                 try
                 {
-                    // Walks the list backwards so that RemoveAt(i) only shifts entries that have
-                    // already been visited. An entry can be dropped and the loop still carries on
-                    // with the right index.
+                    // Walks the list backwards so that removing an entry only shifts entries that
+                    // have already been visited. An entry can be dropped and the loop still carries
+                    // on with the right index.
                     for (int i = Program.Device.DeviceRXlist.Count - 1; i >= 0; i--)
                     {
                         IPH.IPHManager.DeviceInfo curr_dev = Program.Device.DeviceRXlist[i];
@@ -39,8 +39,7 @@ namespace IPH400
                         // from both the list and the UUID map. It is never pinged.
                         if (!CheckIpRestrictions(curr_ip))
                         {
-                            Program.Device.DeviceRXlist.RemoveAt(i);
-                            Program.Device.DevMapRX.Remove(curr_uuid);
+                            RemoveDevice(Program.Device.DeviceRXlist, Program.Device.DevMapRX, curr_dev);
                             continue;
                         }
                         try
@@ -57,7 +56,7 @@ namespace IPH400
                                 // without any network traffic.
                                 if (ts.TotalSeconds > 20)
                                 {
-                                    Ping p = new Ping();
+                                    using Ping p = new Ping();
                                     // The first ping waits up to 1 second. If it fails, a second
                                     // ping after a 100 ms pause waits up to 5 seconds. A receiver
                                     // is removed only when both pings fail.
@@ -73,26 +72,23 @@ namespace IPH400
                                         {
                                             // The list entry and the map entry are removed
                                             // together so that the list and DevMapRX stay in step.
-                                            Program.Device.DeviceRXlist.RemoveAt(i);
-                                            Program.Device.DevMapRX.Remove(curr_uuid);
+                                            RemoveDevice(Program.Device.DeviceRXlist, Program.Device.DevMapRX, curr_dev);
                                         }
                                         catch
                                         {
-                                            // If removal throws, the list has probably changed
-                                            // under this loop. The pass stops here and the outer
-                                            // while loop starts a fresh pass after the sleep.
+                                            // If removal throws, the pass stops here and the
+                                            // outer while loop starts a fresh pass after the
+                                            // sleep.
                                             break;
                                         }
                                     }
-                                    p.Dispose();
                                 }
                             }
                             else
                             {
                                 try
                                 {
-                                    Program.Device.DeviceRXlist.RemoveAt(i);
-                                    Program.Device.DevMapRX.Remove(curr_uuid);
+                                    RemoveDevice(Program.Device.DeviceRXlist, Program.Device.DevMapRX, curr_dev);
                                 }
                                 catch
                                 {
@@ -106,8 +102,7 @@ namespace IPH400
                             // on an address it cannot use, also removes that receiver.
                             try
                             {
-                                Program.Device.DeviceRXlist.RemoveAt(i);
-                                Program.Device.DevMapRX.Remove(curr_uuid);
+                                RemoveDevice(Program.Device.DeviceRXlist, Program.Device.DevMapRX, curr_dev);
                             }
                             catch
                             {
@@ -191,6 +186,8 @@ namespace IPH400
             // Zero width or height happens while minimised. Nothing is updated in that case.
             if (this.Width == 0 || this.Height == 0)
                 return;
+            // The image that a new one replaces is released below.
+            Image previous = pictureBox_size.Image;
             // The form counts as maximised when it exactly fills the working area of its current
             // screen. The size button then shows the restore icon; otherwise it shows the maximise
             // icon.
@@ -215,6 +212,7 @@ namespace IPH400
                 pictureBox_size.Image = Properties.Resources.FormMaxBlack.Clone() as Bitmap;
                 tip.SetToolTip(pictureBox_size, resManager.GetString("MainForm5"));
             }
+            previous?.Dispose();
             // The header, table and tree are repainted so that custom-drawn content follows the
             // new size.
             this.panel_head.Invalidate();
@@ -243,6 +241,10 @@ namespace IPH400
             g.DrawLine(pen, new Point(30, panel_head.Height - 30), new Point(panel_head.Width - 30, panel_head.Height - 30));
             gThumb.Dispose();
             g.Dispose();
+            bPic.Dispose();
+            font.Dispose();
+            pen.Dispose();
+            solidbrush.Dispose();
         }
 
         private void panel_head_MouseDown(object sender, MouseEventArgs e)
@@ -638,7 +640,7 @@ namespace IPH400
 
         private void ppButton_setting_Click(object sender, EventArgs e)
         {
-            SettingForm settingForm = new SettingForm();
+            using SettingForm settingForm = new SettingForm();
             if (settingForm.ShowDialog() == DialogResult.OK)
             {
                 // Hiding and showing the video switching form again after the settings dialog
@@ -1149,19 +1151,24 @@ namespace IPH400
             if (str == null || str == "") return false;
             string[] strSplit = str.Split(new char[] { '.' });
             if (strSplit.Length != 4) return false;
+            uint mask = 0;
             for (int i = 0; i < strSplit.Length; i++)
             {
                 try
                 {
-                    if (System.Convert.ToInt32(strSplit[i]) != 255 && System.Convert.ToInt32(strSplit[i]) != 0)
+                    if (System.Convert.ToInt32(strSplit[i]) > 255 || System.Convert.ToInt32(strSplit[i]) < 0)
                         return false;
+                    mask = (mask << 8) | (uint)System.Convert.ToInt32(strSplit[i]);
                 }
                 catch
                 {
                     return false;
                 }
             }
-            return true;
+            // The ones come first and the zeros after them, so the inverted mask plus one is a
+            // power of two (or 0): 255.255.255.128 passes, 255.0.255.0 does not.
+            uint hosts = ~mask;
+            return (hosts & (hosts + 1)) == 0;
         }
     }
 }

@@ -22,6 +22,9 @@ namespace IPH400
             if (msg == null)
                 return;
             msg = msg.TrimEnd(new char[] { '\r', '\n' });
+            // Commands are told apart by their first word, so a word in an argument (an RS232
+            // text such as "reboot all") does not pick another command.
+            string command = msg.Split(' ')[0].ToUpper();
             IPH.IPHManager MyIPHManager = new IPH.IPHManager();
             if (msg.ToUpper() == "HELP")
             {
@@ -43,7 +46,7 @@ namespace IPH400
                 else
                     Program.MyServer.SendData(client, Encoding.ASCII.GetBytes(tmshma + "\r\n"));
             }
-            else if (msg.ToUpper().Contains("GETDEVICESMOREINFO"))
+            else if (command.Contains("GETDEVICESMOREINFO"))
             {
                 if (Program.Device.DeviceRXlist.Count == 0 && Program.Device.DeviceTXlist.Count == 0)
                 {
@@ -134,7 +137,7 @@ namespace IPH400
                 string jsonstr = this.ObjectListToJsonString<DeviceMoreInfo>(infolist);
                 FeedBack(client, FeedbackStatus.Success, "GetDevicesMoreInfo", "", ErrorType.Null, jsonstr);
             }
-            else if (msg.ToUpper().Contains("GETDEVICES"))
+            else if (command.Contains("GETDEVICES"))
             {
                 if (Program.Device.DeviceRXlist.Count == 0 && Program.Device.DeviceTXlist.Count == 0)
                 {
@@ -156,7 +159,7 @@ namespace IPH400
                 sendmsg += "]";
                 FeedBack(client, FeedbackStatus.Success, "GetDevices", "", ErrorType.Null, sendmsg);
             }
-            else if (msg.ToUpper().Contains("SWITCHVIDEO"))
+            else if (command.Contains("SWITCHVIDEO"))
             {
                 bool audiofollow = false;
                 string[] cmdarr = msg.Split(' ');
@@ -185,7 +188,7 @@ namespace IPH400
                 bool ret = MyIPHManager.SwitchVideoChanelMulticast(rxipstr, txipstr, txuuid, audiofollow);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SwitchVideo", rxname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("DISCONNECTVIDEO"))
+            else if (command.Contains("DISCONNECTVIDEO"))
             {
                 bool audiofollow = false;
                 string[] cmdarr = msg.Split(' ');
@@ -210,7 +213,7 @@ namespace IPH400
                 bool ret = MyIPHManager.VideoDisconnectExt(rxipstr, audiofollow);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "DisconnectVideo", rxname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("GETVIDEOSTATUS"))
+            else if (command.Contains("GETVIDEOSTATUS"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -253,7 +256,7 @@ namespace IPH400
                 }
                 FeedBack(client, retmsg != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetVideoStatus", txname, ErrorType.Null, sendmsgjson.ToString());
             }
-            else if (msg.ToUpper().Contains("SETVIDEORTSP"))
+            else if (command.Contains("SETVIDEORTSP"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 4)
@@ -279,7 +282,7 @@ namespace IPH400
                 bool ret = MyIPHManager.SwitchVideoChanelExternal(rxipstr, rtspurl);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SetVideoRTSP", txname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("SAVEVIDEOPRESET"))
+            else if (command.Contains("SAVEVIDEOPRESET"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -322,7 +325,7 @@ namespace IPH400
 
                 FeedBack(client, FeedbackStatus.Success, "SaveVideoPreset", presetname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("RECALLVIDEOPRESET"))
+            else if (command.Contains("RECALLVIDEOPRESET"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -430,7 +433,7 @@ namespace IPH400
                 }
                 FeedBack(client, FeedbackStatus.Success, "RecallVideoPreset", presetname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("DELETEVIDEOPRESET"))
+            else if (command.Contains("DELETEVIDEOPRESET"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -466,7 +469,7 @@ namespace IPH400
 
                 FeedBack(client, FeedbackStatus.Success, "DeleteVideoPreset", presetname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("RENAMEVIDEOPRESET"))
+            else if (command.Contains("RENAMEVIDEOPRESET"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 3)
@@ -505,7 +508,7 @@ namespace IPH400
                 }
                 FeedBack(client, FeedbackStatus.Success, "RenameVideoPreset", oldname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("SWITCHAUDIO"))
+            else if (command.Contains("SWITCHAUDIO"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 4)
@@ -528,7 +531,7 @@ namespace IPH400
                 bool ret = MyIPHManager.SwitchAudioChanelMulticast(rxipstr, txipstr, txuuid);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SwitchAudio", rxname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("GETAUDIOSTATE"))
+            else if (command.Contains("GETAUDIOSTATE"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -567,7 +570,7 @@ namespace IPH400
                 }
                 FeedBack(client, retmsg != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetAudioState", txname, ErrorType.Null, sendmsgjson.ToString());
             }
-            else if (msg.ToUpper().Contains("DISCONNECTAUDIO"))
+            else if (command.Contains("DISCONNECTAUDIO"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -586,7 +589,7 @@ namespace IPH400
                 bool ret = MyIPHManager.AudioDisconnect(rxipstr);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "DisconnectAudio", rxname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("SAVEAUDIOPRESET"))
+            else if (command.Contains("SAVEAUDIOPRESET"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -628,7 +631,7 @@ namespace IPH400
                 }
                 FeedBack(client, FeedbackStatus.Success, "SaveAudioPreset", presetname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("RECALLAUDIOPRESET"))
+            else if (command.Contains("RECALLAUDIOPRESET"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -724,7 +727,7 @@ namespace IPH400
                 }
                 FeedBack(client, FeedbackStatus.Success, "RecallAudioPreset", presetname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("DELETEAUDIOPRESET"))
+            else if (command.Contains("DELETEAUDIOPRESET"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -759,7 +762,7 @@ namespace IPH400
                 ini.RemoveSection(presetid);
                 FeedBack(client, FeedbackStatus.Success, "DeleteAudioPreset", presetname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("RENAMEAUDIOPRESET"))
+            else if (command.Contains("RENAMEAUDIOPRESET"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 3)
@@ -780,7 +783,7 @@ namespace IPH400
                     return;
                 }
 
-                lock (VideopresetFlag)
+                lock (AudiopresetFlag)
                 {
                     IniFileHelper ini = new IniFileHelper(AppDomain.CurrentDomain.BaseDirectory + "config\\AudioPreset.ini");
                     var tmpkeys = ini.GetKeys("NAME").Where(key => ini.GetValue("NAME", key) == oldname);
@@ -798,7 +801,7 @@ namespace IPH400
                 }
                 FeedBack(client, FeedbackStatus.Success, "RenameAudioPreset", oldname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("SWITCHRS232"))
+            else if (command.Contains("SWITCHRS232"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 4)
@@ -821,10 +824,10 @@ namespace IPH400
                     return;
                 }
                 bool bret = MyIPHManager.SwitchRs232Chanel(txIP, rxUUID);
-                bret = MyIPHManager.SwitchRs232Chanel(rxIP, txUUID);
+                bret = MyIPHManager.SwitchRs232Chanel(rxIP, txUUID) && bret;
                 FeedBack(client, bret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SwitchRs232", txname + "," + rxname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("GETRS232STATE"))
+            else if (command.Contains("GETRS232STATE"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -867,7 +870,7 @@ namespace IPH400
                 }
                 FeedBack(client, retmsg != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetRs232State", txname, ErrorType.Null, sendmsgjson.ToString());
             }
-            else if (msg.ToUpper().Contains("DISCONNECTRS232"))
+            else if (command.Contains("DISCONNECTRS232"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -902,7 +905,7 @@ namespace IPH400
                 }
                 FeedBack(client, bret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "DisconnectRs232", txname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("SAVERS232PRESET"))
+            else if (command.Contains("SAVERS232PRESET"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -944,7 +947,7 @@ namespace IPH400
 
                 FeedBack(client, FeedbackStatus.Success, "SaveRs232Preset", presetname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("RECALLRS232PRESET"))
+            else if (command.Contains("RECALLRS232PRESET"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -1033,7 +1036,7 @@ namespace IPH400
 
                 FeedBack(client, FeedbackStatus.Success, "RecallRs232Preset", presetname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("DELETERS232PRESET"))
+            else if (command.Contains("DELETERS232PRESET"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -1069,7 +1072,7 @@ namespace IPH400
 
                 FeedBack(client, FeedbackStatus.Success, "DeleteRs232Preset", presetname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("RENAMERS232PRESET"))
+            else if (command.Contains("RENAMERS232PRESET"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 3)
@@ -1090,7 +1093,7 @@ namespace IPH400
                     return;
                 }
 
-                lock (VideopresetFlag)
+                lock (Rs232presetFlag)
                 {
                     IniFileHelper ini = new IniFileHelper(AppDomain.CurrentDomain.BaseDirectory + "config\\Rs232Preset.ini");
                     var tmpkeys = ini.GetKeys("NAME").Where(key => ini.GetValue("NAME", key) == oldname);
@@ -1108,7 +1111,7 @@ namespace IPH400
                 }
                 FeedBack(client, FeedbackStatus.Success, "RenameRs232Preset", oldname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("SWITCHIR"))
+            else if (command.Contains("SWITCHIR"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 4)
@@ -1131,10 +1134,10 @@ namespace IPH400
                 }
 
                 bool bret = MyIPHManager.SwitchIRChanel(rxIP, txuuid);
-                bret = MyIPHManager.SwitchIRChanel(txIP, rxuuid);
+                bret = MyIPHManager.SwitchIRChanel(txIP, rxuuid) && bret;
                 FeedBack(client, bret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SwitchIR", rxname + "," + txname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("GETIRSTATE"))
+            else if (command.Contains("GETIRSTATE"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -1177,7 +1180,7 @@ namespace IPH400
                 }
                 FeedBack(client, retmsg != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetIRState", txname, ErrorType.Null, sendmsgjson.ToString());
             }
-            else if (msg.ToUpper().Contains("DISCONNECTIR"))
+            else if (command.Contains("DISCONNECTIR"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -1212,7 +1215,7 @@ namespace IPH400
                 alllist.Clear();
                 FeedBack(client, bret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "DisconnectIR", txname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("SAVEIRPRESET"))
+            else if (command.Contains("SAVEIRPRESET"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -1254,7 +1257,7 @@ namespace IPH400
 
                 FeedBack(client, FeedbackStatus.Success, "SaveIRPreset", presetname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("RECALLIRPRESET"))
+            else if (command.Contains("RECALLIRPRESET"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -1345,7 +1348,7 @@ namespace IPH400
 
                 FeedBack(client, FeedbackStatus.Success, "RecallIRPreset", presetname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("DELETEIRPRESET"))
+            else if (command.Contains("DELETEIRPRESET"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -1381,7 +1384,7 @@ namespace IPH400
 
                 FeedBack(client, FeedbackStatus.Success, "DeleteIRPreset", presetname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("RENAMEIRPRESET"))
+            else if (command.Contains("RENAMEIRPRESET"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 3)
@@ -1402,7 +1405,7 @@ namespace IPH400
                     return;
                 }
 
-                lock (VideopresetFlag)
+                lock (IRpresetFlag)
                 {
                     IniFileHelper ini = new IniFileHelper(AppDomain.CurrentDomain.BaseDirectory + "config\\IRPreset.ini");
                     var tmpkeys = ini.GetKeys("NAME").Where(key => ini.GetValue("NAME", key) == oldname);
@@ -1420,7 +1423,7 @@ namespace IPH400
                 }
                 FeedBack(client, FeedbackStatus.Success, "RenameIRPreset", oldname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("STARTRECODING"))
+            else if (command.Contains("STARTRECODING"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -1440,7 +1443,7 @@ namespace IPH400
 
                 FeedBack(client, bret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "StartRecoding", rxname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("STOPRECODING"))
+            else if (command.Contains("STOPRECODING"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -1460,7 +1463,7 @@ namespace IPH400
 
                 FeedBack(client, bret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "StopRecoding", rxname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("CHECKRECODING"))
+            else if (command.Contains("CHECKRECODING"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -1489,7 +1492,7 @@ namespace IPH400
                 }
                 FeedBack(client, (iStatus == 0 || iStatus == 1) ? FeedbackStatus.Success : FeedbackStatus.Failed, "CheckRecoding", rxname, ErrorType.Null, strstatus);
             }
-            else if (msg.ToUpper().Contains("FORMATSTORAGE"))
+            else if (command.Contains("FORMATSTORAGE"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -1510,7 +1513,7 @@ namespace IPH400
                 FeedBack(client, bret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "FormatStorage", rxname, ErrorType.Null, "\"Null\"");
             }
 
-            else if (msg.ToUpper().Contains("SETRECORDMODE"))
+            else if (command.Contains("SETRECORDMODE"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 4)
@@ -1545,7 +1548,7 @@ namespace IPH400
 
                 FeedBack(client, bret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SetRecordMode", rxname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("GETRECORDMODE"))
+            else if (command.Contains("GETRECORDMODE"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -1577,7 +1580,7 @@ namespace IPH400
                 }
                 FeedBack(client, rtobj != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetRecordMode", rxname, ErrorType.Null, "'"+sendmsgjson.ToString()+"'");
             }
-            else if (msg.ToUpper().Contains("GETRECORDFILES"))
+            else if (command.Contains("GETRECORDFILES"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -1614,7 +1617,7 @@ namespace IPH400
                 }
                 FeedBack(client, rflist != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetRecordFiles", rxname, ErrorType.Null, sendmsgjson);
             }
-            else if (msg.ToUpper().Contains("DELETERECORDFILE"))
+            else if (command.Contains("DELETERECORDFILE"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 3)
@@ -1635,7 +1638,7 @@ namespace IPH400
 
                 FeedBack(client, bret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "DeleteRecordFile", rxname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("SETNETCONFIG"))
+            else if (command.Contains("SETNETCONFIG"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 4)
@@ -1724,7 +1727,7 @@ namespace IPH400
                 Program.ContainsRemove(onedevice);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SetNetconfig", txname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("GETNETCONFIG"))
+            else if (command.Contains("GETNETCONFIG"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -1754,7 +1757,7 @@ namespace IPH400
                 }
                 FeedBack(client, temp != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetNetconfig", txname, ErrorType.Null, sendmsgjson.ToString());
             }
-            else if (msg.ToUpper().Contains("SETRS232CONFIG"))
+            else if (command.Contains("SETRS232CONFIG"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 4)
@@ -1877,7 +1880,7 @@ namespace IPH400
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SetRs232Config", txname, ErrorType.Null, "\"Null\"");
 
             }
-            else if (msg.ToUpper().Contains("GETRS232CONFIG"))
+            else if (command.Contains("GETRS232CONFIG"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -1941,7 +1944,7 @@ namespace IPH400
                 }
                 FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetRs232Config", txname, ErrorType.Null, sendmsgjson.ToString());
             }
-            else if (msg.ToUpper().Contains("SETENCODEBITRATE"))
+            else if (command.Contains("SETENCODEBITRATE"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 3)
@@ -1979,7 +1982,7 @@ namespace IPH400
                 bool ret = MyIPHManager.SetTxBitrate(txipstr, bitr);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SetEncodeBitrate", txname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("GETENCODEBITRATE"))
+            else if (command.Contains("GETENCODEBITRATE"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -2004,7 +2007,7 @@ namespace IPH400
                 }
                 FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetEncodeBitrate", txname, ErrorType.Null, sendmsgjson.ToString());
             }
-            else if (msg.ToUpper().Contains("SETRECODINGBITRATE"))
+            else if (command.Contains("SETRECODINGBITRATE"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 3)
@@ -2041,7 +2044,7 @@ namespace IPH400
                 bool ret = MyIPHManager.SetRxBitrate(txipstr, bitr);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SetRecodingBitrate", txname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("GETRECODINGBITRATE"))
+            else if (command.Contains("GETRECODINGBITRATE"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -2066,7 +2069,7 @@ namespace IPH400
                 }
                 FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetRecodingBitrate", txname, ErrorType.Null, sendmsgjson.ToString());
             }
-            else if (msg.ToUpper().Contains("REBOOT"))
+            else if (command.Contains("REBOOT"))
             {
                 if (msg.ToUpper().Contains("REBOOT ALL"))
                 {
@@ -2108,7 +2111,7 @@ namespace IPH400
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "Reboot", txname, ErrorType.Null, "\"Null\"");
                 Program.ContainsRemove(onedevice);
             }
-            else if (msg.ToUpper().Contains("FACTORY"))
+            else if (command.Contains("FACTORY"))
             {
                 if (msg.ToUpper().Contains("FACTORY ALL"))
                 {
@@ -2150,7 +2153,7 @@ namespace IPH400
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "Factory", txname, ErrorType.Null, "\"Null\"");
                 Program.ContainsRemove(onedevice);
             }
-            else if (msg.ToUpper().Contains("RECORRECTTIME"))
+            else if (command.Contains("RECORRECTTIME"))
             {
                 if (msg.ToUpper().Contains("RECORRECTTIME ALL"))
                 {
@@ -2175,7 +2178,7 @@ namespace IPH400
                 bool ret = MyIPHManager.RecorrectTime(ipstr);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "RecorrectTime", txname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("SHOWOSD"))
+            else if (command.Contains("SHOWOSD"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -2194,7 +2197,7 @@ namespace IPH400
                 bool ret = MyIPHManager.SetInfoOSDstatus(ipstr, true);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "ShowOSD", txname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("HIDEOSD"))
+            else if (command.Contains("HIDEOSD"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -2213,7 +2216,7 @@ namespace IPH400
                 bool ret = MyIPHManager.SetInfoOSDstatus(ipstr, false);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "HideOSD", txname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("SETHDMIOUTPUT"))
+            else if (command.Contains("SETHDMIOUTPUT"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length != 4)
@@ -2317,7 +2320,7 @@ namespace IPH400
                 bool ret = MyIPHManager.SetHDMIinfo(txipstr, hdmiparam);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SetHDMIOutput", txname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("GETHDMIOUTPUT"))
+            else if (command.Contains("GETHDMIOUTPUT"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -2408,7 +2411,7 @@ namespace IPH400
                 }
                 FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetHDMIOutput", txname, ErrorType.Null, sendmsgjson.ToString());
             }
-            else if (msg.ToUpper().Contains("SETIMAGEPARAM"))
+            else if (command.Contains("SETIMAGEPARAM"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length != 4)
@@ -2466,7 +2469,7 @@ namespace IPH400
                 bool ret = MyIPHManager.SetHDMIparam(txipstr, Luminancei, Contrasti, Huei, Saturationi);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SetImageParam", txname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("GETIMAGEPARAM"))
+            else if (command.Contains("GETIMAGEPARAM"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 2)
@@ -2491,7 +2494,7 @@ namespace IPH400
                 }
                 FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetImageParam", txname, ErrorType.Null, sendmsgjson.ToString());
             }
-            else if (msg.ToUpper().Contains("SETANALOGAUDIO"))
+            else if (command.Contains("SETANALOGAUDIO"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length != 3)
@@ -2529,7 +2532,7 @@ namespace IPH400
 
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SetAnalogAudio", txname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("GETANALOGAUDIO"))
+            else if (command.Contains("GETANALOGAUDIO"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length != 2)
@@ -2561,7 +2564,7 @@ namespace IPH400
                 }
                 FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetAnalogAudio", txname, ErrorType.Null, "'"+sendmsgjson.ToString()+"'");
             }
-            else if (msg.ToUpper().Contains("SHOWWALLSERIAL"))
+            else if (command.Contains("SHOWWALLSERIAL"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length != 3)
@@ -2598,7 +2601,7 @@ namespace IPH400
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "ShowWallSerial", txname, ErrorType.Null, "\"Null\"");
 
             }
-            else if (msg.ToUpper().Contains("HIDEWALLSERIAL"))
+            else if (command.Contains("HIDEWALLSERIAL"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length != 2)
@@ -2619,7 +2622,7 @@ namespace IPH400
                 bool ret = MyIPHManager.HideWallSerial(txipstr);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "HideWallSerial", txname, ErrorType.Null, "");
             }
-            else if (msg.ToUpper().Contains("RESETVIDEOWALL"))
+            else if (command.Contains("RESETVIDEOWALL"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length != 2)
@@ -2641,7 +2644,7 @@ namespace IPH400
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "ReSetVideoWall", txname, ErrorType.Null, "");
 
             }
-            else if (msg.ToUpper().Contains("SETVIDEOWALL"))
+            else if (command.Contains("SETVIDEOWALL"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length != 6)
@@ -2686,7 +2689,7 @@ namespace IPH400
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SetVideoWall", txname, ErrorType.Null, "\"Null\"");
 
             }
-            else if (msg.ToUpper().Contains("GETSOURCERESOLUTION"))
+            else if (command.Contains("GETSOURCERESOLUTION"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length != 2)
@@ -2714,7 +2717,7 @@ namespace IPH400
 
             }
 
-            else if (msg.ToUpper().Contains("SENDRS232MSG"))
+            else if (command.Contains("SENDRS232MSG"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 4)
@@ -2799,7 +2802,7 @@ namespace IPH400
                 bool ret = MyIPHManager.SendRS232AndCloseClient(txipstr, sendbytst);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SendRs232Msg", txname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("SENDIRMSG"))
+            else if (command.Contains("SENDIRMSG"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length < 3)
@@ -2835,7 +2838,7 @@ namespace IPH400
                 bool ret = MyIPHManager.SendIRAndCloseClient(txip1, sendbuf);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SendIRMsg", txname, ErrorType.Null, "\"Null\"");
             }
-            else if (msg.ToUpper().Contains("SETAUDIOMODE"))
+            else if (command.Contains("SETAUDIOMODE"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length != 3)
@@ -2873,7 +2876,7 @@ namespace IPH400
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SetAudioMode", txname, ErrorType.Null, "\"Null\"");
 
             }
-            else if (msg.ToUpper().Contains("GETAUDIOMODE"))
+            else if (command.Contains("GETAUDIOMODE"))
             {
                 string[] cmdarr = msg.Split(' ');
                 if (cmdarr.Length != 2)

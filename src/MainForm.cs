@@ -861,7 +861,7 @@ namespace IPH400
                         //判断TXlist这是否存在
                         var temp = Program.Device.DeviceTXlist.Where(dev => DeviceEqual(dev, device));
                         //TXlist存在该设备（更新数据库）
-                        if (temp.Count() != 0)
+                        if (temp.Count() == 1)
                         {
                             exsit = true;
                         }
@@ -932,7 +932,7 @@ namespace IPH400
                         //判断RXlist中是否存在
                         var temp = Program.Device.DeviceRXlist.Where(dev => DeviceEqual(dev, device));
                         //RXlist存在该设备（更新数据库）
-                        if (temp.Count() != 0)
+                        if (temp.Count() == 1)
                         {
                             exsit = true;
                         }
@@ -1045,6 +1045,19 @@ namespace IPH400
             return false;
         }
         /// <summary>
+        /// Removes an entry that a monitor found gone, and its time, under the list's lock that
+        /// discovery takes too. An entry that discovery has replaced meanwhile stays, with its time.
+        /// </summary>
+        void RemoveDevice(List<IPH.IPHManager.DeviceInfo> list, Dictionary<string, DateTime> times, IPH.IPHManager.DeviceInfo dev)
+        {
+            lock (list)
+            {
+                if (list.Remove(dev))
+                    times.Remove(CharArrayToString(dev.UUID));
+            }
+        }
+
+        /// <summary>
         /// 监控tx各设备状态
         /// </summary>
         private void CheckDeviceStateTX()
@@ -1057,8 +1070,8 @@ namespace IPH400
 
                 try
                 {
-                    // The loop walks backwards so that RemoveAt(i) only shifts entries that have
-                    // already been visited. No device is skipped or checked twice in one pass.
+                    // The loop walks backwards so that removing an entry only shifts entries that
+                    // have already been visited. No device is skipped or checked twice in one pass.
                     for (int i = Program.Device.DeviceTXlist.Count - 1; i >= 0; i--)
                     {
                         IPH.IPHManager.DeviceInfo iph = Program.Device.DeviceTXlist[i];
@@ -1067,8 +1080,7 @@ namespace IPH400
                         //不符合IP段限制则删除设备
                         if (!CheckIpRestrictions(ip))
                         {
-                            Program.Device.DeviceTXlist.RemoveAt(i);
-                            Program.Device.DevMapTX.Remove(uuid);
+                            RemoveDevice(Program.Device.DeviceTXlist, Program.Device.DevMapTX, iph);
                         }
                         else
                         {
@@ -1080,7 +1092,7 @@ namespace IPH400
                                     //且发现设备超过n秒未进行更新，执行ping操作
                                     if ((DateTime.Now - time).TotalSeconds > 20)
                                     {
-                                        Ping myPing = new Ping();
+                                        using Ping myPing = new Ping();
                                         // The first ping waits 1000 ms. On failure there is a 100
                                         // ms pause and a second ping with a 5000 ms timeout. A
                                         // silent device is dropped only after both fail, so one
@@ -1096,8 +1108,7 @@ namespace IPH400
                                         {
                                             try
                                             {
-                                                Program.Device.DeviceTXlist.RemoveAt(i);
-                                                Program.Device.DevMapTX.Remove(uuid);
+                                                RemoveDevice(Program.Device.DeviceTXlist, Program.Device.DevMapTX, iph);
                                             }
                                             catch
                                             {
@@ -1107,15 +1118,13 @@ namespace IPH400
                                                 break;
                                             }
                                         }
-                                        myPing.Dispose();
                                     }
                                 }
                                 else //不存在的话，删除设备
                                 {
                                     try
                                     {
-                                        Program.Device.DeviceTXlist.RemoveAt(i);
-                                        Program.Device.DevMapRX.Remove(uuid);
+                                        RemoveDevice(Program.Device.DeviceTXlist, Program.Device.DevMapTX, iph);
                                     }
                                     catch
                                     {
@@ -1127,8 +1136,7 @@ namespace IPH400
                             {
                                 try
                                 {
-                                    Program.Device.DeviceTXlist.RemoveAt(i);
-                                    Program.Device.DevMapTX.Remove(uuid);
+                                    RemoveDevice(Program.Device.DeviceTXlist, Program.Device.DevMapTX, iph);
                                 }
                                 catch
                                 {

@@ -204,7 +204,8 @@ namespace IPH400.Tests
             Assert.Contains(Success, telnet.Ask("SetAudioMode TX-B External", "SetAudioMode"));
             Assert.Equal(1, app["TX500B"].AudioMode);
             Assert.Contains("External", telnet.Ask("GetAudioMode TX-B", "GetAudioMode"));
-            Assert.Contains(Success, telnet.Ask("SetNetconfig TX-B To <127.0.0.3,255.0.0.0,127.0.0.1,OFF,Studio>", "SetNetconfig"));
+            Assert.Contains("Error_Format", telnet.Ask("SetNetconfig TX-B To <127.0.0.3,255.0.255.0,127.0.0.1,OFF,Studio>", "SetNetconfig"));
+            Assert.Contains(Success, telnet.Ask("SetNetconfig TX-B To <127.0.0.3,255.255.255.128,127.0.0.1,OFF,Studio>", "SetNetconfig"));
             Assert.Equal("Studio", new string(app["TX500B"].Net.HostName).TrimEnd('\0'));
             Assert.True(App.Until(() => Program.Device.DeviceTXlist.Count == 2));
             Assert.Contains("\"HOSTNAME\":\"Studio\"", telnet.Ask("GetNetconfig TX-B", "GetNetconfig"));
@@ -248,6 +249,10 @@ namespace IPH400.Tests
         {
             Assert.Contains(Success, telnet.Ask("SendRs232Msg TX-A ASCII:CRLF power on", "SendRs232Msg"));
             Assert.True(App.Until(() => app["TX400A"].Rs232Received.Any(bytes => Encoding.ASCII.GetString(bytes) == "power on\r\n")));
+            int reboots = app["RX500B"].Reboots;
+            Assert.Contains(Success, telnet.Ask("SendRs232Msg TX-A ASCII:CRLF reboot all", "SendRs232Msg"));
+            Assert.True(App.Until(() => app["TX400A"].Rs232Received.Any(bytes => Encoding.ASCII.GetString(bytes) == "reboot all\r\n")));
+            Assert.Equal(reboots, app["RX500B"].Reboots);
             Assert.Contains(Success, telnet.Ask("SendRs232Msg TX-A HEX:NULL 01AB", "SendRs232Msg"));
             Assert.True(App.Until(() => app["TX400A"].Rs232Received.Any(bytes => bytes.SequenceEqual(new byte[] { 0x01, 0xAB }))));
             Assert.Contains(Success, telnet.Ask("SendIRMsg RX-B 0000 006D 0000 0002 0020 0040", "SendIRMsg"));
