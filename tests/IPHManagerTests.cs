@@ -37,6 +37,16 @@ namespace IPH400.Tests
         }
 
         [Fact]
+        public void AnsweredQueriesCloseTheirConnections()
+        {
+            IPHManager manager = new IPHManager();
+            int before = System.IO.Directory.GetFileSystemEntries("/proc/self/fd").Length;
+            for (int query = 0; query < 40; query++)
+                Assert.NotNull(manager.GetVideoSwitchState("127.0.0.4"));
+            Assert.True(System.IO.Directory.GetFileSystemEntries("/proc/self/fd").Length - before < 20);
+        }
+
+        [Fact]
         public void AnAnnouncementAfterTheEmptyQueryStillReachesTheProgram()
         {
             Program.MainIph.SendUDPMsg(new byte[0]);

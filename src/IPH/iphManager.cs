@@ -1293,7 +1293,8 @@ namespace IPH
                     {
                         byte[] data = new byte[reLength];
                         byte[] dataRecive = recieveBytes.Skip(0).Take(reLength).ToArray();
-
+                        client.Close();
+                        client.Dispose();
                         return dataRecive;
                     }
                 }
@@ -1360,6 +1361,8 @@ namespace IPH
                     {
                         byte[] data = new byte[reLength];
                         byte[] dataRecive = recieveBytes2.Skip(0).Take(reLength).ToArray();
+                        client.Close();
+                        client.Dispose();
                         return dataRecive;
                     }
                 }
@@ -5183,7 +5186,8 @@ namespace IPH
                 return false;
 
             DVIMode data = new DVIMode();
-            data.status = status?1:0;
+            // DVIMode takes 0 for HDMI and 1 for DVI.
+            data.status = status?0:1;
 
             byte[] structdata = StructToBytes(data);
 

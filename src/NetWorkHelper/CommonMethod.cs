@@ -58,7 +58,9 @@ namespace NetWorkHelper
                 {
                     // Each two-character pair is parsed as base 16, e.g. "0A 1B" gives {0x0A,
                     // 0x1B}.
-                    returnBytes[i] = Convert.ToByte(s.Substring(i * 2, 2), 16);
+                    // The space that pads an odd length is trimmed, so the last digit is a byte
+                    // of its own: "A1B" gives {0xA1, 0x0B}.
+                    returnBytes[i] = Convert.ToByte(s.Substring(i * 2, 2).Trim(), 16);
                 }
                 return returnBytes;
             }

@@ -171,11 +171,13 @@ namespace NetWorkHelper
         {
             try
             {
-                this.UDPclient.EndSend(result);
+                // The client the send was started on, which Stop may have closed since.
+                ((UdpClient)result.AsyncState).EndSend(result);
             }
-            catch (SocketException ex)
+            catch (Exception)
             {
-                throw ex;
+                // A failed or cancelled send ends here: thrown on this pool thread, it would end
+                // the process.
             }
         }
         #endregion
