@@ -63,6 +63,8 @@ namespace IPH400
             // A gray rule is drawn at y = 39, inset 30 pixels from each side of the panel.
             g.DrawLine(p, new Point(30, 39), new Point(panel_rxBase.Width - 30, 39));
             g.Dispose();
+            p.Dispose();
+            b.Dispose();
         }
 
         private void panel_txBase_Paint(object sender, PaintEventArgs e)
@@ -72,6 +74,8 @@ namespace IPH400
             Brush b = new SolidBrush(Color.DodgerBlue);
             g.DrawLine(p, new Point(30, 39), new Point(panel_txBase.Width - 30, 39));
             g.Dispose();
+            p.Dispose();
+            b.Dispose();
         }
 
         private void FirmUpgradeForm_SizeChanged(object sender, EventArgs e)
@@ -280,8 +284,9 @@ namespace IPH400
         private void TFTPServerStart()
         {
             ServiceController service;
-            // This loop returns only once a service named TFTPServer is listed, and it calls
-            // Install again on each pass until then.
+            // This loop returns once a service named TFTPServer is listed, and it calls Install
+            // again on each pass until then, a second apart; after ten installs it gives up.
+            int installs = 0;
             while (true)
             {
                 service = ServiceController.GetServices().FirstOrDefault(x => x.ServiceName == "TFTPServer");
@@ -291,7 +296,10 @@ namespace IPH400
                 }
                 else
                 {
+                    if (++installs > 10)
+                        throw new InvalidOperationException("The TFTPServer service could not be installed.");
                     TFTPServerApp.TFTPserverHelper.Install();
+                    System.Threading.Thread.Sleep(1000);
                 }
             }
 
@@ -341,15 +349,25 @@ namespace IPH400
                 {
                     System.IO.File.Copy(fileAddr, AppDomain.CurrentDomain.BaseDirectory + "firmware\\" + fileName, true);
                 }
-                catch
+                catch (Exception ex)
                 {
-                    MyMessageBox.Show("Copy file failed!");
+                    MyMessageBox.Show("Copy file failed! " + ex.Message);
                     return;
                 }
             }
             // The service is started after the copy and before the command, so the file is in
             // place when the devices are told to fetch it.
-            TFTPServerStart();
+            // Without the service nothing is sent; its failure is shown instead of ending the
+            // process on this thread.
+            try
+            {
+                TFTPServerStart();
+            }
+            catch (Exception ex)
+            {
+                MyMessageBox.Show(ex.Message);
+                return;
+            }
             DeviceType type = DeviceType.IPH400_ENC;
             switch (ppCombobox_typeRX.SelectedIndex)
             {
@@ -380,13 +398,23 @@ namespace IPH400
                 {
                     System.IO.File.Copy(fileAddr, AppDomain.CurrentDomain.BaseDirectory + "firmware\\" + fileName, true);
                 }
-                catch
+                catch (Exception ex)
                 {
-                    MyMessageBox.Show("Copy file failed!");
+                    MyMessageBox.Show("Copy file failed! " + ex.Message);
                     return;
                 }
             }
-            TFTPServerStart();
+            // Without the service nothing is sent; its failure is shown instead of ending the
+            // process on this thread.
+            try
+            {
+                TFTPServerStart();
+            }
+            catch (Exception ex)
+            {
+                MyMessageBox.Show(ex.Message);
+                return;
+            }
             DeviceType type = DeviceType.IPH400_ENC;
             switch (ppCombobox_typeTX.SelectedIndex)
             {

@@ -106,6 +106,9 @@ new ResourceManager("IPH400.Language.zh-Hant", typeof(VideoSwitchForm).Assembly)
             graph.DrawImage(op, new Point(0, 0));
             gp.Dispose();
             graph.Dispose();
+            op.Dispose();
+            printFont.Dispose();
+            interBrush.Dispose();
         }
 
         private void panel_head_MouseDown(object sender, MouseEventArgs e)
@@ -157,13 +160,17 @@ new ResourceManager("IPH400.Language.zh-Hant", typeof(VideoSwitchForm).Assembly)
             MyMessageBox.Show("Please close the firewall before upgrading!");
             ServiceController TFTP;
             // Loops until a service named "TFTPServer" is listed, installing on each pass where it
-            // is absent. If installation never succeeds, this never ends.
+            // is absent, a second apart. After ten installs that list nothing, it gives up.
+            int installs = 0;
             while (true)
             {
                 TFTP = ServiceController.GetServices().FirstOrDefault(x => x.ServiceName == "TFTPServer");
                 if (TFTP == null)
                 {
+                    if (++installs > 10)
+                        throw new InvalidOperationException("The TFTPServer service could not be installed.");
                     TFTPserverHelper.Install();
+                    Thread.Sleep(1000);
                 }
                 else
                 {
@@ -200,13 +207,13 @@ new ResourceManager("IPH400.Language.zh-Hant", typeof(VideoSwitchForm).Assembly)
         }
         
         /// <summary>
-        /// Runs off the UI thread and reads the textbox and combobox directly. Each rejection shows
-        /// a message, closes the mask and returns before anything is copied or any service is
-        /// touched.
+        /// Runs off the UI thread and reads the textbox and combobox through it. Each rejection
+        /// shows a message, closes the mask and returns before anything is copied or any service
+        /// is touched.
         /// </summary>
         private void Submit(MaskForm mf)
         {
-            string name = ppRoundedTextbox_address.Text;
+            string name = Program.OnUIThread(this, () => ppRoundedTextbox_address.Text);
 
             if (!File.Exists(name))
             {
@@ -246,7 +253,7 @@ new ResourceManager("IPH400.Language.zh-Hant", typeof(VideoSwitchForm).Assembly)
             IPH.IPHManager.DeviceType type = IPH.IPHManager.DeviceType.IPH400_ENC;
             // The case order must match the order of the combobox items set in
             // InitializeComponent. Any other index leaves the default, IPH400_ENC.
-            switch (ppCombobox_type.SelectedIndex)
+            switch (Program.OnUIThread(this, () => ppCombobox_type.SelectedIndex))
             {
                 case 0:
                     type = IPH.IPHManager.DeviceType.IPH400_DEC;
@@ -305,9 +312,9 @@ new ResourceManager("IPH400.Language.zh-Hant", typeof(VideoSwitchForm).Assembly)
 
             string filename = name.Split('\\', '/').Last();
             // Copying only when the chosen file is not already in the firmware folder avoids
-            // copying a file onto itself. The comparison is an exact string match, so a different
-            // case or form of the same path still copies.
-            if (AppDomain.CurrentDomain.BaseDirectory + "firmware\\" + filename != name)
+            // copying a file onto itself. Both paths are compared in full form and ignoring case,
+            // as Windows paths are, with either separator.
+            if (!string.Equals(Path.GetFullPath((AppDomain.CurrentDomain.BaseDirectory + "firmware\\" + filename).Replace('\\', Path.DirectorySeparatorChar)), Path.GetFullPath(name.Replace('\\', Path.DirectorySeparatorChar)), StringComparison.OrdinalIgnoreCase))
             {
                 try
                 {
@@ -323,8 +330,17 @@ new ResourceManager("IPH400.Language.zh-Hant", typeof(VideoSwitchForm).Assembly)
             }
 
             // The service must be running before the devices are told to fetch, because they pull
-            // the file named here from this machine's IP.
-            TFTPServerStart();
+            // the file named here from this machine's IP. If it can't be, nothing is sent.
+            try
+            {
+                TFTPServerStart();
+            }
+            catch (Exception ex)
+            {
+                MyMessageBox.Show(ex.Message);
+                mf.Close();
+                return;
+            }
 
             // Only the bare file name is sent, so the devices fetch it from the firmware folder it
             // was just copied into.

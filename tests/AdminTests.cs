@@ -234,6 +234,9 @@ namespace IPH400.Tests
             app.Reload(video);
             Assert.Equal(new[] { "Please close the firewall before upgrading!", "The upgrade instruction has been sent. Please wait." }, Upgrade(file, 0));
             Assert.True(File.Exists(App.Dir + "firmware/dec400.bin"));
+            // The firmware folder's own copy, chosen again, is sent as it is.
+            Assert.Equal(new[] { "Please close the firewall before upgrading!", "The upgrade instruction has been sent. Please wait." }, Upgrade(App.Dir + "firmware/dec400.bin", 0));
+            Assert.Equal(new FileInfo(file).Length, new FileInfo(App.Dir + "firmware/dec400.bin").Length);
             DevicePanel card = video.panelRX.Single(c => Program.CharArrayToString(c.deviceInfo.UUID) == "RX400A");
             Assert.True(App.Until(() => App.Field<IPHManager.BatchUpgStatus>(card, "UpgradeSta") == IPHManager.BatchUpgStatus.UPGRADSUCC_em));
             Assert.Equal(IPHManager.BatchUpgStatus.UNDEFINE, App.Field<IPHManager.BatchUpgStatus>(video.panelRX.Single(c => c != card), "UpgradeSta"));
