@@ -65,7 +65,7 @@ namespace IPH400
 			get
 			{
 				CreateParams createParams = base.CreateParams;
-				createParams.ExStyle |= 33554432;
+				createParams.ExStyle |= 0x02000000;
 				return createParams;
 			}
 		}
@@ -79,12 +79,12 @@ namespace IPH400
 			// Both threads are created here but not started, so the IsAlive checks in
 			// comboBox_select_SelectedIndexChanged always have an object to test. The handler
 			// starts fresh threads.
-			thostname = new Thread(delegate()
+			thostname = new Thread(() =>
 			{
 				ShowHostnameTable();
 			});
 			thostname.SetApartmentState(ApartmentState.STA);
-			tip = new Thread(delegate()
+			tip = new Thread(() =>
 			{
 				ShowIPTable();
 			});
@@ -111,14 +111,14 @@ namespace IPH400
 		{
 			// A zero size is skipped. With a height of 0, the grid would get a height of 0 - 40 =
 			// -40.
-			if (base.Width != 0 && base.Height != 0)
+			if (this.Width != 0 && this.Height != 0)
 			{
 				// The grid starts below the 40-pixel header band and fills the rest of the form.
 				DataGridView.Location = new Point(0, 40);
-				DataGridView.Size = new Size(base.Width, base.Height - 40);
+				DataGridView.Size = new Size(this.Width, this.Height - 40);
 				Column1.Width = 300;
 				Column2.Width = DataGridView.Width - 300 - 50;
-				panel_Head.Width = base.Width;
+				panel_Head.Width = this.Width;
 				Invalidate();
 			}
 		}
@@ -145,7 +145,7 @@ namespace IPH400
 				switch (comboBox_select.SelectedIndex)
 				{
 				case 0:
-					thostname = new Thread(delegate()
+					thostname = new Thread(() =>
 					{
 						ShowHostnameTable();
 					});
@@ -153,7 +153,7 @@ namespace IPH400
 					thostname.Start();
 					break;
 				case 1:
-					tip = new Thread(delegate()
+					tip = new Thread(() =>
 					{
 						ShowIPTable();
 					});
@@ -184,8 +184,8 @@ namespace IPH400
 		/// </summary>
 		private void ShowHostnameTable()
 		{
-			IPHManager iPHManager = new IPHManager();
-			List<IPHManager.DeviceInfo> devlist = Program.ConcatList(null, null);
+			IPHManager ipH = new IPHManager();
+			List<IPHManager.DeviceInfo> list = Program.ConcatList(null, null);
 			if (Program.OnUIThread(this, () => comboBox_TR.SelectedIndex) == 0)
 			{
 				// In TX->RX, IRRoutingForm1 heads the first column. The RX->TX branch swaps the
@@ -195,80 +195,80 @@ namespace IPH400
 					DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm1");
 					DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm2");
 				});
-				List<IPHManager.DeviceInfo> list = Program.CopyList(Program.Device.DeviceTXlist);
-				foreach (IPHManager.DeviceInfo item in list)
+				List<IPHManager.DeviceInfo> txList = Program.CopyList(Program.Device.DeviceTXlist);
+				foreach (IPHManager.DeviceInfo n in txList)
 				{
-					string text = Program.CharArrayToString(item.DevName);
-					string text2 = Program.CharArrayToString(item.UUID);
-					string text3 = Program.CharArrayToString(item.IP);
-					string text4 = "";
-					string text5 = iPHManager.GetIRSwitchInf(text3);
-					if (text5 == null || text5 == "")
+					string tx_name = Program.CharArrayToString(n.DevName);
+					string tx_uuid = Program.CharArrayToString(n.UUID);
+					string tx_ip = Program.CharArrayToString(n.IP);
+					string peers = "";
+					string tx_to_rx = ipH.GetIRSwitchInf(tx_ip);
+					if (tx_to_rx == null || tx_to_rx == "")
 					{
-						text4 += "null";
+						peers += "null";
 					}
-					else if (text5 == "BORADCAST")
+					else if (tx_to_rx == "BORADCAST")
 					{
-						text4 += "ALL";
+						peers += "ALL";
 					}
 					else
 					{
-						string[] array = text5.Split(',');
+						string[] route = tx_to_rx.Split(',');
 						// The second comma-separated field is compared with each device UUID. The
 						// first match wins, and no match gives "Null".
-						if (array[0] == "UNICAST")
+						if (route[0] == "UNICAST")
 						{
-							string uuid = array[1];
-							string text6 = "";
-							foreach (IPHManager.DeviceInfo item2 in devlist)
+							string rxid = route[1];
+							string rxname = "";
+							foreach (IPHManager.DeviceInfo nn in list)
 							{
-								if (Program.CharArrayToString(item2.UUID) == uuid)
+								if (Program.CharArrayToString(nn.UUID) == rxid)
 								{
-									text6 = Program.CharArrayToString(item2.DevName);
+									rxname = Program.CharArrayToString(nn.DevName);
 									break;
 								}
 							}
-							if (text6 == "")
+							if (rxname == "")
 							{
-								text6 = "Null";
+								rxname = "Null";
 							}
-							text4 += text6;
+							peers += rxname;
 						}
-						else if (array[0] == "MULTICAST")
+						else if (route[0] == "MULTICAST")
 						{
 							// A group of ":0" lists no members and falls through to "Null". The
 							// row's own device is skipped by UUID.
-							if (array[1] != ":0")
+							if (route[1] != ":0")
 							{
-								foreach (IPHManager.DeviceInfo item3 in devlist)
+								foreach (IPHManager.DeviceInfo nn in list)
 								{
 									// Membership means an exact string match of the whole route.
-									// This costs one GetIRSwitchInf call per device in devlist for
+									// This costs one GetIRSwitchInf call per known device for
 									// every multicast row.
-									if (!(Program.CharArrayToString(item3.UUID) == text2) && iPHManager.GetIRSwitchInf(Program.CharArrayToString(item3.IP)) == text5)
+									if (Program.CharArrayToString(nn.UUID) != tx_uuid && ipH.GetIRSwitchInf(Program.CharArrayToString(nn.IP)) == tx_to_rx)
 									{
-										text4 = text4 + Program.CharArrayToString(item3.DevName) + ";";
+										peers = peers + Program.CharArrayToString(nn.DevName) + ";";
 									}
 								}
 							}
-							if (text4 == "")
+							if (peers == "")
 							{
-								text4 = "Null";
+								peers = "Null";
 							}
 						}
 					}
-					DataGridViewRow dataGridViewRow = new DataGridViewRow();
-					DataGridViewTextBoxCell dataGridViewTextBoxCell = new DataGridViewTextBoxCell();
-					dataGridViewTextBoxCell.Value = text;
-					dataGridViewRow.Cells.Add(dataGridViewTextBoxCell);
-					dataGridViewTextBoxCell = new DataGridViewTextBoxCell();
+					DataGridViewRow row = new DataGridViewRow();
+					DataGridViewTextBoxCell cell = new DataGridViewTextBoxCell();
+					cell.Value = tx_name;
+					row.Cells.Add(cell);
+					cell = new DataGridViewTextBoxCell();
 					// Drops the separator after the last member, e.g. "A;B;" becomes "A;B".
-					dataGridViewTextBoxCell.Value = text4.TrimEnd(';');
-					dataGridViewRow.Cells.Add(dataGridViewTextBoxCell);
-					dataGridViewRow.Height = DataGridView.RowTemplate.Height;
-					Program.OnUIThread(this, () => DataGridView.Rows.Add(dataGridViewRow));
+					cell.Value = peers.TrimEnd(';');
+					row.Cells.Add(cell);
+					row.Height = DataGridView.RowTemplate.Height;
+					Program.OnUIThread(this, () => DataGridView.Rows.Add(row));
 				}
-				list.Clear();
+				txList.Clear();
 				Program.OnUIThread(this, DataGridView.ClearSelection);
 			}
 			else
@@ -278,75 +278,75 @@ namespace IPH400
 					DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm2");
 					DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm1");
 				});
-				List<IPHManager.DeviceInfo> list2 = Program.CopyList(Program.Device.DeviceRXlist);
-				foreach (IPHManager.DeviceInfo item4 in list2)
+				List<IPHManager.DeviceInfo> rxList = Program.CopyList(Program.Device.DeviceRXlist);
+				foreach (IPHManager.DeviceInfo n in rxList)
 				{
-					string text7 = Program.CharArrayToString(item4.DevName);
-					string text8 = Program.CharArrayToString(item4.UUID);
-					string text9 = Program.CharArrayToString(item4.IP);
-					string text10 = "";
-					string iRSwitchInf = iPHManager.GetIRSwitchInf(text9);
-					if (iRSwitchInf == null || iRSwitchInf == "")
+					string rx_name = Program.CharArrayToString(n.DevName);
+					string rx_uuid = Program.CharArrayToString(n.UUID);
+					string rx_ip = Program.CharArrayToString(n.IP);
+					string peers = "";
+					string rx_to_tx = ipH.GetIRSwitchInf(rx_ip);
+					if (rx_to_tx == null || rx_to_tx == "")
 					{
-						text10 += "null";
+						peers += "null";
 					}
-					else if (iRSwitchInf == "BORADCAST")
+					else if (rx_to_tx == "BORADCAST")
 					{
-						text10 += "ALL";
+						peers += "ALL";
 					}
 					else
 					{
-						string[] array2 = iRSwitchInf.Split(',');
-						if (array2[0] == "UNICAST")
+						string[] route = rx_to_tx.Split(',');
+						if (route[0] == "UNICAST")
 						{
-							string uuid = array2[1];
-							string text11 = "";
-							foreach (IPHManager.DeviceInfo item5 in devlist)
+							string txid = route[1];
+							string txname = "";
+							foreach (IPHManager.DeviceInfo nn in list)
 							{
-								if (Program.CharArrayToString(item5.UUID) == uuid)
+								if (Program.CharArrayToString(nn.UUID) == txid)
 								{
-									text11 = Program.CharArrayToString(item5.DevName);
+									txname = Program.CharArrayToString(nn.DevName);
 									break;
 								}
 							}
-							if (text11 == "")
+							if (txname == "")
 							{
-								text11 = "null";
+								txname = "null";
 							}
-							text10 += text11;
+							peers += txname;
 						}
-						else if (array2[0] == "MULTICAST")
+						else if (route[0] == "MULTICAST")
 						{
-							if (array2[1] != ":0")
+							if (route[1] != ":0")
 							{
-								foreach (IPHManager.DeviceInfo item6 in devlist)
+								foreach (IPHManager.DeviceInfo nn in list)
 								{
-									if (!(Program.CharArrayToString(item6.UUID) == text8) && iPHManager.GetIRSwitchInf(Program.CharArrayToString(item6.IP)) == iRSwitchInf)
+									if (Program.CharArrayToString(nn.UUID) != rx_uuid && ipH.GetIRSwitchInf(Program.CharArrayToString(nn.IP)) == rx_to_tx)
 									{
-										text10 = text10 + Program.CharArrayToString(item6.DevName) + ";";
+										peers = peers + Program.CharArrayToString(nn.DevName) + ";";
 									}
 								}
 							}
-							if (text10 == "")
+							if (peers == "")
 							{
-								text10 = "null";
+								peers = "null";
 							}
 						}
 					}
-					DataGridViewRow dataGridViewRow = new DataGridViewRow();
-					DataGridViewTextBoxCell dataGridViewTextBoxCell = new DataGridViewTextBoxCell();
-					dataGridViewTextBoxCell.Value = text7;
-					dataGridViewRow.Cells.Add(dataGridViewTextBoxCell);
-					dataGridViewTextBoxCell = new DataGridViewTextBoxCell();
-					dataGridViewTextBoxCell.Value = text10.TrimEnd(';');
-					dataGridViewRow.Cells.Add(dataGridViewTextBoxCell);
-					dataGridViewRow.Height = DataGridView.RowTemplate.Height;
-					Program.OnUIThread(this, () => DataGridView.Rows.Add(dataGridViewRow));
+					DataGridViewRow row = new DataGridViewRow();
+					DataGridViewTextBoxCell cell = new DataGridViewTextBoxCell();
+					cell.Value = rx_name;
+					row.Cells.Add(cell);
+					cell = new DataGridViewTextBoxCell();
+					cell.Value = peers.TrimEnd(';');
+					row.Cells.Add(cell);
+					row.Height = DataGridView.RowTemplate.Height;
+					Program.OnUIThread(this, () => DataGridView.Rows.Add(row));
 				}
-				list2.Clear();
+				rxList.Clear();
 				Program.OnUIThread(this, DataGridView.ClearSelection);
 			}
-			devlist.Clear();
+			list.Clear();
 		}
 
 		/// <summary>
@@ -354,8 +354,8 @@ namespace IPH400
 		/// </summary>
 		private void ShowIPTable()
 		{
-			IPHManager iPHManager = new IPHManager();
-			List<IPHManager.DeviceInfo> devlist = Program.ConcatList(null, null);
+			IPHManager ipH = new IPHManager();
+			List<IPHManager.DeviceInfo> list = Program.ConcatList(null, null);
 			if (Program.OnUIThread(this, () => comboBox_TR.SelectedIndex) == 0)
 			{
 				Program.OnUIThread(this, () =>
@@ -363,72 +363,71 @@ namespace IPH400
 					DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm1");
 					DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm2");
 				});
-				List<IPHManager.DeviceInfo> list = Program.CopyList(Program.Device.DeviceTXlist);
-				foreach (IPHManager.DeviceInfo item in list)
+				List<IPHManager.DeviceInfo> txList = Program.CopyList(Program.Device.DeviceTXlist);
+				foreach (IPHManager.DeviceInfo n in txList)
 				{
-					Program.CharArrayToString(item.DevName);
-					string text = Program.CharArrayToString(item.UUID);
-					string text2 = Program.CharArrayToString(item.IP);
-					string text3 = "";
-					string text4 = iPHManager.GetIRSwitchInf(text2);
-					if (text4 == null || text4 == "")
+					string tx_uuid = Program.CharArrayToString(n.UUID);
+					string tx_ip = Program.CharArrayToString(n.IP);
+					string peers = "";
+					string tx_to_rx = ipH.GetIRSwitchInf(tx_ip);
+					if (tx_to_rx == null || tx_to_rx == "")
 					{
-						text3 += "null";
+						peers += "null";
 					}
-					else if (text4 == "BORADCAST")
+					else if (tx_to_rx == "BORADCAST")
 					{
-						text3 += "ALL";
+						peers += "ALL";
 					}
 					else
 					{
-						string[] array = text4.Split(',');
-						if (array[0] == "UNICAST")
+						string[] route = tx_to_rx.Split(',');
+						if (route[0] == "UNICAST")
 						{
-							string uuid = array[1];
-							string text5 = "";
-							foreach (IPHManager.DeviceInfo item2 in devlist)
+							string rxid = route[1];
+							string rxip = "";
+							foreach (IPHManager.DeviceInfo nn in list)
 							{
-								if (Program.CharArrayToString(item2.UUID) == uuid)
+								if (Program.CharArrayToString(nn.UUID) == rxid)
 								{
-									text5 = Program.CharArrayToString(item2.IP);
+									rxip = Program.CharArrayToString(nn.IP);
 									break;
 								}
 							}
-							if (text5 == "")
+							if (rxip == "")
 							{
-								text5 = "null";
+								rxip = "null";
 							}
-							text3 += text5;
+							peers += rxip;
 						}
-						else if (array[0] == "MULTICAST")
+						else if (route[0] == "MULTICAST")
 						{
-							if (array[1] != ":0")
+							if (route[1] != ":0")
 							{
-								foreach (IPHManager.DeviceInfo item3 in devlist)
+								foreach (IPHManager.DeviceInfo nn in list)
 								{
-									if (!(Program.CharArrayToString(item3.UUID) == text) && iPHManager.GetIRSwitchInf(Program.CharArrayToString(item3.IP)) == text4)
+									if (Program.CharArrayToString(nn.UUID) != tx_uuid && ipH.GetIRSwitchInf(Program.CharArrayToString(nn.IP)) == tx_to_rx)
 									{
-										text3 = text3 + Program.CharArrayToString(item3.IP) + ";";
+										peers = peers + Program.CharArrayToString(nn.IP) + ";";
 									}
 								}
 							}
-							if (text3 == "")
+							if (peers == "")
 							{
-								text3 = "null";
+								peers = "null";
 							}
 						}
 					}
-					DataGridViewRow dataGridViewRow = new DataGridViewRow();
-					DataGridViewTextBoxCell dataGridViewTextBoxCell = new DataGridViewTextBoxCell();
-					dataGridViewTextBoxCell.Value = text2;
-					dataGridViewRow.Cells.Add(dataGridViewTextBoxCell);
-					dataGridViewTextBoxCell = new DataGridViewTextBoxCell();
-					dataGridViewTextBoxCell.Value = text3.TrimEnd(';');
-					dataGridViewRow.Cells.Add(dataGridViewTextBoxCell);
-					dataGridViewRow.Height = DataGridView.RowTemplate.Height;
-					Program.OnUIThread(this, () => DataGridView.Rows.Add(dataGridViewRow));
+					DataGridViewRow row = new DataGridViewRow();
+					DataGridViewTextBoxCell cell = new DataGridViewTextBoxCell();
+					cell.Value = tx_ip;
+					row.Cells.Add(cell);
+					cell = new DataGridViewTextBoxCell();
+					cell.Value = peers.TrimEnd(';');
+					row.Cells.Add(cell);
+					row.Height = DataGridView.RowTemplate.Height;
+					Program.OnUIThread(this, () => DataGridView.Rows.Add(row));
 				}
-				list.Clear();
+				txList.Clear();
 				Program.OnUIThread(this, DataGridView.ClearSelection);
 			}
 			else
@@ -438,75 +437,74 @@ namespace IPH400
 					DataGridView.Columns[0].HeaderText = resManager.GetString("IRRoutingForm2");
 					DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm1");
 				});
-				List<IPHManager.DeviceInfo> list2 = Program.CopyList(Program.Device.DeviceRXlist);
-				foreach (IPHManager.DeviceInfo item4 in list2)
+				List<IPHManager.DeviceInfo> rxList = Program.CopyList(Program.Device.DeviceRXlist);
+				foreach (IPHManager.DeviceInfo n in rxList)
 				{
-					Program.CharArrayToString(item4.DevName);
-					string text6 = Program.CharArrayToString(item4.UUID);
-					string text7 = Program.CharArrayToString(item4.IP);
-					string text8 = "";
-					string iRSwitchInf = iPHManager.GetIRSwitchInf(text7);
-					if (iRSwitchInf == null || iRSwitchInf == "")
+					string rx_uuid = Program.CharArrayToString(n.UUID);
+					string rx_ip = Program.CharArrayToString(n.IP);
+					string peers = "";
+					string rx_to_tx = ipH.GetIRSwitchInf(rx_ip);
+					if (rx_to_tx == null || rx_to_tx == "")
 					{
-						text8 += "null";
+						peers += "null";
 					}
-					else if (iRSwitchInf == "BORADCAST")
+					else if (rx_to_tx == "BORADCAST")
 					{
-						text8 += "ALL";
+						peers += "ALL";
 					}
 					else
 					{
-						string[] array2 = iRSwitchInf.Split(',');
-						if (array2[0] == "UNICAST")
+						string[] route = rx_to_tx.Split(',');
+						if (route[0] == "UNICAST")
 						{
-							string uuid2 = array2[1];
-							string text9 = "";
-							foreach (IPHManager.DeviceInfo item5 in devlist)
+							string txid = route[1];
+							string txip = "";
+							foreach (IPHManager.DeviceInfo nn in list)
 							{
-								if (Program.CharArrayToString(item5.UUID) == uuid2)
+								if (Program.CharArrayToString(nn.UUID) == txid)
 								{
-									text9 = Program.CharArrayToString(item5.IP);
+									txip = Program.CharArrayToString(nn.IP);
 									break;
 								}
 							}
-							if (text9 == "")
+							if (txip == "")
 							{
-								text9 = "null";
+								txip = "null";
 							}
-							text8 += text9;
+							peers += txip;
 						}
-						else if (array2[0] == "MULTICAST")
+						else if (route[0] == "MULTICAST")
 						{
-							if (array2[1] != ":0")
+							if (route[1] != ":0")
 							{
-								foreach (IPHManager.DeviceInfo item6 in devlist)
+								foreach (IPHManager.DeviceInfo nn in list)
 								{
-									if (!(Program.CharArrayToString(item6.UUID) == text6) && iPHManager.GetIRSwitchInf(Program.CharArrayToString(item6.IP)) == iRSwitchInf)
+									if (Program.CharArrayToString(nn.UUID) != rx_uuid && ipH.GetIRSwitchInf(Program.CharArrayToString(nn.IP)) == rx_to_tx)
 									{
-										text8 = text8 + Program.CharArrayToString(item6.IP) + ";";
+										peers = peers + Program.CharArrayToString(nn.IP) + ";";
 									}
 								}
 							}
-							if (text8 == "")
+							if (peers == "")
 							{
-								text8 = "null";
+								peers = "null";
 							}
 						}
 					}
-					DataGridViewRow dataGridViewRow = new DataGridViewRow();
-					DataGridViewTextBoxCell dataGridViewTextBoxCell = new DataGridViewTextBoxCell();
-					dataGridViewTextBoxCell.Value = text7;
-					dataGridViewRow.Cells.Add(dataGridViewTextBoxCell);
-					dataGridViewTextBoxCell = new DataGridViewTextBoxCell();
-					dataGridViewTextBoxCell.Value = text8.TrimEnd(';');
-					dataGridViewRow.Cells.Add(dataGridViewTextBoxCell);
-					dataGridViewRow.Height = DataGridView.RowTemplate.Height;
-					Program.OnUIThread(this, () => DataGridView.Rows.Add(dataGridViewRow));
+					DataGridViewRow row = new DataGridViewRow();
+					DataGridViewTextBoxCell cell = new DataGridViewTextBoxCell();
+					cell.Value = rx_ip;
+					row.Cells.Add(cell);
+					cell = new DataGridViewTextBoxCell();
+					cell.Value = peers.TrimEnd(';');
+					row.Cells.Add(cell);
+					row.Height = DataGridView.RowTemplate.Height;
+					Program.OnUIThread(this, () => DataGridView.Rows.Add(row));
 				}
-				list2.Clear();
+				rxList.Clear();
 				Program.OnUIThread(this, DataGridView.ClearSelection);
 			}
-			devlist.Clear();
+			list.Clear();
 		}
 
 		/// <summary>
@@ -523,7 +521,7 @@ namespace IPH400
 
 		private void IRRoutingForm_VisibleChanged(object sender, EventArgs e)
 		{
-			if (base.Visible)
+			if (this.Visible)
 			{
 				comboBox_select_SelectedIndexChanged(comboBox_select, e);
 			}
@@ -537,15 +535,15 @@ namespace IPH400
 		private void panel1_Paint(object sender, PaintEventArgs e)
 		{
 			Panel panel = sender as Panel;
-			int num = panel.Width - 4;
-			int num2 = panel.Height - 4;
+			int width = panel.Width - 4;
+			int height = panel.Height - 4;
 			Graphics graphics = e.Graphics;
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
 			Pen pen = new Pen(Color.Gray, 1f);
-			graphics.DrawLine(pen, new Point(num2 / 2 + 1, 2), new Point(num - num2 / 2 + 2 + 1, 2));
-			graphics.DrawLine(pen, new Point(num2 / 2 + 1, num2 + 2), new Point(num - num2 / 2 + 2 + 1, num2 + 2));
-			graphics.DrawArc(pen, new Rectangle(new Point(2, 2), new Size(num2, num2)), 90f, 180f);
-			graphics.DrawArc(pen, new Rectangle(new Point(num - num2 + 2, 2), new Size(num2, num2)), 270f, 180f);
+			graphics.DrawLine(pen, new Point(height / 2 + 1, 2), new Point(width - height / 2 + 2 + 1, 2));
+			graphics.DrawLine(pen, new Point(height / 2 + 1, height + 2), new Point(width - height / 2 + 2 + 1, height + 2));
+			graphics.DrawArc(pen, new Rectangle(new Point(2, 2), new Size(height, height)), 90f, 180f);
+			graphics.DrawArc(pen, new Rectangle(new Point(width - height + 2, 2), new Size(height, height)), 270f, 180f);
 		}
 
 		[DllImport("user32")]
@@ -576,7 +574,7 @@ namespace IPH400
 			this.Column2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.panel_Head.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.DataGridView)).BeginInit();
-			base.SuspendLayout();
+			this.SuspendLayout();
 			resources.ApplyResources(this.panel_Head, "panel_Head");
 			this.panel_Head.BackColor = System.Drawing.Color.White;
 			this.panel_Head.Controls.Add(this.comboBox_TR);
@@ -686,19 +684,19 @@ namespace IPH400
 			this.Column2.ReadOnly = true;
 			this.Column2.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
 			resources.ApplyResources(this, "$this");
-			base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			base.Controls.Add(this.DataGridView);
-			base.Controls.Add(this.panel_Head);
-			base.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
-			base.Name = "IRRoutingForm";
-			base.Load += new System.EventHandler(IRRouting_Load);
-			base.Shown += new System.EventHandler(IRRoutingForm_Shown);
-			base.SizeChanged += new System.EventHandler(IRRouting_SizeChanged);
-			base.VisibleChanged += new System.EventHandler(IRRoutingForm_VisibleChanged);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.Controls.Add(this.DataGridView);
+			this.Controls.Add(this.panel_Head);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+			this.Name = "IRRoutingForm";
+			this.Load += new System.EventHandler(IRRouting_Load);
+			this.Shown += new System.EventHandler(IRRoutingForm_Shown);
+			this.SizeChanged += new System.EventHandler(IRRouting_SizeChanged);
+			this.VisibleChanged += new System.EventHandler(IRRoutingForm_VisibleChanged);
 			this.panel_Head.ResumeLayout(false);
 			this.panel_Head.PerformLayout();
 			((System.ComponentModel.ISupportInitialize)(this.DataGridView)).EndInit();
-			base.ResumeLayout(false);
+			this.ResumeLayout(false);
 		}
 	}
 }

@@ -192,30 +192,30 @@ namespace IPH400
                     DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm2");
                 });
 
-                List<IPHManager.DeviceInfo> tmp = Program.CopyList(Program.Device.DeviceTXlist);
-                foreach (IPHManager.DeviceInfo n in tmp)
+                List<IPHManager.DeviceInfo> txList = Program.CopyList(Program.Device.DeviceTXlist);
+                foreach (IPHManager.DeviceInfo n in txList)
                 {
                     string tx_name = Program.CharArrayToString(n.DevName);
                     string tx_uuid = Program.CharArrayToString(n.UUID);
                     string tx_ip = Program.CharArrayToString(n.IP);
-                    string tmp2 = string.Empty;
+                    string peers = string.Empty;
                     string tx_to_rx = ipH.GetRS232SwitchInf(tx_ip);
                     // An empty or missing reply shows "Null". "BORADCAST" must match the device
                     // reply exactly and is shown as "ALL". Any other mode falls through and leaves
                     // the cell empty.
                     if (tx_to_rx == null || tx_to_rx == "")
-                        tmp2 += "Null";
+                        peers += "Null";
                     else if (tx_to_rx == "BORADCAST")
-                        tmp2 += "ALL";
+                        peers += "ALL";
                     else
                     {
                         // The reply is comma separated, with the mode first and the peer UUID or
                         // group second. Index 1 is read without a length check, so UNICAST and
                         // MULTICAST replies are expected to carry both fields.
-                        string[] strTmp = tx_to_rx.Split(',');
-                        if (strTmp[0] == "UNICAST")
+                        string[] route = tx_to_rx.Split(',');
+                        if (route[0] == "UNICAST")
                         {
-                            string rxid = strTmp[1];
+                            string rxid = route[1];
                             string rxname = string.Empty;
                             foreach (IPHManager.DeviceInfo nn in list)
                             {
@@ -231,15 +231,14 @@ namespace IPH400
                             {
                                 rxname = "Null";
                             }
-                            tmp2 += rxname;
+                            peers += rxname;
                         }
-                        else if (strTmp[0] == "MULTICAST")
+                        else if (route[0] == "MULTICAST")
                         {
                             // A ":0" group is treated as no group, so nothing is listed and the
                             // cell falls back to "Null".
-                            if (strTmp[1] != ":0")
+                            if (route[1] != ":0")
                             {
-                                string rxname = string.Empty;
                                 foreach (IPHManager.DeviceInfo nn in list)
                                 {
                                     // Multicast members are found by querying every other device
@@ -251,16 +250,16 @@ namespace IPH400
                                     {
                                         if (ipH.GetRS232SwitchInf(Program.CharArrayToString(nn.IP)) == tx_to_rx)
                                         {
-                                            tmp2 = tmp2 + Program.CharArrayToString(nn.DevName) + ";";
+                                            peers = peers + Program.CharArrayToString(nn.DevName) + ";";
                                         }
                                     }
                                 }
                             }
                             // Reached when no other device reports the same group, or when the
                             // group was ":0".
-                            if (tmp2 == "")
+                            if (peers == "")
                             {
-                                tmp2 = "Null";
+                                peers = "Null";
                             }
                         }
                     }
@@ -271,14 +270,14 @@ namespace IPH400
                     cell = new DataGridViewTextBoxCell();
                     // The trailing separator from the multicast loop is dropped, e.g. "RX1;RX2;"
                     // becomes "RX1;RX2".
-                    cell.Value = tmp2.TrimEnd(';');
+                    cell.Value = peers.TrimEnd(';');
                     row.Cells.Add(cell);
                     // Rows built by hand do not take the template height on their own, so it is
                     // copied (25 in the designer).
                     row.Height = DataGridView.RowTemplate.Height;
                     Program.OnUIThread(this, () => DataGridView.Rows.Add(row));
                 }
-                tmp.Clear();
+                txList.Clear();
 
 
                 // After a rebuild no row is left highlighted.
@@ -292,24 +291,24 @@ namespace IPH400
                     DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm1");
                 });
 
-                List<IPHManager.DeviceInfo> tmp = Program.CopyList(Program.Device.DeviceRXlist);
-                foreach (IPHManager.DeviceInfo n in tmp)
+                List<IPHManager.DeviceInfo> rxList = Program.CopyList(Program.Device.DeviceRXlist);
+                foreach (IPHManager.DeviceInfo n in rxList)
                 {
                     string rx_name = Program.CharArrayToString(n.DevName);
                     string rx_uuid = Program.CharArrayToString(n.UUID);
                     string rx_ip = Program.CharArrayToString(n.IP);
-                    string tmp2 = string.Empty;
+                    string peers = string.Empty;
                     string rx_to_tx = ipH.GetRS232SwitchInf(rx_ip);
                     if (rx_to_tx == null || rx_to_tx == "")
-                        tmp2 += "Null";
+                        peers += "Null";
                     else if (rx_to_tx == "BORADCAST")
-                        tmp2 += "ALL";
+                        peers += "ALL";
                     else
                     {
-                        string[] strTmp = rx_to_tx.Split(',');
-                        if (strTmp[0] == "UNICAST")
+                        string[] route = rx_to_tx.Split(',');
+                        if (route[0] == "UNICAST")
                         {
-                            string txid = strTmp[1];
+                            string txid = route[1];
                             string txname = string.Empty;
                             foreach (IPHManager.DeviceInfo nn in list)
                             {
@@ -323,27 +322,26 @@ namespace IPH400
                             {
                                 txname = "Null";
                             }
-                            tmp2 += txname;
+                            peers += txname;
                         }
-                        else if (strTmp[0] == "MULTICAST")
+                        else if (route[0] == "MULTICAST")
                         {
-                            if (strTmp[1] != ":0")
+                            if (route[1] != ":0")
                             {
-                                string txname = string.Empty;
                                 foreach (IPHManager.DeviceInfo nn in list)
                                 {
                                     if (Program.CharArrayToString(nn.UUID) != rx_uuid)
                                     {
                                         if (ipH.GetRS232SwitchInf(Program.CharArrayToString(nn.IP)) == rx_to_tx)
                                         {
-                                            tmp2 = tmp2 + Program.CharArrayToString(nn.DevName) + ";";
+                                            peers = peers + Program.CharArrayToString(nn.DevName) + ";";
                                         }
                                     }
                                 }
                             }
-                            if (tmp2 == "")
+                            if (peers == "")
                             {
-                                tmp2 = "Null";
+                                peers = "Null";
                             }
                         }
                     }
@@ -353,12 +351,12 @@ namespace IPH400
                     row.Cells.Add(cell);
 
                     cell = new DataGridViewTextBoxCell();
-                    cell.Value = tmp2.TrimEnd(';');
+                    cell.Value = peers.TrimEnd(';');
                     row.Cells.Add(cell);
                     row.Height = DataGridView.RowTemplate.Height;
                     Program.OnUIThread(this, () => DataGridView.Rows.Add(row));
                 }
-                tmp.Clear();
+                rxList.Clear();
                 Program.OnUIThread(this, DataGridView.ClearSelection);
             }
             list.Clear();
@@ -380,60 +378,58 @@ namespace IPH400
                     DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm2");
                 });
 
-                List<IPHManager.DeviceInfo> tmp = Program.CopyList(Program.Device.DeviceTXlist);
-                foreach (IPHManager.DeviceInfo n in tmp)
+                List<IPHManager.DeviceInfo> txList = Program.CopyList(Program.Device.DeviceTXlist);
+                foreach (IPHManager.DeviceInfo n in txList)
                 {
-                    string tx_name = Program.CharArrayToString(n.DevName);
                     string tx_uuid = Program.CharArrayToString(n.UUID);
                     string tx_ip = Program.CharArrayToString(n.IP);
-                    string tmp2 = string.Empty;
+                    string peers = string.Empty;
                     string tx_to_rx = ipH.GetRS232SwitchInf(tx_ip);
                     if (tx_to_rx == null || tx_to_rx == "")
-                        tmp2 += "Null";
+                        peers += "Null";
                     else if (tx_to_rx == "BORADCAST")
-                        tmp2 += "ALL";
+                        peers += "ALL";
                     else
                     {
-                        string[] strTmp = tx_to_rx.Split(',');
-                        if (strTmp[0] == "UNICAST")
+                        string[] route = tx_to_rx.Split(',');
+                        if (route[0] == "UNICAST")
                         {
-                            string txid = strTmp[1];
-                            string txname = string.Empty;
+                            string rxid = route[1];
+                            string rxip = string.Empty;
                             foreach (IPHManager.DeviceInfo nn in list)
                             {
-                                if (Program.CharArrayToString(nn.UUID) == txid)
+                                if (Program.CharArrayToString(nn.UUID) == rxid)
                                 {
                                     // Unlike the host name table, the peer is shown by its IP, not
                                     // its name.
-                                    txname = Program.CharArrayToString(nn.IP);
+                                    rxip = Program.CharArrayToString(nn.IP);
                                     break;
                                 }
                             }
-                            if (txname == "")
+                            if (rxip == "")
                             {
-                                txname = "Null";
+                                rxip = "Null";
                             }
-                            tmp2 += txname;
+                            peers += rxip;
                         }
-                        else if (strTmp[0] == "MULTICAST")
+                        else if (route[0] == "MULTICAST")
                         {
-                            if (strTmp[1] != ":0")
+                            if (route[1] != ":0")
                             {
-                                string multi = string.Empty;
                                 foreach (IPHManager.DeviceInfo nn in list)
                                 {
                                     if (Program.CharArrayToString(nn.UUID) != tx_uuid)
                                     {
                                         if (ipH.GetRS232SwitchInf(Program.CharArrayToString(nn.IP)) == tx_to_rx)
                                         {
-                                            tmp2 = tmp2 + Program.CharArrayToString(nn.IP) + ";";
+                                            peers = peers + Program.CharArrayToString(nn.IP) + ";";
                                         }
                                     }
                                 }
                             }
-                            if (tmp2 == "")
+                            if (peers == "")
                             {
-                                tmp2 = "Null";
+                                peers = "Null";
                             }
                         }
                     }
@@ -442,12 +438,12 @@ namespace IPH400
                     cell.Value = tx_ip;
                     row.Cells.Add(cell);
                     cell = new DataGridViewTextBoxCell();
-                    cell.Value = tmp2.TrimEnd(';');
+                    cell.Value = peers.TrimEnd(';');
                     row.Cells.Add(cell);
                     row.Height = DataGridView.RowTemplate.Height;
                     Program.OnUIThread(this, () => DataGridView.Rows.Add(row));
                 }
-                tmp.Clear();
+                txList.Clear();
                 Program.OnUIThread(this, DataGridView.ClearSelection);
             }
             else
@@ -458,58 +454,56 @@ namespace IPH400
                     DataGridView.Columns[1].HeaderText = resManager.GetString("IRRoutingForm1");
                 });
 
-                List<IPHManager.DeviceInfo> tmp = Program.CopyList(Program.Device.DeviceRXlist);
-                foreach (IPHManager.DeviceInfo n in tmp)
+                List<IPHManager.DeviceInfo> rxList = Program.CopyList(Program.Device.DeviceRXlist);
+                foreach (IPHManager.DeviceInfo n in rxList)
                 {
-                    string rx_name = Program.CharArrayToString(n.DevName);
                     string rx_uuid = Program.CharArrayToString(n.UUID);
                     string rx_ip = Program.CharArrayToString(n.IP);
-                    string tmp2 = string.Empty;
+                    string peers = string.Empty;
                     string rx_to_tx = ipH.GetRS232SwitchInf(rx_ip);
                     if (rx_to_tx == null || rx_to_tx == "")
-                        tmp2 += "Null";
+                        peers += "Null";
                     else if (rx_to_tx == "BORADCAST")
-                        tmp2 += "ALL";
+                        peers += "ALL";
                     else
                     {
-                        string[] strTmp = rx_to_tx.Split(',');
-                        if (strTmp[0] == "UNICAST")
+                        string[] route = rx_to_tx.Split(',');
+                        if (route[0] == "UNICAST")
                         {
-                            string txid = strTmp[1];
-                            string txname = string.Empty;
+                            string txid = route[1];
+                            string txip = string.Empty;
                             foreach (IPHManager.DeviceInfo nn in list)
                             {
                                 if (Program.CharArrayToString(nn.UUID) == txid)
                                 {
-                                    txname = Program.CharArrayToString(nn.IP);
+                                    txip = Program.CharArrayToString(nn.IP);
                                     break;
                                 }
                             }
-                            if (txname == "")
+                            if (txip == "")
                             {
-                                txname = "Null";
+                                txip = "Null";
                             }
-                            tmp2 += txname;
+                            peers += txip;
                         }
-                        else if (strTmp[0] == "MULTICAST")
+                        else if (route[0] == "MULTICAST")
                         {
-                            if (strTmp[1] != ":0")
+                            if (route[1] != ":0")
                             {
-                                string multi = string.Empty;
                                 foreach (IPHManager.DeviceInfo nn in list)
                                 {
                                     if (Program.CharArrayToString(nn.UUID) != rx_uuid)
                                     {
                                         if (ipH.GetRS232SwitchInf(Program.CharArrayToString(nn.IP)) == rx_to_tx)
                                         {
-                                            tmp2 = tmp2 + Program.CharArrayToString(nn.IP) + ";";
+                                            peers = peers + Program.CharArrayToString(nn.IP) + ";";
                                         }
                                     }
                                 }
                             }
-                            if (tmp2 == "")
+                            if (peers == "")
                             {
-                                tmp2 = "Null";
+                                peers = "Null";
                             }
                         }
                     }
@@ -518,12 +512,12 @@ namespace IPH400
                     cell.Value = rx_ip;
                     row.Cells.Add(cell);
                     cell = new DataGridViewTextBoxCell();
-                    cell.Value = tmp2.TrimEnd(';');
+                    cell.Value = peers.TrimEnd(';');
                     row.Cells.Add(cell);
                     row.Height = DataGridView.RowTemplate.Height;
                     Program.OnUIThread(this, () => DataGridView.Rows.Add(row));
                 }
-                tmp.Clear();
+                rxList.Clear();
                 Program.OnUIThread(this, DataGridView.ClearSelection);
             }
             list.Clear();

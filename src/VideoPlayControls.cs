@@ -37,7 +37,7 @@ namespace IPH400
                 CreateParams createParams = base.CreateParams;
                 // Adds WS_EX_COMPOSITED so the bar and its buttons paint double-buffered, which
                 // keeps the title from flickering over live video.
-                createParams.ExStyle = (createParams.ExStyle | 33554432);
+                createParams.ExStyle |= 0x02000000;
                 return createParams;
             }
         }
@@ -106,8 +106,8 @@ namespace IPH400
                 return;
             }
             DeviceInfo deviceInfo = (DeviceInfo)DevInfo;
-            string text = Program.CharArrayToString(deviceInfo.DevName);
-            string text2 = Program.CharArrayToString(deviceInfo.IP);
+            string name = Program.CharArrayToString(deviceInfo.DevName);
+            string ip = Program.CharArrayToString(deviceInfo.IP);
             Font font = new Font("Aller", 10f);
             SolidBrush brush = new SolidBrush(Color.Black);
             Graphics g = CreateGraphics();
@@ -119,7 +119,7 @@ namespace IPH400
             graphics.Clear(BackColor);
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
             graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
-            graphics.DrawString(text + "(" + text2 + ")", font, brush, new Point(0, 1));
+            graphics.DrawString(name + "(" + ip + ")", font, brush, new Point(0, 1));
             g.DrawImage(bitmap, new Point(0, 0));
             g.Dispose();
             graphics.Dispose();
@@ -144,11 +144,11 @@ namespace IPH400
             }
             DeviceInfo devInfo = (DeviceInfo)DevInfo;
             string strIP = Program.CharArrayToString(devInfo.IP);
-            string text = Program.CharArrayToString(devInfo.DevName);
+            string name = Program.CharArrayToString(devInfo.DevName);
             // Only the two decoder types show RX; any other type shows TX.
             string kind = ((devInfo.deviceType == DeviceType.IPH400_DEC || devInfo.deviceType == DeviceType.IPH500_DEC) ? "RX" : "TX");
             // The tooltip reads like "DevRX:name(ip)".
-            tip.SetToolTip(this, "Dev" + kind + ":" + text + "(" + strIP + ")");
+            tip.SetToolTip(this, "Dev" + kind + ":" + name + "(" + strIP + ")");
         }
 
         public void Stop()
