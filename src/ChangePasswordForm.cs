@@ -94,10 +94,10 @@ namespace IPH400
         private void panel_head_MouseDown(object sender, MouseEventArgs e)
         {
             ReleaseCapture();
-            // 0x112 is WM_SYSCOMMAND and 0xf012 is SC_MOVE plus HTCAPTION, which lets the
-            // borderless form be dragged by its header; ReleaseCapture must come first so the
-            // mouse capture from this MouseDown does not block the move.
-            SendMessage(base.Handle, 0x112, 0xf012, 0);
+            // SC_MOVE plus HTCAPTION lets the borderless form be dragged by its header;
+            // ReleaseCapture must come first so the mouse capture from this MouseDown does not
+            // block the move.
+            SendMessage(this.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
         }
 
         private void panel_head_Paint(object sender, PaintEventArgs e)

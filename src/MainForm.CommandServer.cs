@@ -19,34 +19,34 @@ namespace IPH400
 
             if (checkType == CheckDeviceType.IPH400_DEC)
             {
-                var RS232Results = Program.Device.DeviceRXlist.Where(dev => CharArrayToString(dev.UUID) == keyWord || CharArrayToString(dev.DevName) == keyWord);
-                if (RS232Results.Count() != 0)
+                var results = Program.Device.DeviceRXlist.Where(dev => CharArrayToString(dev.UUID) == keyWord || CharArrayToString(dev.DevName) == keyWord);
+                if (results.Count() != 0)
                 {
-                    ipuuid.IP = CharArrayToString(RS232Results.FirstOrDefault().IP);
-                    ipuuid.UUID = CharArrayToString(RS232Results.FirstOrDefault().UUID);
+                    ipuuid.IP = CharArrayToString(results.FirstOrDefault().IP);
+                    ipuuid.UUID = CharArrayToString(results.FirstOrDefault().UUID);
                     return ipuuid;
                 }
 
             }
             else if (checkType == CheckDeviceType.IPH400_ENC)
             {
-                var StitchingResults = Program.Device.DeviceTXlist.Where(dev => CharArrayToString(dev.UUID) == keyWord || CharArrayToString(dev.DevName) == keyWord);
-                if (StitchingResults.Count() != 0)
+                var results = Program.Device.DeviceTXlist.Where(dev => CharArrayToString(dev.UUID) == keyWord || CharArrayToString(dev.DevName) == keyWord);
+                if (results.Count() != 0)
                 {
-                    ipuuid.IP = CharArrayToString(StitchingResults.FirstOrDefault().IP);
-                    ipuuid.UUID = CharArrayToString(StitchingResults.FirstOrDefault().UUID);
+                    ipuuid.IP = CharArrayToString(results.FirstOrDefault().IP);
+                    ipuuid.UUID = CharArrayToString(results.FirstOrDefault().UUID);
                     return ipuuid;
                 }
             }
             else if(checkType == CheckDeviceType.IPH400_ALL)
             {
                 var devicelist = Program.ConcatList(null, null);
-                var StitchingResults = devicelist.Where(dev => CharArrayToString(dev.UUID) == keyWord || CharArrayToString(dev.DevName) == keyWord).ToList();
+                var results = devicelist.Where(dev => CharArrayToString(dev.UUID) == keyWord || CharArrayToString(dev.DevName) == keyWord).ToList();
                 devicelist.Clear();
-                if (StitchingResults.Count() != 0)
+                if (results.Count() != 0)
                 {
-                    ipuuid.IP = CharArrayToString(StitchingResults.FirstOrDefault().IP);
-                    ipuuid.UUID = CharArrayToString(StitchingResults.FirstOrDefault().UUID);
+                    ipuuid.IP = CharArrayToString(results.FirstOrDefault().IP);
+                    ipuuid.UUID = CharArrayToString(results.FirstOrDefault().UUID);
                     return ipuuid;
                 }
             }
@@ -98,12 +98,12 @@ namespace IPH400
 
         void MyServer_OnRecevice(object sender, NetWorkHelper.TcpServerReceviceaEventArgs e)
         {
-            Thread Wthread = new Thread(() => CmdProcess(Encoding.ASCII.GetString(e.Data), e.IClient))
+            Thread thread = new Thread(() => CmdProcess(Encoding.ASCII.GetString(e.Data), e.IClient))
             {
                 IsBackground = true
             };
-            Wthread.SetApartmentState(ApartmentState.STA);
-            Wthread.Start();
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
         }
 
         void MyServer_OnOnlineClient(object sender, NetWorkHelper.TcpServerClientEventArgs e)

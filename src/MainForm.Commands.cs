@@ -28,23 +28,23 @@ namespace IPH400
             IPH.IPHManager MyIPHManager = new IPH.IPHManager();
             if (msg.ToUpper() == "HELP")
             {
-                string tmshma = "";
+                string helpText = "";
                 for (int i = 0; i < helplist.Count; i++)
                 {
-                    tmshma += "= = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = \r\n";
-                    tmshma += (i + 1) + ". \r\n";
-                    tmshma += helplist[i];
-                    tmshma += "\r\n";
+                    helpText += "= = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = \r\n";
+                    helpText += (i + 1) + ". \r\n";
+                    helpText += helplist[i];
+                    helpText += "\r\n";
                 }
 
 
                 if (client == null)
                 {
-                    Console.Write(tmshma + "\r\n");
+                    Console.Write(helpText + "\r\n");
                     return;
                 }
                 else
-                    Program.MyServer.SendData(client, Encoding.ASCII.GetBytes(tmshma + "\r\n"));
+                    Program.MyServer.SendData(client, Encoding.ASCII.GetBytes(helpText + "\r\n"));
             }
             else if (command.Contains("GETDEVICESMOREINFO"))
             {
@@ -86,11 +86,11 @@ namespace IPH400
                     infoobj = MyIPHManager.GetHDMIparam(onedevice.IP);
                     if (infoobj != null)
                     {
-                        IPH.IPHManager.HDMIParam tupianpara = (IPH.IPHManager.HDMIParam)infoobj;
-                        onedevice.IMAGEPARAM.Contrast = tupianpara.Contrast;
-                        onedevice.IMAGEPARAM.Hue = tupianpara.Hue;
-                        onedevice.IMAGEPARAM.Luminance = tupianpara.Luminance;
-                        onedevice.IMAGEPARAM.Saturation = tupianpara.Saturation;
+                        IPH.IPHManager.HDMIParam imageParam = (IPH.IPHManager.HDMIParam)infoobj;
+                        onedevice.IMAGEPARAM.Contrast = imageParam.Contrast;
+                        onedevice.IMAGEPARAM.Hue = imageParam.Hue;
+                        onedevice.IMAGEPARAM.Luminance = imageParam.Luminance;
+                        onedevice.IMAGEPARAM.Saturation = imageParam.Saturation;
                     }
                     infolist.Add(onedevice);
                 }
@@ -125,11 +125,11 @@ namespace IPH400
                     infoobj = MyIPHManager.GetHDMIparam(onedevice.IP);
                     if (infoobj != null)
                     {
-                        IPH.IPHManager.HDMIParam tupianpara = (IPH.IPHManager.HDMIParam)infoobj;
-                        onedevice.IMAGEPARAM.Contrast = tupianpara.Contrast;
-                        onedevice.IMAGEPARAM.Hue = tupianpara.Hue;
-                        onedevice.IMAGEPARAM.Luminance = tupianpara.Luminance;
-                        onedevice.IMAGEPARAM.Saturation = tupianpara.Saturation;
+                        IPH.IPHManager.HDMIParam imageParam = (IPH.IPHManager.HDMIParam)infoobj;
+                        onedevice.IMAGEPARAM.Contrast = imageParam.Contrast;
+                        onedevice.IMAGEPARAM.Hue = imageParam.Hue;
+                        onedevice.IMAGEPARAM.Luminance = imageParam.Luminance;
+                        onedevice.IMAGEPARAM.Saturation = imageParam.Saturation;
                     }
                     infolist.Add(onedevice);
                 }
@@ -254,7 +254,7 @@ namespace IPH400
                     }
                     sendmsgjson = "{\"Type\":\"" + type + "\",\"Target\":\"" + target + "\"}";
                 }
-                FeedBack(client, retmsg != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetVideoStatus", txname, ErrorType.Null, sendmsgjson.ToString());
+                FeedBack(client, retmsg != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetVideoStatus", txname, ErrorType.Null, sendmsgjson);
             }
             else if (command.Contains("SETVIDEORTSP"))
             {
@@ -394,8 +394,8 @@ namespace IPH400
                                 {
                                     if (!MyIPHManager.SwitchVideoChanelMulticast(rxIP, txip, txuuid, audiofollow))
                                     {
-                                        Thread thth = new Thread(() => { DelaySwitchVideo(rxIP, txip, txuuid, audiofollow, false); });
-                                        thth.Start();
+                                        Thread thread = new Thread(() => { DelaySwitchVideo(rxIP, txip, txuuid, audiofollow, false); });
+                                        thread.Start();
                                     }
                                 }
                             }
@@ -415,8 +415,8 @@ namespace IPH400
                                 {
                                     if (!MyIPHManager.SwitchVideoChanelUnicast(rxIP, txip, uuid, audiofollow))
                                     {
-                                        Thread thth = new Thread(() => { DelaySwitchVideo(rxIP, txip, uuid, audiofollow, true); });
-                                        thth.Start();
+                                        Thread thread = new Thread(() => { DelaySwitchVideo(rxIP, txip, uuid, audiofollow, true); });
+                                        thread.Start();
                                     }
                                 }
                             }
@@ -568,7 +568,7 @@ namespace IPH400
                     }
                     sendmsgjson = "{\"Type\":\"" + type + "\",\"Target\":\"" + target + "\"}";
                 }
-                FeedBack(client, retmsg != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetAudioState", txname, ErrorType.Null, sendmsgjson.ToString());
+                FeedBack(client, retmsg != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetAudioState", txname, ErrorType.Null, sendmsgjson);
             }
             else if (command.Contains("DISCONNECTAUDIO"))
             {
@@ -694,8 +694,8 @@ namespace IPH400
                                 {
                                     if (!MyIPHManager.SwitchAudioChanelMulticast(rxIP, txip, txuuid))
                                     {
-                                        Thread thth = new Thread(() => { DelaySwitchAudio(rxIP, txip, txuuid, false); });
-                                        thth.Start();
+                                        Thread thread = new Thread(() => { DelaySwitchAudio(rxIP, txip, txuuid, false); });
+                                        thread.Start();
                                     }
                                 }
                             }
@@ -715,8 +715,8 @@ namespace IPH400
                                 {
                                     if (!MyIPHManager.SwitchAudioChanelUnicast(rxIP, txip, txuuid))
                                     {
-                                        Thread thth = new Thread(() => { DelaySwitchAudio(rxIP, txip, txuuid, true); });
-                                        thth.Start();
+                                        Thread thread = new Thread(() => { DelaySwitchAudio(rxIP, txip, txuuid, true); });
+                                        thread.Start();
                                     }
                                 }
                             }
@@ -868,7 +868,7 @@ namespace IPH400
                     }
                     sendmsgjson = "{'Type':'" + type + "','Target':'" + target + "'}";
                 }
-                FeedBack(client, retmsg != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetRs232State", txname, ErrorType.Null, sendmsgjson.ToString());
+                FeedBack(client, retmsg != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetRs232State", txname, ErrorType.Null, sendmsgjson);
             }
             else if (command.Contains("DISCONNECTRS232"))
             {
@@ -1178,7 +1178,7 @@ namespace IPH400
                     }
                     sendmsgjson = "{\"Type\":\"" + type + "\",\"Target\":\"" + target + "\"}";
                 }
-                FeedBack(client, retmsg != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetIRState", txname, ErrorType.Null, sendmsgjson.ToString());
+                FeedBack(client, retmsg != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetIRState", txname, ErrorType.Null, sendmsgjson);
             }
             else if (command.Contains("DISCONNECTIR"))
             {
@@ -1578,7 +1578,7 @@ namespace IPH400
                             break;
                     }
                 }
-                FeedBack(client, rtobj != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetRecordMode", rxname, ErrorType.Null, "'"+sendmsgjson.ToString()+"'");
+                FeedBack(client, rtobj != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetRecordMode", rxname, ErrorType.Null, "'"+sendmsgjson+"'");
             }
             else if (command.Contains("GETRECORDFILES"))
             {
@@ -1755,7 +1755,7 @@ namespace IPH400
                     string dhcpstr = netconfig.netMode == 1 ? "ON" : "OFF";
                     sendmsgjson = "{\"IP\":\"" + IPSTR + "\",\"SUBMASK\":\"" + maskstr + "\",\"GATEWAY\":\"" + gatewaystr + "\",\"DHCP\":\"" + dhcpstr + "\",\"HOSTNAME\":\"" + hostnamestr + "\"}";
                 }
-                FeedBack(client, temp != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetNetconfig", txname, ErrorType.Null, sendmsgjson.ToString());
+                FeedBack(client, temp != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetNetconfig", txname, ErrorType.Null, sendmsgjson);
             }
             else if (command.Contains("SETRS232CONFIG"))
             {
@@ -1942,7 +1942,7 @@ namespace IPH400
                     sendmsgjson = "{\"Baudrate\":\"" + strbaudrate + "\",\"Databit\":\"" + strdatabit + "\",\"Stopbit\":\"" + strstopbit
                     + "\",\"Parity\":\"" + strparity + "\"}";
                 }
-                FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetRs232Config", txname, ErrorType.Null, sendmsgjson.ToString());
+                FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetRs232Config", txname, ErrorType.Null, sendmsgjson);
             }
             else if (command.Contains("SETENCODEBITRATE"))
             {
@@ -2005,7 +2005,7 @@ namespace IPH400
                     IPH.IPHManager.BitRate bitrate = (IPH.IPHManager.BitRate)Ret;
                     sendmsgjson += "{\"BitRate\":\"" + bitrate.Bitrate.ToString() + "\"}";
                 }
-                FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetEncodeBitrate", txname, ErrorType.Null, sendmsgjson.ToString());
+                FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetEncodeBitrate", txname, ErrorType.Null, sendmsgjson);
             }
             else if (command.Contains("SETRECODINGBITRATE"))
             {
@@ -2067,7 +2067,7 @@ namespace IPH400
                     IPH.IPHManager.BitRate bitrate = (IPH.IPHManager.BitRate)Ret;
                     sendmsgjson += "{\"BitRate\":\"" + bitrate.Bitrate.ToString() + "\"}";
                 }
-                FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetRecodingBitrate", txname, ErrorType.Null, sendmsgjson.ToString());
+                FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetRecodingBitrate", txname, ErrorType.Null, sendmsgjson);
             }
             else if (command.Contains("REBOOT"))
             {
@@ -2240,7 +2240,7 @@ namespace IPH400
                 }
                 string resolutionstr = strs[0];
                 string videomodestr = strs[1];
-                string deepcolotstr = strs[2];
+                string deepcolorstr = strs[2];
 
                 IPandUUID txip = CheckDevice(txname, CheckDeviceType.IPH400_ALL);
                 string txipstr = txip.IP;
@@ -2297,7 +2297,7 @@ namespace IPH400
                         break;
                 }
                 //=================Deep Color======================
-                switch (deepcolotstr.ToUpper())
+                switch (deepcolorstr.ToUpper())
                 {
                     case "10BIT":
                         hdmiparam.DeepColor = IPH.IPHManager.HDMIDeepColor.HDMI_DEEP_COLOR_30BIT;
@@ -2409,7 +2409,7 @@ namespace IPH400
                     }
                     sendmsgjson += "}";
                 }
-                FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetHDMIOutput", txname, ErrorType.Null, sendmsgjson.ToString());
+                FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetHDMIOutput", txname, ErrorType.Null, sendmsgjson);
             }
             else if (command.Contains("SETIMAGEPARAM"))
             {
@@ -2489,10 +2489,10 @@ namespace IPH400
                 String sendmsgjson = "";
                 if (Ret != null)
                 {
-                    IPH.IPHManager.HDMIParam tupianpara = (IPH.IPHManager.HDMIParam)Ret;
-                    sendmsgjson += "{\"Luminance\":\"" + tupianpara.Luminance + "\",\"Contrast\":\"" + tupianpara.Contrast + "\",\"Hue\":\"" + tupianpara.Hue + "\",\"Saturation\":\"" + tupianpara.Saturation + "\"}";
+                    IPH.IPHManager.HDMIParam imageParam = (IPH.IPHManager.HDMIParam)Ret;
+                    sendmsgjson += "{\"Luminance\":\"" + imageParam.Luminance + "\",\"Contrast\":\"" + imageParam.Contrast + "\",\"Hue\":\"" + imageParam.Hue + "\",\"Saturation\":\"" + imageParam.Saturation + "\"}";
                 }
-                FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetImageParam", txname, ErrorType.Null, sendmsgjson.ToString());
+                FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetImageParam", txname, ErrorType.Null, sendmsgjson);
             }
             else if (command.Contains("SETANALOGAUDIO"))
             {
@@ -2562,7 +2562,7 @@ namespace IPH400
                             break;
                     }
                 }
-                FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetAnalogAudio", txname, ErrorType.Null, "'"+sendmsgjson.ToString()+"'");
+                FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetAnalogAudio", txname, ErrorType.Null, "'"+sendmsgjson+"'");
             }
             else if (command.Contains("SHOWWALLSERIAL"))
             {
@@ -2713,7 +2713,7 @@ namespace IPH400
                     sendmsgjson += "{\"Width\":\"" + signalres.width.ToString() + "\",\"Height\":\"" + signalres.height.ToString() + "\"}";
                 }
 
-                FeedBack(client, ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetSourceResolution", txname, ErrorType.Null, sendmsgjson.ToString());
+                FeedBack(client, ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetSourceResolution", txname, ErrorType.Null, sendmsgjson);
 
             }
 
@@ -2728,14 +2728,14 @@ namespace IPH400
                 string txname = cmdarr[1];
                 string ModeStr = cmdarr[2];
                 string msgstr = msg.Substring(cmdarr[0].Length + cmdarr[1].Length + cmdarr[2].Length + 3, msg.Length - (cmdarr[0].Length + cmdarr[1].Length + cmdarr[2].Length + 3));
-                string[] modestratrr = ModeStr.Split(':');
-                if (modestratrr.Length != 2)
+                string[] modestrarr = ModeStr.Split(':');
+                if (modestrarr.Length != 2)
                 {
                     FeedBack(client, FeedbackStatus.Failed, "SendRs232Msg", "", ErrorType.Error_Format, "\"Null\"");
                     return;
                 }
-                if ((modestratrr[0].ToUpper() != "ASCII" && modestratrr[0].ToUpper() != "HEX") || (modestratrr[1].ToUpper() != "CR" && modestratrr[1].ToUpper() != "LF"
-                && modestratrr[1].ToUpper() != "CRLF" && modestratrr[1].ToUpper() != "NULL"))
+                if ((modestrarr[0].ToUpper() != "ASCII" && modestrarr[0].ToUpper() != "HEX") || (modestrarr[1].ToUpper() != "CR" && modestrarr[1].ToUpper() != "LF"
+                && modestrarr[1].ToUpper() != "CRLF" && modestrarr[1].ToUpper() != "NULL"))
                 {
                     FeedBack(client, FeedbackStatus.Failed, "SendRs232Msg", "", ErrorType.Error_Format, "\"Null\"");
                     return;
@@ -2749,10 +2749,10 @@ namespace IPH400
                     FeedBack(client, FeedbackStatus.Failed, "SendRs232Msg", txname, ErrorType.No_Device, "\"Null\"");
                     return;
                 }
-                byte[] sendbytst = new byte[0];
-                if (modestratrr[0].ToUpper() == "HEX")
+                byte[] sendbytes = new byte[0];
+                if (modestrarr[0].ToUpper() == "HEX")
                 {
-                    switch (modestratrr[1].ToUpper())
+                    switch (modestrarr[1].ToUpper())
                     {
                         case "NULL":
                             msgstr = msgstr + ("");
@@ -2767,39 +2767,39 @@ namespace IPH400
                             msgstr = msgstr + ("0D0A");
                             break;
                     }
-                    sendbytst = HexStringToByteArray(msgstr);
-                    if (sendbytst == null || sendbytst.Length > 400)
+                    sendbytes = HexStringToByteArray(msgstr);
+                    if (sendbytes == null || sendbytes.Length > 400)
                     {
                         FeedBack(client, FeedbackStatus.Failed, "SendRs232Msg", txname, ErrorType.Error_Format, "\"Null\"");
                         return;
                     }
                 }
-                else if (modestratrr[0].ToUpper() == "ASCII")
+                else if (modestrarr[0].ToUpper() == "ASCII")
                 {
-                    string moderstr = "";
-                    switch (modestratrr[1].ToUpper())
+                    string endstr = "";
+                    switch (modestrarr[1].ToUpper())
                     {
                         case "NULL":
-                            moderstr = moderstr + ("");
+                            endstr = endstr + ("");
                             break;
                         case "CR":
-                            moderstr = moderstr + ("\r");
+                            endstr = endstr + ("\r");
                             break;
                         case "LF":
-                            moderstr = moderstr + ("\n");
+                            endstr = endstr + ("\n");
                             break;
                         case "CRLF":
-                            moderstr = moderstr + ("\r\n");
+                            endstr = endstr + ("\r\n");
                             break;
                     }
-                    sendbytst = Encoding.ASCII.GetBytes(msgstr + moderstr);
-                    if (sendbytst == null || sendbytst.Length > 400)
+                    sendbytes = Encoding.ASCII.GetBytes(msgstr + endstr);
+                    if (sendbytes == null || sendbytes.Length > 400)
                     {
                         FeedBack(client, FeedbackStatus.Failed, "SendRs232Msg", txname, ErrorType.Error_Format, "\"Null\"");
                         return;
                     }
                 }
-                bool ret = MyIPHManager.SendRS232AndCloseClient(txipstr, sendbytst);
+                bool ret = MyIPHManager.SendRS232AndCloseClient(txipstr, sendbytes);
                 FeedBack(client, ret == true ? FeedbackStatus.Success : FeedbackStatus.Failed, "SendRs232Msg", txname, ErrorType.Null, "\"Null\"");
             }
             else if (command.Contains("SENDIRMSG"))
@@ -2906,7 +2906,7 @@ namespace IPH400
                             break;
                     }
                 }
-                FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetAudioMode", txname, ErrorType.Null, "'" + sendmsgjson.ToString() + "'");
+                FeedBack(client, Ret != null ? FeedbackStatus.Success : FeedbackStatus.Failed, "GetAudioMode", txname, ErrorType.Null, "'" + sendmsgjson + "'");
             }
             else
             {

@@ -63,9 +63,9 @@ namespace IPH400
 
         private enum CheckDeviceType
         {
-            IPH400_DEC = (int)0,
-            IPH400_ENC = (int)1,
-            IPH400_ALL = (int)2,
+            IPH400_DEC = 0,
+            IPH400_ENC = 1,
+            IPH400_ALL = 2,
         }
 
         private enum FeedbackStatus

@@ -166,7 +166,7 @@ namespace IPH400
         public long IP2Long(IPAddress ipaddress)
         {
             string ipString = ipaddress.ToString();
-            string[] arrayIP = default(string[]);
+            string[] arrayIP;
             double iIPNumber = 0;
             if (!string.IsNullOrEmpty(ipString))
             {
@@ -262,9 +262,9 @@ namespace IPH400
                     }
                 }
                 MainForm.ReleaseCapture();
-                // 0xF012 is the SC_MOVE command combined with the caption hit code. Sent after
-                // ReleaseCapture, it hands the mouse to the system window-move loop.
-                MainForm.SendMessage(this.Handle, WM_SYSCOMMAND, 0xF012, 0);
+                // SC_MOVE with the caption hit code, sent after ReleaseCapture, hands the mouse to
+                // the system window-move loop.
+                MainForm.SendMessage(this.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
             }
             else if (e.Clicks == 2)
             {
@@ -300,7 +300,7 @@ namespace IPH400
                     }
                 }
                 MainForm.ReleaseCapture();
-                MainForm.SendMessage(this.Handle, WM_SYSCOMMAND, 0xF012, 0);
+                MainForm.SendMessage(this.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
             }
             else if (e.Clicks == 2)
             {
@@ -621,7 +621,7 @@ namespace IPH400
         {
             // Runs the closing animation and then closes every child page form. Environment.Exit
             // ends the process, including the background device-check threads.
-            MainForm.AnimateWindow(Handle, 300, 0x10000 | AW_CENTER); 
+            MainForm.AnimateWindow(Handle, 300, AW_HIDE | AW_CENTER); 
             vsForm.Close();
             asForm.Close();
             rsForm.Close();
@@ -895,13 +895,12 @@ namespace IPH400
         /// <returns></returns>
         public string CharArrayToString(char[] charArray)
         {
-            char[] curchar = charArray;
             string str = string.Empty;
-            if (curchar == null)
+            if (charArray == null)
             {
                 return "";
             }
-            foreach (char currc in curchar)
+            foreach (char currc in charArray)
             {
                 if (currc == '\0')
                 {
@@ -925,7 +924,7 @@ namespace IPH400
                 s = s.Replace(" ", "");
                 byte[] buffer = new byte[s.Length / 2];
                 for (int i = 0; i < s.Length; i += 2)
-                    buffer[i / 2] = (byte)Convert.ToByte(s.Substring(i, 2), 16);
+                    buffer[i / 2] = Convert.ToByte(s.Substring(i, 2), 16);
                 return buffer;
             }
             catch

@@ -670,29 +670,29 @@ namespace IPH400
 
             // The four monitor threads are background threads, so closing the form ends the
             // process without stopping them.
-            Thread th_CheckDevice1 = new Thread(CheckRebootUDP)
+            Thread th_CheckRebootUDP = new Thread(CheckRebootUDP)
             {
                 IsBackground = true
             };
-            th_CheckDevice1.Start();
+            th_CheckRebootUDP.Start();
 
-            Thread th_CheckDevice2 = new Thread(CheckDeviceStateTX)
+            Thread th_CheckDeviceStateTX = new Thread(CheckDeviceStateTX)
             {
                 IsBackground = true
             };
-            th_CheckDevice2.Start();
+            th_CheckDeviceStateTX.Start();
 
-            Thread th_CheckDevice3 = new Thread(CheckDeviceStateRX)
+            Thread th_CheckDeviceStateRX = new Thread(CheckDeviceStateRX)
             {
                 IsBackground = true
             };
-            th_CheckDevice3.Start();
+            th_CheckDeviceStateRX.Start();
 
-            Thread th_CheckDevice4 = new Thread(CheckIP)
+            Thread th_CheckIP = new Thread(CheckIP)
             {
                 IsBackground = true
             };
-            th_CheckDevice4.Start();
+            th_CheckIP.Start();
         }
 
         private void SwitchToRightPage()
@@ -1074,13 +1074,13 @@ namespace IPH400
                     // have already been visited. No device is skipped or checked twice in one pass.
                     for (int i = Program.Device.DeviceTXlist.Count - 1; i >= 0; i--)
                     {
-                        IPH.IPHManager.DeviceInfo iph = Program.Device.DeviceTXlist[i];
-                        string ip = CharArrayToString(iph.IP);
-                        string uuid = CharArrayToString(iph.UUID);
+                        IPH.IPHManager.DeviceInfo curr_dev = Program.Device.DeviceTXlist[i];
+                        string ip = CharArrayToString(curr_dev.IP);
+                        string uuid = CharArrayToString(curr_dev.UUID);
                         //不符合IP段限制则删除设备
                         if (!CheckIpRestrictions(ip))
                         {
-                            RemoveDevice(Program.Device.DeviceTXlist, Program.Device.DevMapTX, iph);
+                            RemoveDevice(Program.Device.DeviceTXlist, Program.Device.DevMapTX, curr_dev);
                         }
                         else
                         {
@@ -1108,7 +1108,7 @@ namespace IPH400
                                         {
                                             try
                                             {
-                                                RemoveDevice(Program.Device.DeviceTXlist, Program.Device.DevMapTX, iph);
+                                                RemoveDevice(Program.Device.DeviceTXlist, Program.Device.DevMapTX, curr_dev);
                                             }
                                             catch
                                             {
@@ -1124,7 +1124,7 @@ namespace IPH400
                                 {
                                     try
                                     {
-                                        RemoveDevice(Program.Device.DeviceTXlist, Program.Device.DevMapTX, iph);
+                                        RemoveDevice(Program.Device.DeviceTXlist, Program.Device.DevMapTX, curr_dev);
                                     }
                                     catch
                                     {
@@ -1136,7 +1136,7 @@ namespace IPH400
                             {
                                 try
                                 {
-                                    RemoveDevice(Program.Device.DeviceTXlist, Program.Device.DevMapTX, iph);
+                                    RemoveDevice(Program.Device.DeviceTXlist, Program.Device.DevMapTX, curr_dev);
                                 }
                                 catch
                                 {
