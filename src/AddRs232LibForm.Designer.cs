@@ -154,7 +154,7 @@ namespace IPH400
             this.Controls.Add(this.panel_head);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "AddRs232LibForm";
-            this.Load += new System.EventHandler(this.AddIrLibForm_Load);
+            this.Load += new System.EventHandler(this.AddRs232LibForm_Load);
             this.panel_head.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox_close)).EndInit();
             this.panel1.ResumeLayout(false);

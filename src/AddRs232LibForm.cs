@@ -55,7 +55,7 @@ namespace IPH400
             Remark = remark;
             Format = format;
         }
-        private void AddIrLibForm_Load(object sender, EventArgs e)
+        private void AddRs232LibForm_Load(object sender, EventArgs e)
         {
             //判断是添加还是修改状态
             if (Data != "")
@@ -189,9 +189,9 @@ namespace IPH400
 
                 }
                 //换行显示，\n是换行符
-                string s1 = format + "," + this.richTextBox1.Text.Replace("\n", "").Replace(",", "※") + "," + this.textBox3.Text.Replace("\n", "").Replace(",", "※") + "\r\n";
+                string line = format + "," + this.richTextBox1.Text.Replace("\n", "").Replace(",", "※") + "," + this.textBox3.Text.Replace("\n", "").Replace(",", "※") + "\r\n";
 
-                fss.Write(s1);
+                fss.Write(line);
                 fss.Flush();
                 fss.Close();
 
@@ -257,7 +257,7 @@ namespace IPH400
                 // null.
                 byte[] buffer = new byte[s.Length / 2];
                 for (int i = 0; i < s.Length; i += 2)
-                    buffer[i / 2] = (byte)Convert.ToByte(s.Substring(i, 2), 16);
+                    buffer[i / 2] = Convert.ToByte(s.Substring(i, 2), 16);
                 return buffer;
             }
             catch

@@ -126,7 +126,7 @@ namespace IPH400
             this.Controls.Add(this.panel_head);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "AddRtspLibForm";
-            this.Load += new System.EventHandler(this.AddIrLibForm_Load);
+            this.Load += new System.EventHandler(this.AddRtspLibForm_Load);
             this.panel_head.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox_close)).EndInit();
             this.panel1.ResumeLayout(false);

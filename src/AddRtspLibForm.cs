@@ -54,7 +54,7 @@ namespace IPH400
             Data = data;
             Remark = remark;
         }
-        private void AddIrLibForm_Load(object sender, EventArgs e)
+        private void AddRtspLibForm_Load(object sender, EventArgs e)
         {
             //判断是添加还是修改状态
             if (Data != "")

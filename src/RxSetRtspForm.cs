@@ -29,7 +29,7 @@ namespace IPH400
         #endregion
         private string IP = string.Empty;
         private string devname = string.Empty;
-        IPH.IPHManager ptn = new IPH.IPHManager();
+        IPH.IPHManager iph = new IPH.IPHManager();
         private ToolTip tip = new ToolTip();
 
         ResourceManager resManager = new ResourceManager("IPH400.Language.en", typeof(VideoSwitchForm).Assembly);
@@ -49,7 +49,7 @@ namespace IPH400
             devname = Program.CharArrayToString(Dev.DevName);
         }
         //窗体加载
-        private void PresetRenameForm_Load(object sender, EventArgs e)
+        private void RxSetRtspForm_Load(object sender, EventArgs e)
         {
             // An empty file is created on first use so the StreamReader in getRtsplib always has a
             // file to open.
@@ -126,16 +126,16 @@ namespace IPH400
         }
         #endregion
         //窗口显示事件
-        private void PresetRenameForm_Shown(object sender, EventArgs e)
+        private void RxSetRtspForm_Shown(object sender, EventArgs e)
         {
             MaskForm maskLayerForm = new MaskForm(this, null, 100, 100);
             // The device query runs on a worker thread while the mask is shown modally; GetURL
             // closes the mask when done, which lets ShowDialog return.
-            Thread sndBroad = new Thread(() =>
+            Thread thread = new Thread(() =>
             {
                 GetURL(maskLayerForm);
             });
-            sndBroad.Start();
+            thread.Start();
             // ShowDialog blocks this handler until the worker calls lf.Close.
             maskLayerForm.ShowDialog();
         }
@@ -143,7 +143,7 @@ namespace IPH400
         private void GetURL(MaskForm lf)
         {
             // A null or empty reply leaves the text box as it was.
-            string ret = ptn.GetRxExtRtsp(IP);
+            string ret = iph.GetRxExtRtsp(IP);
             if (ret != null && ret != "")
             {
                 Program.OnUIThread(this, () =>
@@ -173,11 +173,11 @@ namespace IPH400
                 return;
             }
             MaskForm maskLayerForm = new MaskForm(this, null, 100, 100);
-            Thread sndBroad = new Thread(() =>
+            Thread thread = new Thread(() =>
             {
                 SetURL(maskLayerForm);
             });
-            sndBroad.Start();
+            thread.Start();
             maskLayerForm.ShowDialog();
         }
 
@@ -185,9 +185,9 @@ namespace IPH400
         {
             // The receiver's current video is disconnected before the new address is sent, and
             // this runs whether or not the set call then succeeds.
-            ptn.VideoDisconnect(IP,true);
+            iph.VideoDisconnect(IP,true);
 
-            if (ptn.SetRxExtRtsp(IP, Program.OnUIThread(this, () => this.textBox1.Text.Trim())) == false)
+            if (iph.SetRxExtRtsp(IP, Program.OnUIThread(this, () => this.textBox1.Text.Trim())) == false)
             {
                 // The mask is closed before the message box so the result message is not hidden
                 // behind the modal mask.
@@ -206,37 +206,37 @@ namespace IPH400
 
         private void getRtsplib()
         {
-            string urlFolder = System.AppDomain.CurrentDomain.BaseDirectory + "config\\Rtsplib.csv";
+            string libFile = System.AppDomain.CurrentDomain.BaseDirectory + "config\\Rtsplib.csv";
 
             skinListView_list.Rows.Clear();
-            StreamReader srUsers = new StreamReader(urlFolder, Encoding.Default);
+            StreamReader reader = new StreamReader(libFile, Encoding.Default);
             string tmpStrLine = string.Empty;
             string strs = string.Empty;
             do
             {
-                tmpStrLine = srUsers.ReadLine();
+                tmpStrLine = reader.ReadLine();
                 strs += tmpStrLine + "|";
             } while (tmpStrLine != null);
-            srUsers.Close();
+            reader.Close();
             if (strs == "") { return; }
 
             foreach (var rs in strs.Split('|'))
             {
-                var tmpsFString = rs.Split(',');
+                var fields = rs.Split(',');
                 // Only lines with exactly one comma become rows; blank lines and lines with extra
                 // commas are dropped, which is why commas inside a name or address are stored as
                 // "※".
-                if (tmpsFString.Length == 2)
+                if (fields.Length == 2)
                 {
-                    var rablename = tmpsFString[0].Replace("※", ",");
-                    var rprot = tmpsFString[1].Replace("※", ",");
+                    var name = fields[0].Replace("※", ",");
+                    var url = fields[1].Replace("※", ",");
                     System.Windows.Forms.DataGridViewRow dgvr = new System.Windows.Forms.DataGridViewRow();
                     System.Windows.Forms.DataGridViewTextBoxCell tc1;
                     tc1 = new System.Windows.Forms.DataGridViewTextBoxCell();
-                    tc1.Value = rablename;
+                    tc1.Value = name;
                     dgvr.Cells.Add(tc1);
                     tc1 = new System.Windows.Forms.DataGridViewTextBoxCell();
-                    tc1.Value = rprot;
+                    tc1.Value = url;
                     dgvr.Cells.Add(tc1);
                     dgvr.Height = skinListView_list.RowTemplate.Height;
                     skinListView_list.Rows.Add(dgvr);
@@ -247,11 +247,11 @@ namespace IPH400
 
         private void saveRtsplib()
         {
-            string urlFolder = System.AppDomain.CurrentDomain.BaseDirectory + "config\\Rtsplib.csv";
+            string libFile = System.AppDomain.CurrentDomain.BaseDirectory + "config\\Rtsplib.csv";
             // The file is emptied first and then opened in append mode, so each save rewrites the
             // whole list in grid order.
-            System.IO.File.WriteAllText(urlFolder, "");
-            StreamWriter swUsers = new StreamWriter(urlFolder, true, Encoding.Default);
+            System.IO.File.WriteAllText(libFile, "");
+            StreamWriter writer = new StreamWriter(libFile, true, Encoding.Default);
             string content;
             for (int i = 0; i < skinListView_list.Rows.Count; i++)
             {
@@ -260,10 +260,10 @@ namespace IPH400
                 // back as a comma.
                 content = ((string)skinListView_list.Rows[i].Cells[0].Value).Replace(",", "※") + "," +
                     ((string)skinListView_list.Rows[i].Cells[1].Value).Replace(",", "※") + "\r\n";
-                swUsers.Write(content);
+                writer.Write(content);
             }
-            swUsers.Flush();
-            swUsers.Close();
+            writer.Flush();
+            writer.Close();
         }
         private void ppButton_add_Click(object sender, EventArgs e)
         {
@@ -614,8 +614,8 @@ namespace IPH400
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.MdiBorderStyle = System.Windows.Forms.BorderStyle.None;
             this.Name = "RxSetRtspForm";
-            this.Load += new System.EventHandler(this.PresetRenameForm_Load);
-            this.Shown += new System.EventHandler(this.PresetRenameForm_Shown);
+            this.Load += new System.EventHandler(this.RxSetRtspForm_Load);
+            this.Shown += new System.EventHandler(this.RxSetRtspForm_Shown);
             this.panel_head.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
             this.panel1.ResumeLayout(false);

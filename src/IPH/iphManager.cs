@@ -1018,7 +1018,7 @@ namespace IPH
                     System.Threading.Thread.Sleep(10);
                     continue;
                 }
-                if (recvBytes != null && recvBytes.Length > 80 && recvBytes != null)
+                if (recvBytes != null && recvBytes.Length > 80)
                 {
                     iph400MsgHead head = new iph400MsgHead();
                     byte[] headdata = recvBytes.Skip(0).Take(Marshal.SizeOf(head.GetType())).ToArray();
@@ -1153,8 +1153,7 @@ namespace IPH
                 Thread.Sleep(50);
                 if (!client.Poll(10, SelectMode.SelectRead))
                 {
-                    var sendbytes = sendMsg;
-                    client.Send(sendbytes, sendbytes.Length, SocketFlags.None);
+                    client.Send(sendMsg, sendMsg.Length, SocketFlags.None);
                 }
                 else
                 {
@@ -1210,13 +1209,11 @@ namespace IPH
                 Thread.Sleep(50);
                 if (!client.Poll(10, SelectMode.SelectRead))
                 {
-                    var sendbytes = sendMsg;
-                    client.Send(sendbytes, sendbytes.Length, SocketFlags.None);
+                    client.Send(sendMsg, sendMsg.Length, SocketFlags.None);
                     byte[] recieveBytes = new byte[2048];
                     int reLength = client.Receive(recieveBytes, recieveBytes.Length, SocketFlags.None);
                     if (recieveBytes != null && reLength > 0)
                     {
-                        byte[] data = new byte[reLength];
                         byte[] dataRecive = recieveBytes.Skip(0).Take(reLength).ToArray();
                         iph400MsgHead retmsghead = new iph400MsgHead();
                         var retmsgheadbytes = dataRecive.Skip(0).Take(Marshal.SizeOf(retmsghead.GetType())).ToArray();
@@ -1285,13 +1282,11 @@ namespace IPH
                 Thread.Sleep(50);
                 if (!client.Poll(10, SelectMode.SelectRead))
                 {
-                    var sendbytes = sendMsg;
-                    client.Send(sendbytes, sendbytes.Length, SocketFlags.None);
+                    client.Send(sendMsg, sendMsg.Length, SocketFlags.None);
                     byte[] recieveBytes = new byte[2048];
                     int reLength = client.Receive(recieveBytes, recieveBytes.Length, SocketFlags.None);
                     if (recieveBytes != null && reLength > 0)
                     {
-                        byte[] data = new byte[reLength];
                         byte[] dataRecive = recieveBytes.Skip(0).Take(reLength).ToArray();
                         client.Close();
                         client.Dispose();
@@ -1351,15 +1346,13 @@ namespace IPH
                 {
 
 
-                    var sendbytes = sendMsg;
-                    client.Send(sendbytes, sendbytes.Length, SocketFlags.None);
+                    client.Send(sendMsg, sendMsg.Length, SocketFlags.None);
                     byte[] recieveBytes = new byte[2048];
                     byte[] recieveBytes2 = new byte[2048];
                     client.Receive(recieveBytes, recieveBytes.Length, SocketFlags.None);
                     int reLength = client.Receive(recieveBytes2, recieveBytes2.Length, SocketFlags.None);
                     if (recieveBytes2 != null && reLength > 0)
                     {
-                        byte[] data = new byte[reLength];
                         byte[] dataRecive = recieveBytes2.Skip(0).Take(reLength).ToArray();
                         client.Close();
                         client.Dispose();
@@ -1419,8 +1412,7 @@ namespace IPH
                 Thread.Sleep(50);
                 if (!client.Poll(10, SelectMode.SelectRead))
                 {
-                    var sendbytes = sendMsg;
-                    client.Send(sendbytes, sendbytes.Length, SocketFlags.None);
+                    client.Send(sendMsg, sendMsg.Length, SocketFlags.None);
                     do
                     {
 
@@ -1428,7 +1420,6 @@ namespace IPH
                         int reLength = client.Receive(recieveBytes, recieveBytes.Length, SocketFlags.None);
                         if (recieveBytes != null && reLength > 0)
                         {
-                            byte[] data = new byte[reLength];
                             byte[] dataRecive = recieveBytes.Skip(0).Take(reLength).ToArray();
                             iph400MsgHead msghead = new iph400MsgHead();
                             msghead = (iph400MsgHead)BytesToStruct(dataRecive.Skip(0).Take(80).ToArray(), msghead.GetType());
@@ -3994,7 +3985,6 @@ namespace IPH
                 }
                 if (recieveBytes != null)
                 {
-                    byte[] data = new byte[reLength];
                     byte[] dataRev = recieveBytes.Skip(0).Take(reLength).ToArray();
                     if (dataRev == null)
                         continue;
@@ -4216,7 +4206,6 @@ namespace IPH
                 }
                 if (recieveBytes != null)
                 {
-                    byte[] data = new byte[reLength];
                     byte[] dataRev = recieveBytes.Skip(0).Take(reLength).ToArray();
                     if (dataRev != null)
                     {
