@@ -156,9 +156,9 @@ namespace IPH400
 
 
                 //换行显示，\n是换行符
-                string s1 = this.textBox3.Text.Replace("\n", "").Replace(",", "※") + "," + this.richTextBox_data.Text.Replace("\n", "").Replace(",", "※") + "\r\n";
+                string line = this.textBox3.Text.Replace("\n", "").Replace(",", "※") + "," + this.richTextBox_data.Text.Replace("\n", "").Replace(",", "※") + "\r\n";
 
-                fss.Write(s1);
+                fss.Write(line);
                 fss.Flush();
                 fss.Close();
 

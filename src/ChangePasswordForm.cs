@@ -106,16 +106,16 @@ namespace IPH400
             // step, giving anti-aliased title text without drawing partial frames on the panel.
             Graphics graphics = this.panel_head.CreateGraphics();
             Bitmap image = new Bitmap(this.panel_head.Width, this.panel_head.Height);
-            Graphics graphics2 = Graphics.FromImage(image);
-            graphics2.SmoothingMode = SmoothingMode.AntiAlias;
-            graphics2.TextRenderingHint = TextRenderingHint.AntiAlias;
-            graphics2.Clear(this.panel_head.BackColor);
+            Graphics bmpGraphics = Graphics.FromImage(image);
+            bmpGraphics.SmoothingMode = SmoothingMode.AntiAlias;
+            bmpGraphics.TextRenderingHint = TextRenderingHint.AntiAlias;
+            bmpGraphics.Clear(this.panel_head.BackColor);
             SolidBrush brush = new SolidBrush(Color.White);
             Font font = new Font("Aller", 13f);
-            graphics2.DrawString(resManager.GetString("ChangePasswordForm6"), font, brush, new Point(0, 4));
+            bmpGraphics.DrawString(resManager.GetString("ChangePasswordForm6"), font, brush, new Point(0, 4));
             graphics.DrawImage(image, new Point(0, 0));
             graphics.Dispose();
-            graphics2.Dispose();
+            bmpGraphics.Dispose();
             image.Dispose();
             brush.Dispose();
             font.Dispose();
@@ -123,8 +123,8 @@ namespace IPH400
 
         private void pictureBox_close_Click(object sender, EventArgs e)
         {
-            base.DialogResult = DialogResult.Cancel;
-            base.Close();
+            this.DialogResult = DialogResult.Cancel;
+            this.Close();
         }
 
         private void pictureBox_close_MouseEnter(object sender, EventArgs e)
@@ -170,8 +170,8 @@ namespace IPH400
                         this.textBox_oldpsw.Clear();
                         this.textBox_newpsw.Clear();
                         this.textBox_checkpsw.Clear();
-                        base.DialogResult = DialogResult.OK;
-                        base.Close();
+                        this.DialogResult = DialogResult.OK;
+                        this.Close();
                     }
                     else
                     {
@@ -259,7 +259,7 @@ namespace IPH400
             this.panel_base.SuspendLayout();
             this.panel_head.SuspendLayout();
             ((ISupportInitialize)this.pictureBox_close).BeginInit();
-            base.SuspendLayout();
+            this.SuspendLayout();
             this.panel_base.BackColor = Color.White;
             this.panel_base.Controls.Add(this.ppButton_save);
             this.panel_base.Controls.Add(this.panel_head);
@@ -357,17 +357,17 @@ namespace IPH400
             resources.ApplyResources(this.label1, "label1");
             this.label1.Name = "label1";
             resources.ApplyResources(this, "$this");
-            base.AutoScaleMode = AutoScaleMode.Font;
-            base.Controls.Add(this.panel_base);
-            base.FormBorderStyle = FormBorderStyle.None;
-            base.Name = "ChangePasswordForm";
-            base.Special = false;
-            base.Load += new EventHandler(this.ChangePasswordForm_Load);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.Controls.Add(this.panel_base);
+            this.FormBorderStyle = FormBorderStyle.None;
+            this.Name = "ChangePasswordForm";
+            this.Special = false;
+            this.Load += new EventHandler(this.ChangePasswordForm_Load);
             this.panel_base.ResumeLayout(false);
             this.panel_base.PerformLayout();
             this.panel_head.ResumeLayout(false);
             ((ISupportInitialize)this.pictureBox_close).EndInit();
-            base.ResumeLayout(false);
+            this.ResumeLayout(false);
         }
 
         [DllImport("user32.dll", EntryPoint="ReleaseCapture")]

@@ -253,7 +253,7 @@ namespace IPH400
             this.Controls.Add(this.panel_rxBase);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "FirmUpgradeForm";
-            this.Load += new System.EventHandler(this.SecurityForm_Load);
+            this.Load += new System.EventHandler(this.FirmUpgradeForm_Load);
             this.SizeChanged += new System.EventHandler(this.FirmUpgradeForm_SizeChanged);
             this.VisibleChanged += new System.EventHandler(this.FirmUpgradeForm_VisibleChanged);
             this.panel_rxBase.ResumeLayout(false);

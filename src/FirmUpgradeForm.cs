@@ -42,7 +42,7 @@ namespace IPH400
             InitializeComponent();
         }
 
-        private void SecurityForm_Load(object sender, EventArgs e)
+        private void FirmUpgradeForm_Load(object sender, EventArgs e)
         {
             // Setting SelectedIndex raises SelectedIndexChanged, which re-runs the tip check on
             // the empty path and shows "Tip".
@@ -184,7 +184,7 @@ namespace IPH400
                 byte[] FlagMd5 = bytes.Skip(bytes.Length - 74).Take(36).ToArray();
                 // Encoding.Default is the system ANSI code page, so the marker bytes must be plain
                 // ASCII to compare equal on every machine.
-                var tmp = System.Text.Encoding.Default.GetString(FlagMd5);
+                var modelFlag = System.Text.Encoding.Default.GetString(FlagMd5);
                 if (headFlag != System.Text.Encoding.Default.GetString(headFlagArray))
                 {
                     return false;
@@ -202,19 +202,19 @@ namespace IPH400
                 switch (type)
                 {
                     case DeviceType.IPH400_DEC:
-                        if (IPH400_DEC_FlagMd5 != tmp)
+                        if (IPH400_DEC_FlagMd5 != modelFlag)
                             return false;
                         break;
                     case DeviceType.IPH400_ENC:
-                        if (IPH400_ENC_FlagMd5 != tmp)
+                        if (IPH400_ENC_FlagMd5 != modelFlag)
                             return false;
                         break;
                     case DeviceType.IPH500_DEC:
-                        if (IPH500_DEC_FlagMd5 != tmp)
+                        if (IPH500_DEC_FlagMd5 != modelFlag)
                             return false;
                         break;
                     case DeviceType.IPH500_ENC:
-                        if (IPH500_ENC_FlagMd5 != tmp)
+                        if (IPH500_ENC_FlagMd5 != modelFlag)
                             return false;
                         break;
                 }
@@ -246,7 +246,7 @@ namespace IPH400
 
                 byte[] headFlagArray = bytes.Skip(bytes.Length - 37).Take(36).ToArray();
                 byte[] FlagMd5 = bytes.Skip(bytes.Length - 74).Take(36).ToArray();
-                var tmp = System.Text.Encoding.Default.GetString(FlagMd5);
+                var modelFlag = System.Text.Encoding.Default.GetString(FlagMd5);
                 if (headFlag != System.Text.Encoding.Default.GetString(headFlagArray))
                 {
                     return false;
@@ -261,19 +261,19 @@ namespace IPH400
                 switch (type)
                 {
                     case DeviceType.IPH400_DEC:
-                        if (IPH400_DEC_FlagMd5 != tmp)
+                        if (IPH400_DEC_FlagMd5 != modelFlag)
                             return false;
                         break;
                     case DeviceType.IPH400_ENC:
-                        if (IPH400_ENC_FlagMd5 != tmp)
+                        if (IPH400_ENC_FlagMd5 != modelFlag)
                             return false;
                         break;
                     case DeviceType.IPH500_DEC:
-                        if (IPH500_DEC_FlagMd5 != tmp)
+                        if (IPH500_DEC_FlagMd5 != modelFlag)
                             return false;
                         break;
                     case DeviceType.IPH500_ENC:
-                        if (IPH500_ENC_FlagMd5 != tmp)
+                        if (IPH500_ENC_FlagMd5 != modelFlag)
                             return false;
                         break;
                 }

@@ -68,14 +68,14 @@ namespace IPH400.Controls
             // Integer division leaves a remainder. With width 503 and 5 columns, cells are 100 px
             // and the last 3 px lie outside any cell.
             int PerWidth = width / column;
-            int PreHeight = height / row;
+            int PerHeight = height / row;
             // 0 means no hover. Both the row and the column must be set before a highlight is
             // drawn.
             if (HoverRow != 0 && HoverColumn != 0)//绘制被hover区域
             {
                 // The last row absorbs the division remainder. With height 302 and 5 rows,
-                // PreHeight is 60 and row 5 is 302 - 240 = 62 tall.
-                Rectangle rec = new Rectangle((HoverColumn - 1) * PerWidth, (HoverRow - 1) * PreHeight, PerWidth, HoverRow == row ? height - (row - 1) * PreHeight : PreHeight);
+                // PerHeight is 60 and row 5 is 302 - 240 = 62 tall.
+                Rectangle rec = new Rectangle((HoverColumn - 1) * PerWidth, (HoverRow - 1) * PerHeight, PerWidth, HoverRow == row ? height - (row - 1) * PerHeight : PerHeight);
                 SolidBrush brushB = new SolidBrush(Color.FromArgb(180, Color.DodgerBlue));
                 g.FillRectangle(brushB, rec);
                 brushB.Dispose();
@@ -91,7 +91,7 @@ namespace IPH400.Controls
                         // An index of 0 marks an unassigned cell, which gets no label.
                         if (parentForm.WallList[i - 1][j - 1].index != 0)
                         {
-                            Rectangle recA = new Rectangle((j - 1) * PerWidth, (i - 1) * PreHeight, PerWidth, PreHeight);
+                            Rectangle recA = new Rectangle((j - 1) * PerWidth, (i - 1) * PerHeight, PerWidth, PerHeight);
                             string text = "Display " + parentForm.WallList[i - 1][j - 1].index.ToString();
                             SizeF sizeF = g.MeasureString(text, font);
                             g.DrawString(text, font, brush, recA.X + (recA.Width - sizeF.Width) / 2, recA.Y + (recA.Height - sizeF.Height) / 2);
@@ -102,8 +102,8 @@ namespace IPH400.Controls
             //绘制横线
             for (int i = 1; i < row; i++)
             {
-                Point point1 = new Point(0, i * PreHeight);
-                Point point2 = new Point(width, i * PreHeight);
+                Point point1 = new Point(0, i * PerHeight);
+                Point point2 = new Point(width, i * PerHeight);
                 g.DrawLine(pen, point1, point2);
             }
             //绘制竖线
