@@ -651,14 +651,15 @@ namespace IPH400
             {
                 if (!picbox.IsDisposed)
                 {
-                    if (picbox.InvokeRequired)
+                    if (this.InvokeRequired)
                     {
                         SetUpgrdeImageDelegate picimage = new SetUpgrdeImageDelegate(SetUpgradeImage);
-                        picbox.Invoke(picimage, new object[] { picbox, image });
+                        this.Invoke(picimage, new object[] { picbox, image });
                     }
                     else
                     {
                         picbox.Image = image;
+                        picbox.Visible = true;
                     }
                 }
             }

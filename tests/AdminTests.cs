@@ -239,7 +239,12 @@ namespace IPH400.Tests
             Assert.Equal(new FileInfo(file).Length, new FileInfo(App.Dir + "firmware/dec400.bin").Length);
             DevicePanel card = video.panelRX.Single(c => Program.CharArrayToString(c.deviceInfo.UUID) == "RX400A");
             Assert.True(App.Until(() => App.Field<IPHManager.BatchUpgStatus>(card, "UpgradeSta") == IPHManager.BatchUpgStatus.UPGRADSUCC_em));
-            Assert.Equal(IPHManager.BatchUpgStatus.UNDEFINE, App.Field<IPHManager.BatchUpgStatus>(video.panelRX.Single(c => c != card), "UpgradeSta"));
+            DevicePanel other = video.panelRX.Single(c => c != card);
+            Assert.Equal(IPHManager.BatchUpgStatus.UNDEFINE, App.Field<IPHManager.BatchUpgStatus>(other, "UpgradeSta"));
+            // The icon is shown by the UI thread, which its window then belongs to.
+            CCWin.SkinControl.SkinPictureBox icon = App.Field<CCWin.SkinControl.SkinPictureBox>(card, "upgradePic");
+            Assert.True(app.Run(() => icon.Visible && !icon.InvokeRequired));
+            Assert.False(app.Run(() => App.Field<CCWin.SkinControl.SkinPictureBox>(other, "upgradePic").Visible));
         }
     }
 }
